@@ -1,0 +1,769 @@
+using System;
+using System.IO.Ports;
+using System.Windows.Forms;
+using System.Threading;
+using System.Text;
+using System.Net.Sockets;
+using System.Collections.Generic;
+using aa;
+using App.Strings;
+using Ui.Panels;
+using Dialogs.Progress;
+using d;
+using App.Labels;
+using App.Charts;
+using Catalog;
+using Widgets;
+using Storage;
+using Racing;
+using Hardware;
+using Localization;
+using DeviceProtocol;
+using Utilities;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Management;
+
+namespace DeviceMonitor
+{
+    public partial class MainForm : Form
+    {
+        private string outputText;
+
+        private StringBuilder criticalLog;
+
+        private bool hasActiveFilter;
+
+        private bool errorShown;
+
+        private bool isBusy;
+
+        private bool isLogging;
+
+        private bool autoRefresh;
+
+        private bool isDatabaseOnline;
+
+        private bool isLoggingIn;
+
+        private bool isLoading;
+
+        private bool stopRequested;
+
+        private Stopwatch elapsedTimer;
+
+        private StringBuilder eventLog;
+
+        private StringBuilder logBuilder;
+
+        private bool hasPendingError;
+
+        private bool isBusy2;
+
+        private string statusMessage;
+
+        private string lastUpdateText;
+
+        private string deviceStatusText;
+
+        private string lastUpdateTime;
+
+        private string databaseStatusText;
+
+        private string lastError;
+
+        private string operatorName;
+
+        private string infoMessage;
+
+        private string offlineMessage;
+
+        private PriceSparkline[] detailRows;
+
+        private List<DeviceProfile> devices;
+
+        private bool isArmed;
+
+        private RaceEntry[] channels;
+
+        private RaceEntry[] previousSummaries;
+
+        private RaceEntry[] deltaSummaries;
+
+        private bool hasAlarm;
+
+        private bool isOverflow;
+
+        private bool[] channelEnabled;
+
+        private int batchSize;
+
+        private bool channelsInitialized;
+
+        private int alertMode;
+
+        private int alertSubMode;
+
+        private decimal dailyEnergy;
+
+        private decimal dailyPeak;
+
+        private decimal averageValue;
+
+        private List<Item> channelConfigs;
+
+        private List<LabelItem> lookupRows;
+
+        private bool isListening;
+
+        private ProgressForm dataLogger;
+
+        private TcpListener listener;
+
+        private bool[] channelMask;
+
+        private bool isReadingPort;
+
+        private bool abortRequested;
+
+        private List<Attachment> packets;
+
+        private List<MultiSIBControl.ReportRecordData> reportRecords;
+
+        private char[] delimiters;
+
+        private List<ChoicePanel> eventItems;
+
+        private bool holdUpload;
+
+        private bool isSaved;
+
+        private int refreshTick;
+
+        private string lastReceived;
+
+        private string lastSent;
+
+        private bool[] portBusy;
+
+        private System.ComponentModel.IContainer components;
+
+        private System.Windows.Forms.TextBox commandInput;
+
+        private System.Windows.Forms.Label commandLabel;
+
+        private System.Windows.Forms.Button actionButton;
+
+        private System.Windows.Forms.TextBox outputBox;
+
+        private System.Windows.Forms.Timer pollTimer;
+
+        private System.Windows.Forms.TabControl mainTabs;
+
+        private System.Windows.Forms.TabPage readingsTab;
+
+        private System.Windows.Forms.DataGridView pageGrid;
+
+        private System.Windows.Forms.TabPage historyTab;
+
+        private System.Windows.Forms.TabPage detailsTab;
+
+        private System.Windows.Forms.StatusStrip statusBar;
+
+        private System.Windows.Forms.ToolStripStatusLabel pageStatusLabel;
+
+        private System.Windows.Forms.ToolStripStatusLabel pageDetailLabel;
+
+        private System.Windows.Forms.ToolStripStatusLabel countStatusLabel;
+
+        private System.Windows.Forms.TabPage helpTab;
+
+        private System.Windows.Forms.TextBox logTextBox;
+
+        private System.Windows.Forms.DataGridView rawGrid;
+
+        private System.Windows.Forms.ToolStripStatusLabel portStatusLabel;
+
+        private System.Windows.Forms.ComboBox rawPortCombo;
+
+        private System.Windows.Forms.ToolStripStatusLabel deviceStatusLabel;
+
+        private System.Windows.Forms.ToolStripStatusLabel deviceDetailLabel;
+
+        private System.Windows.Forms.SplitContainer historySplitter;
+
+        private System.Windows.Forms.Button startButton;
+
+        private System.Windows.Forms.Button stopButton;
+
+        private System.Windows.Forms.Button clearButton;
+
+        private System.Windows.Forms.DataGridView historyGrid;
+
+        private System.Windows.Forms.Button exportButton;
+
+        private System.Windows.Forms.Button importButton;
+
+        private System.Windows.Forms.Button printButton;
+
+        private System.Windows.Forms.Button refreshButton;
+
+        private System.Windows.Forms.Button closeButton;
+
+        private System.Windows.Forms.TabPage configTab;
+
+        private System.Windows.Forms.Button applyButton;
+
+        private System.Windows.Forms.ComboBox baudCombo;
+
+        private System.Windows.Forms.Button refreshButton2;
+
+        private System.Windows.Forms.TabPage aboutTab;
+
+        private System.Windows.Forms.ComboBox inverterBox;
+
+        private System.Windows.Forms.TableLayoutPanel configLayout;
+
+        private BufferedPanel gaugePanel;
+
+        private System.Windows.Forms.Label nameLabel;
+
+        private System.Windows.Forms.Label siteLabel;
+
+        private System.Windows.Forms.Label modelLabel;
+
+        private System.Windows.Forms.Label serialLabel;
+
+        private System.Windows.Forms.Button connectButton;
+
+        private System.Windows.Forms.CheckBox autoScrollCheck;
+
+        private System.Windows.Forms.CheckBox checkB;
+
+        private System.Windows.Forms.TableLayoutPanel summaryLayout;
+
+        private ChartControl chartPanel;
+
+        private System.Windows.Forms.SplitContainer chartSplitter;
+
+        private ChartControl columnLayout;
+
+        private System.Windows.Forms.ToolStripStatusLabel chartStatusLabel;
+
+        private System.Windows.Forms.ToolStripStatusLabel chartTimeLabel;
+
+        private System.Windows.Forms.Button exportCsvButton;
+
+        private System.Windows.Forms.TabPage exportTab;
+
+        private System.Windows.Forms.DataGridView dataGrid;
+
+        private System.Windows.Forms.Button saveButton;
+
+        private System.Windows.Forms.Button loadButton;
+
+        private System.Windows.Forms.Button zoomInButton;
+
+        private System.Windows.Forms.Button zoomOutButton;
+
+        private System.Windows.Forms.Button resetZoomButton;
+
+        private System.Windows.Forms.DateTimePicker fromDatePicker;
+
+        private System.Windows.Forms.DateTimePicker endDate;
+
+        private System.Windows.Forms.Button filterButton;
+
+        private System.Windows.Forms.Label filterLabel;
+
+        private System.Windows.Forms.Button searchButton;
+
+        private System.Windows.Forms.CheckBox includeRawCheck;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn timeColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn valueColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn unitColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn channelColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn noteColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn statusColumn;
+
+        private System.Windows.Forms.DataGridViewTextBoxColumn idColumn;
+
+        private System.Windows.Forms.ToolStripStatusLabel databaseStatusLabel;
+
+        private System.Windows.Forms.ToolStripStatusLabel databaseDetailLabel;
+
+        private System.Windows.Forms.Label hintLabel;
+
+        private System.Windows.Forms.ComboBox filterCombo;
+
+        private System.Windows.Forms.ToolTip hoverTips;
+
+        private System.Windows.Forms.Button testButton;
+
+        /// <summary>
+        /// Reads single bytes until a line feed (10) or carriage return (13) arrives, or 2000 bytes
+        /// are collected. The terminator stays as the last byte. A read timeout throws out of the
+        /// method and the bytes read so far are lost.
+        /// </summary>
+        private byte[] ReadLineBytes(SerialPort e)
+        {
+            List<byte> s = new List<byte>();
+            byte @as = 0;
+            while (@as != 10 && @as != 13 && s.Count < 2000)
+            {
+                @as = (byte)e.ReadByte();
+                s.Add(@as);
+            }
+
+            return s.ToArray();
+        }
+
+        private void OnRefreshClick(object e, System.EventArgs s)
+        {
+            EditSelectedItem(null, null);
+        }
+
+        /// <summary>
+        /// Fills the detail rows from the first device and channel 0. With no devices, a new empty
+        /// DeviceProfile supplies the values. channels and detailRows must hold at least 1 and 18
+        /// entries.
+        /// </summary>
+        private void UpdateReadouts()
+        {
+            DeviceProfile e = null;
+            if (devices.Count > 0)
+            {
+                e = devices[0];
+            }
+            else
+            {
+                e = new DeviceProfile();
+            }
+
+            // The shown value normally comes from Metric20. Metric19 replaces it above 28, and
+            // Metric21 replaces it below 12. Because the Metric21 check runs second, it wins when
+            // both apply.
+            decimal s = channels[0].Metric20;
+            if (channels[0].Metric19 > 28m)
+            {
+                s = channels[0].Metric19;
+            }
+
+            if (channels[0].Metric21 < 12m)
+            {
+                s = channels[0].Metric21;
+            }
+
+            // Highest Maximum over all devices. Starting at -100 means an empty list shows -100,
+            // and a list whose values are all at or below -100 also shows -100.
+            decimal @as = -100m;
+            foreach (DeviceProfile @do in devices)
+            {
+                if (@do.Maximum > @as)
+                {
+                    @as = @do.Maximum;
+                }
+            }
+
+            // The status text and colour come from alertMode and alertSubMode. With alertMode not
+            // 0, sub-mode 1 shows steel blue and every other sub-mode uses the accent colour.
+            detailRows[0].AddSample((alertMode == 0 ? StringTable.Lookup(80398) : (alertSubMode == 0 ? StringTable.Lookup(80425) : (alertSubMode == 1 ? StringTable.Lookup(80433) : StringTable.Lookup(80440)))), (alertMode == 0 ? AppSettings.AlertColor : (alertSubMode == 1 ? Color.SteelBlue : AppSettings.AccentColor)));
+            detailRows[1].AddSample(e.Rebate.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.HighlightColor);
+            detailRows[2].AddSample(e.Subtotal.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.HighlightColor);
+            detailRows[3].AddSample(e.Adjust.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AccentColor);
+            detailRows[4].AddSample(e.Margin.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AlertColor);
+            detailRows[5].AddSample(e.Buffer.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.SecondaryColor);
+            detailRows[6].AddSample(e.Reserve.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.SecondaryColor);
+            detailRows[7].AddSample(channels[0].Metric18.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.DefaultTextColor);
+            detailRows[8].AddSample(channels[0].Metric17.ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.DefaultTextColor);
+            detailRows[9].AddSample(channels[0].Metric16.ToString(ResourceStrings.Get(13432)) + Strings2.Translate(ResourceStrings.Get(10332)), AppSettings.DefaultTextColor);
+            detailRows[10].AddSample(channels[0].Metric25.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.DefaultTextColor);
+            detailRows[11].AddSample(channels[0].Metric27.ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(13312)), AppSettings.DefaultTextColor);
+            detailRows[12].AddSample(channels[0].Metric26.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(13312)) + ResourceStrings.Get(11168) + channels[0].Metric30.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.DefaultTextColor);
+            detailRows[13].AddSample(s.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.DefaultTextColor);
+            detailRows[14].AddSample(@as.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.HighlightColor);
+            detailRows[15].AddSample(channels[0].Metric34.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)) + ResourceStrings.Get(11168) + channels[0].Metric35.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.DefaultTextColor);
+            detailRows[16].UpdateText(channels[0].CalculateEnergy().ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(10348)));
+            // When Metric17 is zero or below, row 17 shows Metric32 and Metric33; otherwise it
+            // shows the gap time, with a different label and tag.
+            if (channels[0].Metric17 <= decimal.Zero)
+            {
+                detailRows[17].UpdateText(channels[0].Metric32.ToString(ResourceStrings.Get(13308)) + ResourceStrings.Get(10568) + string.Format(ResourceStrings.Get(13392), channels[0].Metric33));
+                detailRows[17].SetTextWithTag(StringTable.Lookup(80456), ResourceStrings.Get(13436));
+            }
+            else
+            {
+                detailRows[17].UpdateText(channels[0].FormatGapTime());
+                detailRows[17].SetTextWithTag(StringTable.Lookup(80487), ResourceStrings.Get(13440));
+            }
+        }
+
+        /// <summary>
+        /// Joins the non-empty filter parts in a fixed order, each after its own label, with a
+        /// separator placed only between parts, never in front of the first. All five empty gives
+        /// "". The first part has no separator check because fd is always empty at that point.
+        /// </summary>
+        private string BuildFilterText(string e, string s, string @as, string by, string @do)
+        {
+            string fd;
+            fd = "";
+            if (e != "")
+            {
+                fd = ResourceStrings.Get(13444) + e;
+            }
+
+            if (s != "")
+            {
+                if (fd != "")
+                {
+                    fd += ResourceStrings.Get(276);
+                }
+
+                fd += StringTable.Lookup(142956) + s;
+            }
+
+            if (@as != "")
+            {
+                if (fd != "")
+                {
+                    fd += ResourceStrings.Get(276);
+                }
+
+                fd += StringTable.Lookup(142991) + @as;
+            }
+
+            if (by != "")
+            {
+                if (fd != "")
+                {
+                    fd += ResourceStrings.Get(276);
+                }
+
+                fd += StringTable.Lookup(143003) + by;
+            }
+
+            if (@do != "")
+            {
+                if (fd != "")
+                {
+                    fd += ResourceStrings.Get(276);
+                }
+
+                fd += StringTable.Lookup(143004) + @do;
+            }
+
+            return fd;
+        }
+
+        /// <summary>
+        /// Sets the text colour of each readings row. Row 0 is coloured from its cell contents;
+        /// rows 1 to 22 get a fixed colour by position, and other rows stay black.
+        /// </summary>
+        private void OnReadingsRowPrePaint(object e, DataGridViewRowPrePaintEventArgs s)
+        {
+            Color @as = Color.Black;
+            if (s.RowIndex == 0)
+            {
+                bool by = true;
+                bool @do = false;
+                bool fd = false;
+                try
+                {
+                    // Column 0 is skipped. The row is green only if every other cell contains one
+                    // of the two accepted texts. Otherwise, among the cells that lack the first
+                    // text, the blue marker wins over the red one.
+                    for (int fo = 1; fo < pageGrid.ColumnCount; fo++)
+                    {
+                        // A null cell value throws here; the catch keeps the flags set so far and
+                        // the row still gets a colour.
+                        if (!pageGrid.Rows[s.RowIndex].Cells[fo].Value.ToString().Contains(StringTable.Lookup(80269)))
+                        {
+                            if (!pageGrid.Rows[s.RowIndex].Cells[fo].Value.ToString().Contains(StringTable.Lookup(80306)))
+                            {
+                                by = false;
+                            }
+
+                            if (pageGrid.Rows[s.RowIndex].Cells[fo].Value.ToString().Contains(ResourceStrings.Get(13448)))
+                            {
+                                fd = true;
+                            }
+
+                            if (pageGrid.Rows[s.RowIndex].Cells[fo].Value.ToString().Contains(StringTable.Lookup(80342)))
+                            {
+                                @do = true;
+                            }
+                        }
+                    }
+                }
+                catch (Exception) { }
+
+                if (by)
+                {
+                    @as = Color.Green;
+                }
+                else if (fd)
+                {
+                    @as = Color.SteelBlue;
+                }
+                else if (@do)
+                {
+                    @as = Color.Red;
+                }
+                else
+                {
+                    @as = Color.Black;
+                }
+            }
+
+            switch (s.RowIndex)
+            {
+                case 1:
+                    @as = AppSettings.AccentColor;
+                    break;
+                case 2:
+                    @as = AppSettings.AccentColor;
+                    break;
+                case 3:
+                    @as = AppSettings.AccentColor;
+                    break;
+                case 4:
+                    @as = AppSettings.HighlightColor;
+                    break;
+                case 5:
+                    @as = AppSettings.HighlightColor;
+                    break;
+                case 6:
+                    @as = AppSettings.HighlightColor;
+                    break;
+                case 7:
+                    @as = AppSettings.HighlightColor;
+                    break;
+                case 8:
+                    @as = AppSettings.HighlightColor;
+                    break;
+                case 9:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 10:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 11:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 12:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 13:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 14:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 15:
+                    @as = AppSettings.SecondaryColor;
+                    break;
+                case 16:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 17:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 18:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 19:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 20:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 21:
+                    @as = AppSettings.AlertColor;
+                    break;
+                case 22:
+                    @as = AppSettings.AlertColor;
+                    break;
+            }
+
+            // The selection colour is set to the same value so selected rows keep their status
+            // colour.
+            pageGrid.Rows[s.RowIndex].DefaultCellStyle.ForeColor = @as;
+            pageGrid.Rows[s.RowIndex].DefaultCellStyle.SelectionForeColor = @as;
+        }
+
+        /// <summary>
+        /// Serial reader: opens the configured port, runs a fixed command handshake, then reads
+        /// data lines and keeps the latest block per address in packets. The isReadingPort flag
+        /// makes a second call return at once while a read is running; it is cleared only after the
+        /// port is closed. Every failure is swallowed, so a failed handshake just ends the read
+        /// with no message.
+        /// </summary>
+        private void PollSerialPort()
+        {
+            if (isReadingPort)
+            {
+                return;
+            }
+
+            // abortRequested is reset on entry so an abort from an earlier run does not stop this
+            // one; stopRequested is not reset here.
+            abortRequested = false;
+            isReadingPort = true;
+            SerialPort e = null;
+            try
+            {
+                // The parameterless port is replaced on the next line; only the configured one is
+                // opened and closed.
+                e = new SerialPort();
+                e = new SerialPort(AppSettings.PortName, AppSettings.BaudRate, Parity.None, 8, StopBits.One);
+                e.WriteBufferSize = 2;
+                e.WriteTimeout = 1000;
+                e.ReceivedBytesThreshold = 1000;
+                e.Handshake = Handshake.None;
+                e.NewLine = ResourceStrings.Get(13452);
+                e.Open();
+                // A short timeout lets ReadExisting flush leftover bytes from the device without
+                // waiting long; any error from the flush is ignored.
+                e.ReadTimeout = 50;
+                try
+                {
+                    e.ReadExisting();
+                }
+                catch (Exception) { }
+
+                // Handshake replies get a two-second timeout, longer than the flush and the data
+                // loop use.
+                e.ReadTimeout = 2000;
+                // The first command is sent up to twice, and the reply may carry either of two
+                // accepted markers; a second miss aborts with an exception.
+                string s = SendSerialCommand(e, ResourceStrings.Get(13456));
+                if (!s.Contains(ResourceStrings.Get(13460)) && !s.Contains(ResourceStrings.Get(13464)))
+                {
+                    s = SendSerialCommand(e, ResourceStrings.Get(13456));
+                    if (!s.Contains(ResourceStrings.Get(13460)) && !s.Contains(ResourceStrings.Get(13464)))
+                    {
+                        throw new Exception(StringTable.Lookup(137296));
+                    }
+                }
+
+                // Each later setup command must answer with the same acknowledgement text, checked
+                // with Contains, so extra text around it is allowed. The order of these five
+                // commands is kept as sent; the first missing acknowledgement throws and skips the
+                // rest.
+                s = SendSerialCommand(e, StringTable.Lookup(137304));
+                if (!s.Contains(ResourceStrings.Get(10376)))
+                {
+                    throw new Exception(StringTable.Lookup(137347));
+                }
+
+                s = SendSerialCommand(e, StringTable.Lookup(137382));
+                if (!s.Contains(ResourceStrings.Get(10376)))
+                {
+                    throw new Exception(StringTable.Lookup(137401));
+                }
+
+                s = SendSerialCommand(e, StringTable.Lookup(137424));
+                if (!s.Contains(ResourceStrings.Get(10376)))
+                {
+                    throw new Exception(StringTable.Lookup(137461));
+                }
+
+                s = SendSerialCommand(e, StringTable.Lookup(137474));
+                if (!s.Contains(ResourceStrings.Get(10376)))
+                {
+                    throw new Exception(StringTable.Lookup(137490));
+                }
+
+                s = SendSerialCommand(e, StringTable.Lookup(137504));
+                if (!s.Contains(ResourceStrings.Get(10376)))
+                {
+                    throw new Exception(StringTable.Lookup(137552));
+                }
+
+                // From here each read waits at most half a second, so an idle device counts as a
+                // miss quickly.
+                e.ReadTimeout = 500;
+                WriteSerialLine(e, StringTable.Lookup(137561));
+                string @as = "";
+                int by = 0;
+                // The loop ends on a stop or abort request, or after 20 failed reads in a row; a
+                // good line resets the count, so a steady device keeps it running. With a 500 ms
+                // timeout, about 10 seconds of silence ends it.
+                while (!stopRequested && !abortRequested && by < 20)
+                {
+                    try
+                    {
+                        @as = ReadLine(e);
+                        // The first three hex digits are the address. A prefix from the resource
+                        // table is added before decoding into two bytes; e.g. with a single "0",
+                        // "1A3" becomes "01A3", bytes 0x01 and 0xA3, address 1*256 + 163 = 419. A
+                        // line shorter than three characters or with bad hex throws and counts as
+                        // a miss.
+                        byte[] @do = DeviceDataHelpers.HexToBytes(ResourceStrings.Get(544) + @as.Substring(0, 3));
+                        long fd = @do[0] * 256 + @do[1];
+                        // Everything after the first three characters is the data block for that
+                        // address.
+                        byte[] fo = DeviceDataHelpers.HexToBytes(@as.Substring(3));
+                        bool gf = false;
+                        // Only the newest block is kept per address: an existing entry is
+                        // overwritten, a new address is appended, so addresses stay unique in
+                        // packets.
+                        foreach (Attachment gp in packets)
+                        {
+                            if (gp.GetId() == fd)
+                            {
+                                gp.SetContent(fo);
+                                gf = true;
+                                break;
+                            }
+                        }
+
+                        if (!gf)
+                        {
+                            packets.Add(new Attachment(fd, fo));
+                        }
+
+                        by = 0;
+                    }
+                    catch (Exception)
+                    {
+                        by++;
+                    }
+                }
+            }
+            catch (Exception) { }
+            finally
+            {
+                // Closing sends an empty line, then waits 50 ms before Close so it can be written;
+                // errors at each step are ignored so the port is still closed.
+                if (e != null)
+                {
+                    try
+                    {
+                        WriteSerialLine(e, "");
+                    }
+                    catch (Exception) { }
+
+                    Thread.Sleep(50);
+                    try
+                    {
+                        e.Close();
+                    }
+                    catch (Exception) { }
+                }
+            }
+
+            isReadingPort = false;
+        }
+    }
+
+}

@@ -1,0 +1,205 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Data.Models;
+using Orders;
+using Utilities;
+
+namespace Dialogs.ItemEditor
+{
+    public class ItemEditorForm : Form
+    {
+        public StyleOption Item;
+
+        private IContainer components;
+        private Button btnOK;
+        private Button btnCancel;
+        private TextBox txt_nwm;
+        private ComboBox cbofont;
+        private Label lblCode;
+        private ComboBox comboBox3;
+        private Label lblName;
+        private TextBox textBox1;
+        private CheckBox chkEnabled;
+        private Label lblCategory;
+        private Label lblTitle;
+        private Panel pnlSetBackgroundColor;
+        private Label lblBackgroundColor;
+        private ColorDialog colorDialog1;
+
+        /// <summary>
+        /// Runs before the dialog closes with OK; the code combo must have an OrderLine selected or
+        /// the cast throws.
+        /// </summary>
+        private void OK_Click(object sender, EventArgs e)
+        {
+            // Null and \x0004 characters are stripped from the name and title.
+            this.Item.Name = this.textBox1.Text.Replace("\0", "").Replace("\x0004", "");
+            this.Item.IsEnabled = this.chkEnabled.Checked;
+            this.Item.Title = this.txt_nwm.Text.Replace("\0", "").Replace("\x0004", "");
+            this.Item.Code = ((OrderLine)this.cbofont.SelectedItem).GetQuantity();
+            // Category is null when nothing is selected in the combo.
+            this.Item.Category = (string)this.comboBox3.SelectedItem;
+            this.Item.Tint = this.pnlSetBackgroundColor.BackColor;
+        }
+
+        /// <summary>
+        /// The dialog opens on the panel's current colour, and the panel keeps that colour if the
+        /// user cancels.
+        /// </summary>
+        private void pnlSetBackgroundColor_Click(object sender, EventArgs e)
+        {
+            this.colorDialog1.Color = ((Panel)sender).BackColor;
+            if (this.colorDialog1.ShowDialog() == DialogResult.OK)
+            {
+                ((Panel)sender).BackColor = this.colorDialog1.Color;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.btnOK = new Button();
+            this.btnCancel = new Button();
+            this.txt_nwm = new TextBox();
+            this.cbofont = new ComboBox();
+            this.lblCode = new Label();
+            this.comboBox3 = new ComboBox();
+            this.lblName = new Label();
+            this.textBox1 = new TextBox();
+            this.chkEnabled = new CheckBox();
+            this.lblCategory = new Label();
+            this.lblTitle = new Label();
+            this.pnlSetBackgroundColor = new Panel();
+            this.lblBackgroundColor = new Label();
+            this.colorDialog1 = new ColorDialog();
+            this.SuspendLayout();
+            this.btnOK.DialogResult = DialogResult.OK;
+            this.btnOK.Location = new Point(443, 237);
+            this.btnOK.Margin = new Padding(3, 4, 3, 4);
+            this.btnOK.Name = ResourceStrings.bdu(10368);
+            this.btnOK.Size = new Size(119, 34);
+            this.btnOK.TabIndex = 1;
+            this.btnOK.Tag = ResourceStrings.bdu(10372);
+            this.btnOK.Text = ResourceStrings.bdu(10376);
+            this.btnOK.UseVisualStyleBackColor = true;
+            this.btnOK.Click += new EventHandler(this.OK_Click);
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(317, 237);
+            this.btnCancel.Margin = new Padding(3, 4, 3, 4);
+            this.btnCancel.Name = ResourceStrings.bdu(10380);
+            this.btnCancel.Size = new Size(119, 34);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Tag = ResourceStrings.bdu(10384);
+            this.btnCancel.Text = ResourceStrings.bdu(10388);
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.txt_nwm.Location = new Point(127, 116);
+            this.txt_nwm.Name = ResourceStrings.bdu(10392);
+            this.txt_nwm.Size = new Size(435, 26);
+            this.txt_nwm.TabIndex = 43;
+            this.txt_nwm.Text = ResourceStrings.bdu(10396);
+            this.cbofont.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cbofont.FormattingEnabled = true;
+            this.cbofont.Location = new Point(127, 45);
+            this.cbofont.Margin = new Padding(3, 4, 3, 4);
+            this.cbofont.Name = ResourceStrings.bdu(10400);
+            this.cbofont.Size = new Size(435, 28);
+            this.cbofont.TabIndex = 42;
+            this.cbofont.Tag = ResourceStrings.bdu(10404);
+            this.lblCode.AutoSize = true;
+            this.lblCode.Location = new Point(12, 48);
+            this.lblCode.Name = ResourceStrings.bdu(10408);
+            this.lblCode.Size = new Size(95, 20);
+            this.lblCode.TabIndex = 66;
+            this.lblCode.Text = ResourceStrings.bdu(10412);
+            this.comboBox3.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBox3.FormattingEnabled = true;
+            this.comboBox3.Location = new Point(127, 81);
+            this.comboBox3.Margin = new Padding(3, 4, 3, 4);
+            this.comboBox3.Name = ResourceStrings.bdu(10416);
+            this.comboBox3.Size = new Size(223, 28);
+            this.comboBox3.TabIndex = 65;
+            this.comboBox3.Tag = ResourceStrings.bdu(10404);
+            this.lblName.AutoSize = true;
+            this.lblName.Location = new Point(12, 15);
+            this.lblName.Name = ResourceStrings.bdu(10420);
+            this.lblName.Size = new Size(42, 20);
+            this.lblName.TabIndex = 49;
+            this.lblName.Text = ResourceStrings.bdu(10424);
+            this.textBox1.Location = new Point(127, 12);
+            this.textBox1.Name = ResourceStrings.bdu(10428);
+            this.textBox1.Size = new Size(435, 26);
+            this.textBox1.TabIndex = 48;
+            this.chkEnabled.AutoSize = true;
+            this.chkEnabled.Location = new Point(127, 190);
+            this.chkEnabled.Name = ResourceStrings.bdu(10432);
+            this.chkEnabled.Size = new Size(94, 24);
+            this.chkEnabled.TabIndex = 50;
+            this.chkEnabled.Text = ResourceStrings.bdu(10436);
+            this.chkEnabled.UseVisualStyleBackColor = true;
+            this.lblCategory.AutoSize = true;
+            this.lblCategory.Location = new Point(12, 84);
+            this.lblCategory.Name = ResourceStrings.bdu(10440);
+            this.lblCategory.Size = new Size(50, 20);
+            this.lblCategory.TabIndex = 67;
+            this.lblCategory.Text = ResourceStrings.bdu(10444);
+            this.lblTitle.AutoSize = true;
+            this.lblTitle.Location = new Point(12, 119);
+            this.lblTitle.Name = ResourceStrings.bdu(10448);
+            this.lblTitle.Size = new Size(80, 20);
+            this.lblTitle.TabIndex = 68;
+            this.lblTitle.Text = ResourceStrings.bdu(10452);
+            this.pnlSetBackgroundColor.BorderStyle = BorderStyle.FixedSingle;
+            this.pnlSetBackgroundColor.Location = new Point(127, 149);
+            this.pnlSetBackgroundColor.Margin = new Padding(3, 4, 3, 4);
+            this.pnlSetBackgroundColor.Name = ResourceStrings.bdu(10456);
+            this.pnlSetBackgroundColor.Size = new Size(223, 30);
+            this.pnlSetBackgroundColor.TabIndex = 69;
+            this.pnlSetBackgroundColor.Click += new EventHandler(this.pnlSetBackgroundColor_Click);
+            this.lblBackgroundColor.AutoSize = true;
+            this.lblBackgroundColor.Location = new Point(12, 156);
+            this.lblBackgroundColor.Name = ResourceStrings.bdu(10460);
+            this.lblBackgroundColor.Size = new Size(50, 20);
+            this.lblBackgroundColor.TabIndex = 70;
+            this.lblBackgroundColor.Text = ResourceStrings.bdu(10464);
+            this.AcceptButton = this.btnOK;
+            this.AutoScaleDimensions = new SizeF(9f, 20f);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoSize = true;
+            this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new Size(582, 285);
+            this.Controls.Add(this.lblBackgroundColor);
+            this.Controls.Add(this.pnlSetBackgroundColor);
+            this.Controls.Add(this.lblTitle);
+            this.Controls.Add(this.lblCategory);
+            this.Controls.Add(this.comboBox3);
+            this.Controls.Add(this.lblCode);
+            this.Controls.Add(this.chkEnabled);
+            this.Controls.Add(this.lblName);
+            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.txt_nwm);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.cbofont);
+            this.Controls.Add(this.btnOK);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.Margin = new Padding(3, 4, 3, 4);
+            this.Name = ResourceStrings.bdu(10468);
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = ResourceStrings.bdu(10472);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
