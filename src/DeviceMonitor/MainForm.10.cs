@@ -220,7 +220,7 @@ public partial class MainForm : System.Windows.Forms.Form
         this.checkB.ForeColor = aa.AppSettings.gr;
         this.autoScrollCheck.ForeColor = aa.AppSettings.gt;
         this.PopulateGrids();
-        this.columnLayout.aeh(this.lookupRows, this.channelConfigs, -5, aa.AppSettings.gz);
+        this.columnLayout.SetData(this.lookupRows, this.channelConfigs, -5, aa.AppSettings.ColumnLayout);
         this.columnLayout.adp = true;
         this.ApplyLocalizedText();
         this.fromDatePicker.Value = System.DateTime.Now;
@@ -275,11 +275,11 @@ public partial class MainForm : System.Windows.Forms.Form
         System.Collections.Generic.List<string> list3 = new System.Collections.Generic.List<string>();
         if (this.devices[index].Port == 0)
         {
-            list3 = this.aws(this.devices[index], list);
+            list3 = this.SendToDevice(this.devices[index], list);
         }
         else if (this.devices[index].Port == 1)
         {
-            list3 = this.aws(this.devices[index], list2);
+            list3 = this.SendToDevice(this.devices[index], list2);
         }
         // Invoke blocks until LoadRecordRows finishes on the UI thread. It throws if the form's
         // handle has already been destroyed.
@@ -366,12 +366,11 @@ public partial class MainForm : System.Windows.Forms.Form
                 this.Log("Get Data");
                 sqliteConnection.Open();
                 sqliteDataReader = sqliteCommand.ExecuteReader();
-                // Every query returns seven columns (0–6), but eight values are read. Reading
-                // index 7 throws, and the catch below then adds the zero row after any rows
-                // already read.
+                // Every query returns seven columns (0–6): the date and six values. The item's
+                // seventh value has no column and stays zero, as in the zero row below.
                 while (sqliteDataReader.Read())
                 {
-                    Catalog.Item item = new Catalog.Item(this.FormatDate(this.ToSafeString(sqliteDataReader[0])), System.Convert.ToDecimal(sqliteDataReader[1]), System.Convert.ToDecimal(sqliteDataReader[2]), System.Convert.ToDecimal(sqliteDataReader[3]), System.Convert.ToDecimal(sqliteDataReader[4]), System.Convert.ToDecimal(sqliteDataReader[5]), System.Convert.ToDecimal(sqliteDataReader[6]), System.Convert.ToDecimal(sqliteDataReader[7]));
+                    Catalog.Item item = new Catalog.Item(this.FormatDate(DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(sqliteDataReader[0])), System.Convert.ToDecimal(sqliteDataReader[1]), System.Convert.ToDecimal(sqliteDataReader[2]), System.Convert.ToDecimal(sqliteDataReader[3]), System.Convert.ToDecimal(sqliteDataReader[4]), System.Convert.ToDecimal(sqliteDataReader[5]), System.Convert.ToDecimal(sqliteDataReader[6]), decimal.Zero);
                     list.Add(item);
                 }
             }
@@ -421,7 +420,7 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             num = 0;
         }
-        this.chartPanel.aeh(list2, list, num, 0);
+        this.chartPanel.SetData(list2, list, num, 0);
     }
 
     private void UploadLog()
@@ -548,7 +547,7 @@ public partial class MainForm : System.Windows.Forms.Form
             while (true)
             {
                 str = "";
-                for (int i = 0; i < aa.AppSettings.he.Length; i++)
+                for (int i = 0; i < aa.AppSettings.DeviceSerials.Length; i++)
                 {
                     // Only the first three categories in he are included in the device list sent
                     // with the daily report.
@@ -558,7 +557,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     }
                     for (int j = 0; j < this.devices.Count; j++)
                     {
-                        if (this.devices[j].Category == aa.AppSettings.he[i])
+                        if (this.devices[j].Category == aa.AppSettings.DeviceSerials[i])
                         {
                             if (str != "")
                             {

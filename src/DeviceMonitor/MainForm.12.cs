@@ -1,3 +1,4 @@
+using aa;
 using System.Windows.Forms;
 using App.Strings;
 using Utilities;

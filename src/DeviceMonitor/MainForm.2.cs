@@ -410,7 +410,7 @@ namespace DeviceMonitor
             Log(StringTable.Lookup(106743));
             errorShown = false;
         }
-        void ConfigureRightAlignedColumn(DataGridView grid, string columnName, string headerText) { ConfigureColumn(grid, columnName, headerText, DataGridViewContentAlignment.MiddleRight); }
+        void ConfigureRightAlignedColumn(DataGridView grid, string columnName, string headerText) { AddGridColumn(grid, columnName, headerText, System.Drawing.Color.Empty); }
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);

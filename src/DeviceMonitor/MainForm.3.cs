@@ -37,7 +37,7 @@ namespace DeviceMonitor
                         // These strings are compared against the dates formatted with
                         // ResourceStrings entry 13480 below. Both sides must use the same text
                         // format, or every day looks new and is copied again.
-                        dias.Add(ToSafeString(reader[0]));
+                        dias.Add(DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(reader[0]));
                     }
                 }
                 catch (Exception ex)
@@ -84,7 +84,7 @@ namespace DeviceMonitor
                             // The count goes up before the saves run. A day whose saves throw is
                             // still counted in the total logged below.
                             pLinkat++;
-                            String pDtRecGroup = GetDayGroup(pDtRecStr);
+                            String pDtRecGroup = GetWeekLabel(pDtRecord);
 
                             // Each call stores one named reading for the day with its three
                             // decimal columns. A Convert.ToDecimal failure on any column ends the
@@ -210,7 +210,7 @@ namespace DeviceMonitor
 
                         while (reader.Read())
                         {
-                            Catalog.Item pReg = new Catalog.Item(FormatDate(ToSafeString(reader[0])), Convert.ToDecimal(reader[1]), Convert.ToDecimal(reader[2]), Convert.ToDecimal(reader[3]), Convert.ToDecimal(reader[4]), Convert.ToDecimal(reader[5]), decimal.Zero);
+                            Catalog.Item pReg = new Catalog.Item(FormatDate(DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(reader[0])), Convert.ToDecimal(reader[1]), Convert.ToDecimal(reader[2]), Convert.ToDecimal(reader[3]), Convert.ToDecimal(reader[4]), Convert.ToDecimal(reader[5]), decimal.Zero);
                             pRegs.Add(pReg);
 
                             try
@@ -218,7 +218,7 @@ namespace DeviceMonitor
                                 // Characters 8 and 9 of the stored date are taken as the day. If
                                 // the value is too short, the substring throws, pThDay keeps the
                                 // previous day, and the row is counted with that day.
-                                pThDay = ToSafeString(reader[0]).Substring(8, 2);
+                                pThDay = DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(reader[0]).Substring(8, 2);
                             }
                             catch (Exception)
                             {

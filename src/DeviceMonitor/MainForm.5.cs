@@ -1,3 +1,4 @@
+using aa;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -145,7 +146,7 @@ namespace DeviceMonitor
 								}
 								DeviceProfile profile = new DeviceProfile();
 								profile.hidDevice = device;
-								List<string> replies = ExchangeReports(profile, identifyCommands);
+								List<string> replies = SendToDevice(profile, identifyCommands);
 								// Fewer than two replies is taken as no usable unit on this path.
 								if (replies.Count <= 1)
 								{
@@ -228,7 +229,7 @@ namespace DeviceMonitor
 								{
 									continue;
 								}
-								replies = ExchangeReports(profile, compactIdentifyCommands);
+								replies = SendToDevice(profile, compactIdentifyCommands);
 								if (replies.Count <= 1)
 								{
 									continue;
@@ -303,7 +304,7 @@ namespace DeviceMonitor
 								{
 									continue;
 								}
-								replies = ExchangeReports(profile, extendedIdentifyCommands);
+								replies = SendToDevice(profile, extendedIdentifyCommands);
 								if (replies.Count <= 1 || replies[0].Length <= 12 || replies[0].Length >= 30 || !replies[0].StartsWith(StringTable.Lookup(101236)))
 								{
 									continue;
@@ -465,7 +466,7 @@ namespace DeviceMonitor
 							}
 							DeviceProfile profile = new DeviceProfile();
 							profile.Path = portName;
-							// Serial path uses QueryDevice instead of ExchangeReports. It has no
+							// Serial path uses QueryDevice instead of SendToDevice. It has no
 							// replace-by-id step and always appends.
 							List<string> replies = QueryDevice(profile, identifyCommands);
 							if (replies.Count <= 1)
@@ -665,15 +666,15 @@ namespace DeviceMonitor
 						List<string> readings = new List<string>();
 						if (devices[i].Port == 0)
 						{
-							readings = PollDevice(devices[i], sensorCommands);
+							readings = SendToDevice(devices[i], sensorCommands);
 						}
 						else if (devices[i].Port == 1)
 						{
-							readings = PollDevice(devices[i], compactCommands);
+							readings = SendToDevice(devices[i], compactCommands);
 						}
 						else if (devices[i].Port == 2)
 						{
-							readings = PollDevice(devices[i], extendedCommands);
+							readings = SendToDevice(devices[i], extendedCommands);
 						}
 						// Revision is a countdown: it is set to 5 on a good reply and lowered by
 						// one on each miss, so a unit stays counted as active for five failed
@@ -730,7 +731,7 @@ namespace DeviceMonitor
 						else if (devices[i].Port == 3)
 						{
 							// Channels 3 and 4 are never polled, so their value slots are empty
-							// unless a PollDevice call writes to them, yet they still go through
+							// unless a SendToDevice call writes to them, yet they still go through
 							// the extended parser.
 							DeviceDataHelpers.ParseExtendedReport(devices[i], values2[i], values0[i], values1[i], values4[i], values5[i], values6[i], values7[i]);
 							DeviceDataHelpers.BuildFlagSummary(devices[i], values3[i]);
@@ -867,13 +868,13 @@ namespace DeviceMonitor
 					// count keeps the previous text.
 					if (activeCount > previousActiveCount)
 					{
-						app = StringTable.Lookup(102566) + activeCount + StringTable.Lookup(102594);
+						infoMessage = StringTable.Lookup(102566) + activeCount + StringTable.Lookup(102594);
 					}
 					else if (activeCount < previousActiveCount)
 					{
-						app = StringTable.Lookup(102626) + activeCount + StringTable.Lookup(102672);
+						infoMessage = StringTable.Lookup(102626) + activeCount + StringTable.Lookup(102672);
 					}
-					api = DateTime.Now.ToString(StringTable.Lookup(102693));
+					statusMessage = DateTime.Now.ToString(StringTable.Lookup(102693));
 					isArmed = false;
 					// A pause of about 500 ms between passes, split into 100 ms steps so a stop
 					// request is seen quickly.

@@ -67,11 +67,11 @@ namespace DeviceMonitor
 					// The detail label turns dark gray when the text is the same as on the
 					// previous tick, and green when it has changed. This comparison has to run
 					// before the Text assignment below.
-					if (pageDetailLabel.Text == api)
+					if (pageDetailLabel.Text == statusMessage)
 						pageDetailLabel.ForeColor = Color.DarkGray;
 					else
 						pageDetailLabel.ForeColor = Color.Green;
-					pageDetailLabel.Text = api;
+					pageDetailLabel.Text = statusMessage;
 				}
 				else
 				{
@@ -84,17 +84,17 @@ namespace DeviceMonitor
 			if (!isArmed)
 			{
 				isArmed = true;
-				for (int i = 0; i < aa.AppSettings.he.Length; i++)
+				for (int i = 0; i < aa.AppSettings.DeviceSerials.Length; i++)
 				{
 					// Entries of 5 characters or fewer count as unconfigured, and their column is
 					// hidden. Grid column i + 1 matches entry i, because column 0 holds the row
 					// names.
-					if (aa.AppSettings.he[i].Length > 5)
+					if (aa.AppSettings.DeviceSerials[i].Length > 5)
 					{
 						bool found = false;
 						for (int j = 0; j < devices.Count; j++)
 						{
-							if (devices[j].Category == aa.AppSettings.he[i])
+							if (devices[j].Category == aa.AppSettings.DeviceSerials[i])
 							{
 								// Every matching device is written into the same column, so when
 								// several devices share a Category, the last one wins.
@@ -133,11 +133,11 @@ namespace DeviceMonitor
 				countStatusLabel.ForeColor = Color.DarkGreen;
 				// Same gray and green rule as above, so this comparison must come before the
 				// assignment.
-				if (arr.Text == lastUpdateText)
-					arr.ForeColor = Color.DarkGray;
+				if (portStatusLabel.Text == lastUpdateText)
+					portStatusLabel.ForeColor = Color.DarkGray;
 				else
-					arr.ForeColor = Color.Green;
-				arr.Text = lastUpdateText;
+					portStatusLabel.ForeColor = Color.Green;
+				portStatusLabel.Text = lastUpdateText;
 			}
 			else
 			{
@@ -150,7 +150,7 @@ namespace DeviceMonitor
 				else
 					countStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15888), StringTable.Lookup(80078));
 				countStatusLabel.ForeColor = Color.Red;
-				arr.ForeColor = Color.Red;
+				portStatusLabel.ForeColor = Color.Red;
 			}
 			// Value columns are filled once. Column idx + 1 matches channel idx.
 			if (!channelsInitialized)
@@ -239,7 +239,7 @@ namespace DeviceMonitor
 			// All controls of the window and of each tab are collected into one list. The loops
 			// below go through this list twice: once for texts and once for fonts.
 			System.Collections.Generic.List<Control> l = GetAllControls(this, 1);
-			l.AddRange(GetAllControls(arg));
+			l.AddRange(GetAllControls(readingsTab));
 			l.AddRange(GetAllControls(configTab));
 			l.AddRange(GetAllControls(historyTab));
 			l.AddRange(GetAllControls(aboutTab));
@@ -340,7 +340,7 @@ namespace DeviceMonitor
 			tabs.Add(historyTab);
 			tabs.Add(detailsTab);
 			tabs.Add(configTab);
-			tabs.Add(arg);
+			tabs.Add(readingsTab);
 			tabs.Add(aboutTab);
 			tabs.Add(exportTab);
 			tabs.Add(helpTab);

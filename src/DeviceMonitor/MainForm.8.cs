@@ -1,3 +1,4 @@
+using aa;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
@@ -127,11 +128,11 @@ namespace DeviceMonitor
 
                             // Timestamp text in the format held in resource 15940, with the week
                             // label appended directly to it.
-                            string timestamp = DateTime.Now.ToString(ResourceStrings.Get(15940)) + GetWeekLabel();
+                            string timestamp = DateTime.Now.ToString(ResourceStrings.Get(15940)) + GetWeekLabel(DateTime.Now);
                             // A null week label becomes an empty string, so the week parameter is
                             // never null. The timestamp above calls GetWeekLabel separately and
                             // has no such fallback.
-                            string week = GetWeekLabel() ?? "";
+                            string week = GetWeekLabel(DateTime.Now) ?? "";
                             // Channels are stored in banks of eight: 0-7 go in the main row, 8-15
                             // in bank 2, 16-23 in bank 3 and 24-31 in bank 4. Example: batchSize
                             // 20 writes the main row, bank 2 and bank 3, but not bank 4. batchSize
@@ -168,10 +169,10 @@ namespace DeviceMonitor
                                             // error is only logged. lastKey keeps the fallback
                                             // value and the main query still runs.
                                             archiveConnection.Open();
-                                            // A null or DBNull result passes through ToSafeString,
+                                            // A null or DBNull result passes through ToStringOrEmpty,
                                             // and an empty result is then replaced by the fallback
                                             // key.
-                                            lastKey = ToSafeString(lastKeyCommand.ExecuteScalar());
+                                            lastKey = DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(lastKeyCommand.ExecuteScalar());
                                             if (lastKey == "") lastKey = ResourceStrings.Get(15944);
                                         }
                                         catch (Exception ex)
@@ -427,9 +428,9 @@ namespace DeviceMonitor
                                                          StringTable.Lookup(120604) +
                                                          StringTable.Lookup(120647), archive);
 
-                                                        // The key goes in as a string. ToSafeString keeps a
+                                                        // The key goes in as a string. ToStringOrEmpty keeps a
                                                         // null or DBNull key from throwing here.
-                                                        insertFirst.Parameters.Add(CreateParameter(StringTable.Lookup(120682), ToSafeString(reader[0]), DbType.String));
+                                                        insertFirst.Parameters.Add(CreateParameter(StringTable.Lookup(120682), DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(reader[0]), DbType.String));
                                                         // Each value is converted with Convert.ToDecimal and
                                                         // bound with DbType.Double. A DBNull in any of these
                                                         // columns makes the conversion throw, and the catch
@@ -661,7 +662,7 @@ namespace DeviceMonitor
                                                                 StringTable.Lookup(123056), archive);
                                                         // The same key value as the first insert. The two
                                                         // rows are linked only by this key.
-                                                        insertSecond.Parameters.Add(CreateParameter(StringTable.Lookup(123099), ToSafeString(reader[0]), DbType.String));
+                                                        insertSecond.Parameters.Add(CreateParameter(StringTable.Lookup(123099), DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(reader[0]), DbType.String));
                                                         insertSecond.Parameters.Add(CreateParameter(StringTable.Lookup(123122), Convert.ToDecimal(reader[109]),
                                                             DbType.Double));
                                                         insertSecond.Parameters.Add(CreateParameter(StringTable.Lookup(123159), Convert.ToDecimal(reader[110]),

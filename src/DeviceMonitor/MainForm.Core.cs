@@ -63,7 +63,7 @@ namespace DeviceMonitor
                     port = new SerialPort(aa.AppSettings.Port2Name, aa.AppSettings.Port2BaudRate, Parity.None, 8, StopBits.One);
                 // A two-byte write buffer keeps each command from queuing up in the driver, and
                 // the 1000-byte received threshold keeps DataReceived from firing, because
-                // responses are read synchronously by ReadResponse.
+                // responses are read synchronously by ReadPortResponse.
                 port.WriteBufferSize = 2;
                 port.WriteTimeout = 1000;
                 port.ReceivedBytesThreshold = 1000;
@@ -89,7 +89,7 @@ namespace DeviceMonitor
                     SendCommand(port, command);
                     Log(StringTable.Lookup(137197) + (portIndex + 1).ToString() + ResourceStrings.GetString(16008) + command);
                     if (stopRequested) throw new Exception(StringTable.Lookup(137226));
-                    string response = ReadResponse(port);
+                    string response = ReadPortResponse(port);
                     Log(StringTable.Lookup(137261) + (portIndex + 1).ToString() + ResourceStrings.GetString(16008) + response);
                     responses.Add(response);
                 }
@@ -333,7 +333,7 @@ namespace DeviceMonitor
                         {
                             // Only entries exactly four characters long are treated as years
                             // below; other values are collected but skipped.
-                            years.Add(ToSafeString(reader[0]));
+                            years.Add(DeviceDataHelpers.ToStringOrEmpty(reader[0]));
                         }
                     }
                     catch (Exception ex)
@@ -488,7 +488,7 @@ namespace DeviceMonitor
                         // Each row pairs a year-plus-month key, read through GetProductName, with
                         // its total, read through GetUnitPrice; the first four characters of the
                         // key are taken as the year.
-                        orders.Add(new OrderLine(ToSafeString(reader[0]), System.Convert.ToDecimal(reader[1])));
+                        orders.Add(new OrderLine(DeviceDataHelpers.ToStringOrEmpty(reader[0]), System.Convert.ToDecimal(reader[1])));
                     }
                 }
                 catch (Exception ex)
@@ -552,7 +552,7 @@ namespace DeviceMonitor
                 }
             }
             catch (Exception) { }
-            chartPanel.ShowData(labels, items, 0, 0);
+            chartPanel.SetData(labels, items, 0, 0);
         }
 
         private string FormatCurrency(decimal amount)

@@ -692,7 +692,7 @@ namespace DeviceMonitor
                 // From here each read waits at most half a second, so an idle device counts as a
                 // miss quickly.
                 e.ReadTimeout = 500;
-                WriteSerialLine(e, StringTable.Lookup(137561));
+                SendCommand(e, StringTable.Lookup(137561));
                 string @as = "";
                 int by = 0;
                 // The loop ends on a stop or abort request, or after 20 failed reads in a row; a
@@ -749,7 +749,7 @@ namespace DeviceMonitor
                 {
                     try
                     {
-                        WriteSerialLine(e, "");
+                        SendCommand(e, "");
                     }
                     catch (Exception) { }
 

@@ -1,3 +1,4 @@
+using aa;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -584,10 +585,8 @@ namespace DeviceProtocol
 					string text = flags.Replace(ResourceStrings.bdu(276), "");
 					StringBuilder stringBuilder = new StringBuilder();
 					for (int i = 5; i < text.Length; i++) {
-						// The bound is checked against flagNames, not compactFlagNames. Index i -
-						// 5 must still fall inside compactFlagNames, or the exception drops the
-						// whole summary and Note keeps its old value.
-						if (text[i] == '1' && i < flagNames.Length) {
+						// Bits past the end of compactFlagNames have no name and are skipped.
+						if (text[i] == '1' && i - 5 < compactFlagNames.Length) {
 							string entry = compactFlagNames[i - 5];
 							string prefix = entry.Substring(0, 1);
 							string suffix = entry.Substring(1, 2);
@@ -1514,7 +1513,7 @@ namespace DeviceProtocol
 					string text = flags.Replace(ResourceStrings.bdu(276), "");
 					StringBuilder stringBuilder = new StringBuilder();
 					for (int i = 5; i < text.Length; i++) {
-						if (text[i] == '1' && i < flagNames.Length) {
+						if (text[i] == '1' && i - 5 < compactFlagNames.Length) {
 							string entry = compactFlagNames[i - 5];
 							string prefix = entry.Substring(0, 1);
 							string suffix = entry.Substring(1, 2);

@@ -71,6 +71,15 @@ namespace App.Filtering
         public int PageSize;
 
         /// <summary>
+        /// The form edits the passed rule; its controls are filled from it on Load.
+        /// </summary>
+        public FilterForm(k.AlertRule criteria)
+        {
+            InitializeComponent();
+            Criteria = criteria;
+        }
+
+        /// <summary>
         /// Rebuilds the threshold list for one step from its end type and selects the entry equal
         /// to value. Types 0, 7 and 8 select by position; all others select by matching the number,
         /// so a value not in the new list leaves the selection at -1 after Items.Clear.
@@ -231,7 +240,7 @@ namespace App.Filtering
                     // which list is built.
                     if (aa.AppSettings.jd.Count > endType - 9)
                     {
-                        unitName = aa.AppSettings.jd[endType - 9].kx;
+                        unitName = aa.AppSettings.jd[endType - 9].Category;
                     }
                     if (unitName == ResourceStrings.bdu(10336))
                     {
@@ -513,8 +522,99 @@ namespace App.Filtering
             }
         }
 
+        /// <summary>
+        /// Fills every list and loads Criteria into the controls. Lists are filled before any
+        /// selection is set, because the change handlers reset and refill the other lists; each
+        /// step's end type is set first, so its handler builds the threshold list from air, and
+        /// the edge list is then built again from the stored aiq.
+        /// </summary>
         void FilterForm_Load(object sender, EventArgs e)
         {
+            txtName.Text = Criteria.ain;
+            chkHidden.Checked = Criteria.aim;
+            txtCompanyUrl.Text = Criteria.aix;
+            txtCustomerUrl.Text = Criteria.aiy;
+            txtCustomerPassword.Text = Criteria.aiz;
+            // The customer values are stored only while the box is checked, so a stored login
+            // means the box was checked.
+            chkCustomerUse.Checked = Criteria.aiy != "";
+
+            chkFreq50.Checked = Criteria.aiu[0] != 0;
+            chkFreq60.Checked = Criteria.aiu[1] != 0;
+            chkFreq50NC.Checked = Criteria.aiu[2] != 0;
+            chkFreq50NO.Checked = Criteria.aiu[3] != 0;
+            chkFreq50COM.Checked = Criteria.aiu[4] != 0;
+            chkFreq50Key.Checked = Criteria.aiu[5] != 0;
+            chkFreq50Key1.Checked = Criteria.aiu[6] != 0;
+
+            // These choosers store their position, which the status line shows as the value, so
+            // each entry is its own position as text.
+            ComboBox[] numberCombos = { cmbAcPowerSensitive, cmbAcPowerSensitiveHigh, cmbForcedLanding, cmbForcedLandingHR };
+            foreach (ComboBox combo in numberCombos)
+            {
+                combo.Items.Clear();
+                for (int i = 0; i <= 100; i++)
+                {
+                    combo.Items.Add(i.ToString());
+                }
+            }
+            cmbAcPowerSensitive.SelectedIndex = Criteria.ais[0];
+            cmbAcPowerSensitiveHigh.SelectedIndex = Criteria.ais[1];
+            cmbForcedLanding.SelectedIndex = Criteria.ait[0];
+            cmbForcedLandingHR.SelectedIndex = Criteria.ait[1];
+
+            // The six modes, in the order the status line names aiv 0 to 5.
+            cmbEmergency.Items.Clear();
+            cmbEmergency.Items.AddRange(new object[] { "EVU-1", "EVU-2", "EVU-DTB1", "EVU-DTB2", "EVU-DTB3", "EVU-DTB4" });
+            cmbEmergency.SelectedIndex = Criteria.aiv;
+
+            // The names of the company types are not known; each entry is its position.
+            cmbTypeCompany.Items.Clear();
+            cmbTypeCompany.Items.AddRange(new object[] { "0", "1" });
+            cmbTypeCompany.SelectedIndex = Criteria.aiw;
+
+            // Slot 0 has no connector: its chooser holds only the opening text.
+            cmbPathStart.Items.Clear();
+            cmbPathStart.Items.Add(ResourceStrings.bdu(10536));
+            cmbPathStart.SelectedIndex = 0;
+            // A later step's chooser position is its connector code: 0 ends the rule, 1 or,
+            // 2 and, 3 and 4 the tighter or/and.
+            ComboBox[] connectorCombos = { cmbPath0Aout, cmbPath1Aout, cmbPath2Aout, cmbPath3Aout };
+            foreach (ComboBox combo in connectorCombos)
+            {
+                combo.Items.Clear();
+                combo.Items.AddRange(new object[] { ResourceStrings.bdu(10540), ResourceStrings.bdu(10544), ResourceStrings.bdu(10548), ResourceStrings.bdu(10552), ResourceStrings.bdu(10556) });
+            }
+
+            // End types 0 to 6 are the variables the rule tester names; 7 and 8 have no known
+            // name and show their number; from 9 on each network meter of jd follows by name.
+            ComboBox[] endCombos = { cmbPathStartEnd, cmbPath0End, cmbPath1End, cmbPath2End, cmbPath3End };
+            foreach (ComboBox combo in endCombos)
+            {
+                combo.Items.Clear();
+                combo.Items.AddRange(new object[] { ResourceStrings.bdu(10476), ResourceStrings.bdu(10480), ResourceStrings.bdu(10484), ResourceStrings.bdu(10488), ResourceStrings.bdu(10492), ResourceStrings.bdu(10496), ResourceStrings.bdu(10500), "7", "8" });
+                for (int i = 0; i < aa.AppSettings.jd.Count; i++)
+                {
+                    combo.Items.Add(aa.AppSettings.jd[i].Name);
+                }
+            }
+
+            cmbPathStartEnd.SelectedIndex = Criteria.aip[0];
+            this.FillEdgeCombo(cmbPathStartAoutPlusDiff, Criteria.aip[0], Criteria.aiq[0]);
+            cmbPath0End.SelectedIndex = Criteria.aip[1];
+            this.FillEdgeCombo(cmbPath0AoutPlus, Criteria.aip[1], Criteria.aiq[1]);
+            cmbPath1End.SelectedIndex = Criteria.aip[2];
+            this.FillEdgeCombo(cmbPath1AoutPlus, Criteria.aip[2], Criteria.aiq[2]);
+            cmbPath2End.SelectedIndex = Criteria.aip[3];
+            this.FillEdgeCombo(cmbPath2AoutPlus, Criteria.aip[3], Criteria.aiq[3]);
+            cmbPath3End.SelectedIndex = Criteria.aip[4];
+            this.FillEdgeCombo(cmbPath3AoutPlus, Criteria.aip[4], Criteria.aiq[4]);
+
+            // Set in step order: turning a step off resets the later ones, as in the editor.
+            cmbPath0Aout.SelectedIndex = Criteria.aio[1];
+            cmbPath1Aout.SelectedIndex = Criteria.aio[2];
+            cmbPath2Aout.SelectedIndex = Criteria.aio[3];
+            cmbPath3Aout.SelectedIndex = Criteria.aio[4];
         }
 
         void cmbPathStartEnd_SelectedIndexChanged(object sender, EventArgs e)

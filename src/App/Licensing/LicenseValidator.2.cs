@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using Utilities;
 
 namespace App.Licensing
 {

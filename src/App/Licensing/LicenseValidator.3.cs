@@ -172,7 +172,7 @@ namespace App.Licensing
 		}
 		internal static bool VerifyRsaSignature(LicenseRecord e, byte[] s, byte[] @as)
 		{
-			return e.VJN(s, @as);
+			return e.VerifySignature(s, @as);
 		}
 		internal static byte[] ReadAllBytesFrom(string e)
 		{

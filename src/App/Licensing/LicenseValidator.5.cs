@@ -47,18 +47,18 @@ namespace App.Licensing
                             // it again.
                             LicenseBlobVerifier.CachedTable = new LicenseValidator.LicenseRecord(1024);
                             int array3 = 0;
-                            LicenseBlobVerifier.CachedTable.ssloaderprg = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                            LicenseBlobVerifier.CachedTable.kshacoff = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                            LicenseBlobVerifier.CachedTable.Modulus = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                            LicenseBlobVerifier.CachedTable.Exponent = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
                             // The six optional segments are read only if at least two bytes remain
                             // after the first two segments.
                             if (array3 < array2.Length - 1)
                             {
-                                LicenseBlobVerifier.CachedTable.kstemplate = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                                LicenseBlobVerifier.CachedTable.kshasoff = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                                LicenseBlobVerifier.CachedTable.kscspcustomization = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                                LicenseBlobVerifier.CachedTable.kspspcustomization = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                                LicenseBlobVerifier.CachedTable.ksprogramsettings = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
-                                LicenseBlobVerifier.CachedTable.kshasroff = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.PrimeP = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.PrimeQ = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.Dp = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.Dq = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.QInverse = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
+                                LicenseBlobVerifier.CachedTable.PrivateExponent = new LicenseValidator.LicenseSegment(ReadLengthPrefixed(ref array3, array2));
                             }
                         }
                     }

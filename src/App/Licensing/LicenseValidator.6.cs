@@ -183,7 +183,7 @@ namespace App.Licensing
                       }
                       else if (key == ResourceStrings.GetString(18984))
                       {
-                          box = ParseDate(value);
+                          NextCheckTime = ParseDate(value);
                           found = true;
                       }
                       else if (key == ResourceStrings.GetString(18988))

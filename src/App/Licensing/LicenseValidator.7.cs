@@ -65,9 +65,9 @@ namespace App.Licensing
                         // already run.
                         cs.Close();
 
-                        // Only an exactly 8-byte plaintext that passes the bij check against the
+                        // Only an exactly 8-byte plaintext that passes the MatchBytes check against the
                         // nonce sent above renews issuedAt.
-                        if (response != null && response.Length == 8 && LicenseValidator.bij(response, rand, 0, 0, 8))
+                        if (response != null && response.Length == 8 && LicenseRecord.MatchBytes(response, 0, rand, 0, 8))
                         {
                             issuedAt = DateTime.Now;
                         }
@@ -142,7 +142,7 @@ namespace App.Licensing
 
                         // Any failure in this block is swallowed and leaves issuedAt unchanged, so
                         // repeated failures end in the expiry branch above.
-                        if (response != null && response.Length == 8 && LicenseValidator.bij(response, rand, 0, 0, 8))
+                        if (response != null && response.Length == 8 && LicenseRecord.MatchBytes(response, 0, rand, 0, 8))
                         {
                             issuedAt = DateTime.Now;
                         }
@@ -352,7 +352,7 @@ namespace App.Licensing
                                     // 8-byte nonce sent in this request and continues with the 16
                                     // bytes of clientId. A replayed or foreign reply leaves
                                     // lastResponse unchanged.
-                                    if (LicenseValidator.bij(rand, zbytes, 0, 0, 8) && LicenseValidator.bij(clientId.ToByteArray(), zbytes, 0, 8, 16))
+                                    if (LicenseRecord.MatchBytes(rand, 0, zbytes, 0, 8) && LicenseRecord.MatchBytes(clientId.ToByteArray(), 0, zbytes, 8, 16))
                                     {
                                         lastResponse = DateTime.Now;
                                     }
@@ -706,7 +706,7 @@ namespace App.Licensing
 
 
         /// <summary>
-        /// Enforces the expiry date in settings.box against a stored IssuedOn value that only moves
+        /// Enforces the expiry date in settings.NextCheckTime against a stored IssuedOn value that only moves
         /// forward.
         /// </summary>
         private class ServerMonitor
@@ -755,13 +755,13 @@ namespace App.Licensing
                 {
                     // IssuedOn only ever moves forward. If the clock is set earlier than the
                     // stored value, it stays put, so turning the clock back does not undo time
-                    // already counted against settings.box.
+                    // already counted against settings.NextCheckTime.
                     if (System.DateTime.Compare(System.DateTime.Now, state.IssuedOn) >= 0)
                     {
                         state.IssuedOn = System.DateTime.Now;
                         LicenseValidator.bjc(ref state, stateType, true, null);
                     }
-                    if (state.IssuedOn >= settings.box)
+                    if (state.IssuedOn >= settings.NextCheckTime)
                     {
                         if (!hasCounted)
                         {
@@ -799,7 +799,7 @@ namespace App.Licensing
                                     // BackupServerUrl serves as the message template. SettingKey19
                                     // becomes the expiry date and SettingKey20 the current time.
                                     string message = settings.BackupServerUrl;
-                                    message = message.Replace(LicenseFieldKeys.SettingKey19, settings.box.ToString());
+                                    message = message.Replace(LicenseFieldKeys.SettingKey19, settings.NextCheckTime.ToString());
                                     message = message.Replace(LicenseFieldKeys.SettingKey20, System.DateTime.Now.ToString());
 
                                     if (settings.CheckMacAddress)
@@ -1454,7 +1454,7 @@ namespace App.Licensing
             /// Callers must keep both ranges inside their arrays, or indexing throws
             /// IndexOutOfRangeException.
             /// </summary>
-            private bool MatchBytes(byte[] source, int sourceOffset, byte[] target, int targetOffset, int cbLength)
+            internal static bool MatchBytes(byte[] source, int sourceOffset, byte[] target, int targetOffset, int cbLength)
             {
                 for (int i = 0; i < cbLength; i++)
                     if (source[i + sourceOffset] != target[i + targetOffset])

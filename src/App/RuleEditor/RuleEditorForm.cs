@@ -2,6 +2,7 @@ namespace App.RuleEditor {
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using w = Utilities;
 
     public class RuleEditorForm : Form {
         public k.AlertRule CurrentRule;
@@ -209,25 +210,28 @@ namespace App.RuleEditor {
                 zArr[i] = this.EvaluateCondition(biVar.aip[i], biVar.aiq[i], biVar.air[i], num, num2, num3, num4);
             }
             // Connector codes 3 and 4 bind tighter than 1 and 2: each 3 (or) / 4 (and) merges its
-            // condition with the one before and writes the result back to both slots, so a run
-            // like c0 AND c1 OR c2 with codes 4 then 1 becomes (c0&&c1)||c2.
+            // condition, left to right, into the first slot of its chain, so a run like c0 AND c1
+            // OR c2 with codes 4 then 1 becomes (c0&&c1)||c2, and T AND T AND F with codes 4, 4
+            // becomes false in slot 0.
+            int head = 0;
             for (int j = 1; j < 5; j++) {
                 if (biVar.aio[j] == 3) {
-                    zArr[j] = zArr[j] || zArr[j - 1];
-                    zArr[j - 1] = zArr[j];
+                    zArr[head] = zArr[head] || zArr[j];
                 }
                 else if (biVar.aio[j] == 4) {
-                    zArr[j] = zArr[j] && zArr[j - 1];
-                    zArr[j - 1] = zArr[j];
+                    zArr[head] = zArr[head] && zArr[j];
                 }
                 else if (biVar.aio[j] == 0) {
                     break;
                 }
+                else {
+                    head = j;
+                }
             }
             bool z = zArr[0];
             // Second pass folds the slots left to right with codes 1 (or) and 2 (and); slots
-            // joined by 3 or 4 already hold the same merged value, so re-reading them leaves the
-            // result unchanged.
+            // joined by 3 or 4 are skipped, their value already merged into the first slot of
+            // their chain.
             for (int k = 1; k < 5; k++) {
                 if (biVar.aio[k] == 1) {
                     z = z || zArr[k];

@@ -29,6 +29,32 @@ namespace Dialogs.ItemEditor
         private ColorDialog colorDialog1;
 
         /// <summary>
+        /// Edits one network meter: the code list offers the meter types the connection manager
+        /// polls (shown by number), the category list the units the rule editor tells apart.
+        /// The panel shows the meter's colour.
+        /// </summary>
+        public ItemEditorForm(StyleOption item)
+        {
+            this.InitializeComponent();
+            this.Item = item;
+            int[] codes = { 1, 2, 3, 4, 11, 12, 13, 15, 16, 17, 18, 19, 20, 21, 22 };
+            foreach (int code in codes)
+            {
+                this.cbofont.Items.Add(new OrderLine(code.ToString(), code));
+                if (code == item.Code)
+                {
+                    this.cbofont.SelectedIndex = this.cbofont.Items.Count - 1;
+                }
+            }
+            this.comboBox3.Items.AddRange(new object[] { ResourceStrings.bdu(628), ResourceStrings.bdu(10332), ResourceStrings.bdu(10336), ResourceStrings.bdu(10340), ResourceStrings.bdu(10348), ResourceStrings.bdu(10352), ResourceStrings.bdu(10356), ResourceStrings.bdu(10360), ResourceStrings.bdu(10364) });
+            this.comboBox3.SelectedItem = item.Category;
+            this.textBox1.Text = item.Name;
+            this.chkEnabled.Checked = item.IsEnabled;
+            this.txt_nwm.Text = item.Title;
+            this.pnlSetBackgroundColor.BackColor = item.Tint;
+        }
+
+        /// <summary>
         /// Runs before the dialog closes with OK; the code combo must have an OrderLine selected or
         /// the cast throws.
         /// </summary>

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs window code on its own STA thread. The licence refusal is a modal message box, so
+    /// any message box that opens meanwhile is counted and closed; the refusal's exception,
+    /// raised on every window message once StartupLauncher is refused, is counted too.
+    /// </summary>
+    internal static class Harness
+    {
+        internal static int RefusalsShown;
+        internal static int RefusalsRaised;
+
+        internal static Exception RunOnUiThread(Action body, int timeoutMs)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() =>
+            {
+                Application.ThreadException += (s, e) =>
+                {
+                    if (e.Exception is TypeInitializationException && e.Exception.InnerException is System.ComponentModel.LicenseException) RefusalsRaised++;
+                    else failure = failure ?? e.Exception;
+                };
+                try { body(); }
+                catch (Exception ex) { failure = failure ?? ex; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            while (!ui.Join(200) && timeoutMs > 0)
+            {
+                timeoutMs -= 200;
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    RefusalsShown++;
+                    box.BeginInvoke(new Action(box.Close));
+                }
+            }
+            Assert.True(ui.Join(0), "the window thread did not end");
+            return failure;
+        }
+    }
+}
