@@ -579,7 +579,7 @@ public partial class MainForm : System.Windows.Forms.Form
                             string xml = new System.IO.StreamReader(webRequest.GetResponse().GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<pulse>"))
                             {
-                                int num3 = xml.IndexOf("<watt>") + 4;
+                                int num3 = xml.IndexOf("<watt>") + 6;
                                 int num4 = xml.IndexOf("</watt>", num3);
                                 if (num3 > 0 && num4 > num3)
                                 {
@@ -622,7 +622,7 @@ public partial class MainForm : System.Windows.Forms.Form
                             string xml = new System.IO.StreamReader(webRequest2.GetResponse().GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<cwatt>"))
                             {
-                                int num5 = xml.IndexOf("<watt>") + 4;
+                                int num5 = xml.IndexOf("<watt>") + 6;
                                 int num6 = xml.IndexOf("</watt>", num5);
                                 if (num5 > 0 && num6 > num5)
                                 {
@@ -653,7 +653,7 @@ public partial class MainForm : System.Windows.Forms.Form
                             string xml = new System.IO.StreamReader(webRequest3.GetResponse().GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<cwatt>"))
                             {
-                                int num7 = xml.IndexOf("<watt>") + 4;
+                                int num7 = xml.IndexOf("<watt>") + 6;
                                 int num8 = xml.IndexOf("</watt>", num7);
                                 if (num7 > 0 && num8 > num7)
                                 {
@@ -894,7 +894,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         string xml = new System.IO.StreamReader(webRequest8.GetResponse().GetResponseStream()).ReadToEnd();
                         if (xml.Contains("latestversion="))
                         {
-                            int num11 = xml.IndexOf("latestversion=\"") + 14;
+                            int num11 = xml.IndexOf("latestversion=\"") + 15;
                             int num12 = xml.IndexOf("\";", num11);
                             this.lastSent = xml.Substring(num11, num12 - num11);
                             // The check is a prefix match against the compact version form, so
