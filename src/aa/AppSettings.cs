@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -204,7 +205,9 @@ namespace aa
                 return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(element.Value);
             if (type == typeof(Color[]))
                 return new List<XElement>(element.Elements()).ConvertAll(color => (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(color.Value)).ToArray();
-            using (var reader = element.FirstNode is XElement value ? value.CreateReader() : null)
+            // Read from the element's text: under Mono an XElement reader cannot read base64
+            // (the byte[] fields).
+            using (var reader = new StringReader(element.Elements().First().ToString()))
                 return new XmlSerializer(type).Deserialize(reader);
         }
     }

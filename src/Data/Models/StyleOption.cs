@@ -16,7 +16,18 @@ namespace Data.Models
         public bool IsVisible;
         public bool IsEnabled;
         public long Weight;
+        [System.Xml.Serialization.XmlIgnore]
         public Color Tint;
+
+        /// <summary>
+        /// Tint as colour text, the form the settings file keeps it in (XmlSerializer writes a
+        /// Color as an empty element).
+        /// </summary>
+        public string TintText
+        {
+            get { return ColorTranslator.ToHtml(Tint); }
+            set { Tint = ColorTranslator.FromHtml(value); }
+        }
 
         public StyleOption()
         {
