@@ -366,11 +366,12 @@ public partial class MainForm : System.Windows.Forms.Form
                 this.Log("Get Data");
                 sqliteConnection.Open();
                 sqliteDataReader = sqliteCommand.ExecuteReader();
-                // Every query returns seven columns (0–6): the date and six values. The item's
-                // seventh value has no column and stays zero, as in the zero row below.
+                // Every query returns seven columns (0–6): the date and six values. The legend
+                // above starts with the date, so value i is column i and the first value, under
+                // the date's legend entry, stays zero, as in the zero row below.
                 while (sqliteDataReader.Read())
                 {
-                    Catalog.Item item = new Catalog.Item(this.FormatDate(DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(sqliteDataReader[0])), System.Convert.ToDecimal(sqliteDataReader[1]), System.Convert.ToDecimal(sqliteDataReader[2]), System.Convert.ToDecimal(sqliteDataReader[3]), System.Convert.ToDecimal(sqliteDataReader[4]), System.Convert.ToDecimal(sqliteDataReader[5]), System.Convert.ToDecimal(sqliteDataReader[6]), decimal.Zero);
+                    Catalog.Item item = new Catalog.Item(this.FormatDate(DeviceProtocol.DeviceDataHelpers.ToStringOrEmpty(sqliteDataReader[0])), decimal.Zero, System.Convert.ToDecimal(sqliteDataReader[1]), System.Convert.ToDecimal(sqliteDataReader[2]), System.Convert.ToDecimal(sqliteDataReader[3]), System.Convert.ToDecimal(sqliteDataReader[4]), System.Convert.ToDecimal(sqliteDataReader[5]), System.Convert.ToDecimal(sqliteDataReader[6]));
                     list.Add(item);
                 }
             }
