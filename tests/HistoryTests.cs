@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Data.SQLite;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DeviceMonitor;
+using Xunit;
+
+namespace Tests
+{
+    public class HistoryTests
+    {
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        // The form is not shown, so PerformClick would do nothing; this raises the button's Click.
+        private static void Click(object button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs body with DataFolder on a new temp folder, then puts the folder and the members
+        /// the tests change back and deletes the temp folder.
+        /// </summary>
+        private static void InTempDataFolder(Action<string> body)
+        {
+            string saved = aa.AppSettings.DataFolder;
+            int layout = aa.AppSettings.ColumnLayout;
+            byte[] hb = aa.AppSettings.hb;
+            string folder = Path.Combine(Path.GetTempPath(), "HistoryTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            aa.AppSettings.DataFolder = folder;
+            try { body(folder); }
+            finally
+            {
+                aa.AppSettings.DataFolder = saved;
+                aa.AppSettings.ColumnLayout = layout;
+                aa.AppSettings.hb = hb;
+                aa.AppSettings.jd.Clear();
+                SQLiteConnection.ClearAllPools();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// What Save writes, Load reads back: a plain number, a byte array and a network meter
+        /// with its colour.
+        /// </summary>
+        [Fact]
+        public void SettingsRoundTrip()
+        {
+            InTempDataFolder(folder =>
+            {
+                aa.AppSettings.ColumnLayout = 3;
+                aa.AppSettings.hb = new byte[] { 1, 2, 250 };
+                aa.AppSettings.jd.Add(new Data.Models.StyleOption("meter", "", 1, "127.0.0.1", Color.Teal));
+                aa.AppSettings.Save();
+                aa.AppSettings.ColumnLayout = 0;
+                aa.AppSettings.hb = new byte[0];
+                aa.AppSettings.jd.Clear();
+
+                aa.AppSettings.Load();
+
+                Assert.Equal(3, aa.AppSettings.ColumnLayout);
+                Assert.Equal(new byte[] { 1, 2, 250 }, aa.AppSettings.hb);
+                Assert.Single(aa.AppSettings.jd);
+                Assert.Equal("127.0.0.1", aa.AppSettings.jd[0].Title);
+                Assert.Equal(Color.Teal.ToArgb(), aa.AppSettings.jd[0].Tint.ToArgb());
+            });
+        }
+
+        private static void MakeInvData()
+        {
+            using (SQLiteConnection con = new SQLiteConnection(aa.AppSettings.jl()))
+            {
+                con.Open();
+                new SQLiteCommand("create table InvData (InverterDate text, min_0 real, min_1 real, min_2 real, min_3 real, max_0 real, max_1 real, max_2 real, max_3 real, prod_0 real, prod_1 real, prod_2 real, prod_3 real, kWh_0 real, kWh_1 real, kWh_2 real, kWh_3 real, cost_0 real, cost_1 real, cost_2 real, cost_3 real, Sellvolume real);" +
+                    "insert into InvData values ('2024-05-01', 0.5,0.2,0,0, 3,1,0,0, 2,0.5,0,0, 10,2,0,0, 1.5,0.3,0,0, 4);" +
+                    "insert into InvData values ('2024-05-02', 0.8,0.1,0,0, 2.5,1.5,0,0, 1,0.5,0,0, 6,3,0,0, 0.9,0.4,0,0, 4);" +
+                    "insert into InvData values ('2024-06-10', 0.3,0.1,0,0, 4,2,0,0, 3,1,0,0, 14,5,0,0, 2.1,0.7,0,0, 6);", con).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Generating the by-month history (list entry 11, LoadHistory(5)) on an InvData file at
+        /// jl() gives one chart item per month, each value under its own legend entry.
+        /// </summary>
+        [Fact]
+        public void GenerateByMonthChartsInvDataRows()
+        {
+            IList items = null;
+            IList labels = null;
+            InTempDataFolder(folder =>
+            {
+                MakeInvData();
+                Assert.Null(Harness.RunOnUiThread(() =>
+                {
+                    using (MainForm form = new MainForm())
+                    {
+                        ((ComboBox)Field(form, "baudCombo")).SelectedIndex = 11;
+                        Click(Field(form, "applyButton"));
+                        object chart = Field(form, "chartPanel");
+                        items = (IList)Field(chart, "items");
+                        labels = (IList)Field(chart, "labels");
+                    }
+                }, 30000));
+            });
+            Assert.Equal(7, labels.Count);
+            Assert.Equal("Sold kWh", ((App.Labels.LabelItem)labels[6]).Title);
+            Assert.Equal(2, items.Count);
+            Catalog.Item may = (Catalog.Item)items[0];
+            Assert.Equal("2024-05", may.Key);
+            // Date (none), min power, max power, production, energy, cost, sold volume.
+            Assert.Equal(new decimal[] { 0, 0.7m, 4m, 4m, 21m, 3.1m, 4m }, new[] { may.GetValue(0), may.GetValue(1), may.GetValue(2), may.GetValue(3), may.GetValue(4), may.GetValue(5), may.GetValue(6) });
+            Assert.Equal("2024-06", ((Catalog.Item)items[1]).Key);
+            Assert.Equal(19m, ((Catalog.Item)items[1]).GetValue(4));
+        }
+
+        /// <summary>
+        /// A range of more than seven days, or one across a year end, is refused with a message
+        /// and nothing is loaded into the chart.
+        /// </summary>
+        [Fact]
+        public void RefusedDateRangesLoadNothing()
+        {
+            int shown = Harness.RefusalsShown;
+            int loaded = 0;
+            InTempDataFolder(folder =>
+            {
+                MakeInvData();
+                Assert.Null(Harness.RunOnUiThread(() =>
+                {
+                    using (MainForm form = new MainForm())
+                    {
+                        ((ComboBox)Field(form, "baudCombo")).SelectedIndex = 11;
+                        object chart = Field(form, "chartPanel");
+                        foreach (string[] range in new[] { new[] { "2024-05-01", "2024-05-09" }, new[] { "2024-12-30", "2025-01-02" } })
+                        {
+                            ((DateTimePicker)Field(form, "fromDatePicker")).Value = DateTime.Parse(range[0]);
+                            ((DateTimePicker)Field(form, "endDate")).Value = DateTime.Parse(range[1]);
+                            Click(Field(form, "applyButton"));
+                            loaded += ((IList)Field(chart, "items")).Count;
+                        }
+                    }
+                }, 30000));
+            });
+            Assert.Equal(0, loaded);
+            Assert.Equal(shown + 2, Harness.RefusalsShown);
+        }
+    }
+}
