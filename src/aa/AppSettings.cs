@@ -204,7 +204,7 @@ namespace aa
                 return TypeDescriptor.GetConverter(type).ConvertFromInvariantString(element.Value);
             if (type == typeof(Color[]))
                 return new List<XElement>(element.Elements()).ConvertAll(color => (Color)TypeDescriptor.GetConverter(typeof(Color)).ConvertFromInvariantString(color.Value)).ToArray();
-            using (var reader = element.FirstNode is XElement value ? value.CreateReader() : null)
+            using (var reader = element.FirstNode is XElement value ? new StringReader(value.ToString()) : null)
                 return new XmlSerializer(type).Deserialize(reader);
         }
     }
