@@ -576,7 +576,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest = System.Net.WebRequest.Create("http://" + au.Title + "/status.xml");
                             webRequest.Timeout = 500;
-                            string xml = new System.IO.StreamReader(webRequest.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<pulse>"))
                             {
                                 int num3 = xml.IndexOf("<watt>") + 6;
@@ -619,7 +619,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest2 = System.Net.WebRequest.Create("http://" + au.Title + "/index.htm");
                             webRequest2.Timeout = 500;
-                            string xml = new System.IO.StreamReader(webRequest2.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest2.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<cwatt>"))
                             {
                                 int num5 = xml.IndexOf("<watt>") + 6;
@@ -650,7 +650,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest3 = System.Net.WebRequest.Create("http://" + au.Title + "/cm?cmnd=Status+8");
                             webRequest3.Timeout = 500;
-                            string xml = new System.IO.StreamReader(webRequest3.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest3.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("<watt>") && xml.Contains("<cwatt>"))
                             {
                                 int num7 = xml.IndexOf("<watt>") + 6;
@@ -683,7 +683,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest4 = System.Net.WebRequest.Create("http://" + au.Title + "/inc/ping.php");
                             webRequest4.Timeout = 1000;
-                            string xml = new System.IO.StreamReader(webRequest4.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest4.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("Evac"))
                             {
                                 string[] array4 = xml.Replace("{", "").Replace("}", "").Split(new char[]
@@ -727,7 +727,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest5 = System.Net.WebRequest.Create("http://" + au.Title + "/inc/ping-imatra.php");
                             webRequest5.Timeout = 1000;
-                            string xml = new System.IO.StreamReader(webRequest5.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest5.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("Evac"))
                             {
                                 string[] array6 = xml.Replace("{", "").Replace("}", "").Split(new char[]
@@ -769,7 +769,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest6 = System.Net.WebRequest.Create("http://" + au.Title + "/inc/status/KamminIM.json");
                             webRequest6.Timeout = 1000;
-                            string xml = new System.IO.StreamReader(webRequest6.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest6.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             if (xml.Contains("Evac"))
                             {
                                 string[] array8 = xml.Replace("{", "").Replace("}", "").Split(new char[]
@@ -811,7 +811,7 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             System.Net.WebRequest webRequest7 = System.Net.WebRequest.Create("http://" + au.Title + "/inc/mpp-get.php");
                             webRequest7.Timeout = 1000;
-                            string xml = new System.IO.StreamReader(webRequest7.GetResponse().GetResponseStream()).ReadToEnd();
+                            string xml; using (System.Net.WebResponse response = webRequest7.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                             string[] array10 = xml.Split(new char[]
                             {
                                 ','
@@ -891,7 +891,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     {
                         System.Net.WebRequest webRequest8 = System.Net.WebRequest.Create(text8);
                         webRequest8.Timeout = 5000;
-                        string xml = new System.IO.StreamReader(webRequest8.GetResponse().GetResponseStream()).ReadToEnd();
+                        string xml; using (System.Net.WebResponse response = webRequest8.GetResponse()) xml = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
                         if (xml.Contains("latestversion="))
                         {
                             int num11 = xml.IndexOf("latestversion=\"") + 15;

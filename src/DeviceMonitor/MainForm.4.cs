@@ -288,7 +288,7 @@ namespace DeviceMonitor
                             // within 5 seconds fails and is handled by the catch below.
                             wer.Timeout = 5000;
 
-                            string strResult = new StreamReader(wer.GetResponse().GetResponseStream()).ReadToEnd();
+                            string strResult; using (WebResponse response = wer.GetResponse()) strResult = new StreamReader(response.GetResponseStream()).ReadToEnd();
                             WriteLog(StringTable.Lookup(114345) + strResult, false);
                         }
                         catch (Exception ex)
