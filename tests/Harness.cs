@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -11,12 +12,16 @@ namespace Tests
     /// <summary>
     /// Runs window code on its own STA thread. The licence refusal is a modal message box, so
     /// any message box that opens meanwhile is counted and closed; the refusal's exception,
-    /// raised on every window message once StartupLauncher is refused, is counted too.
+    /// raised on every window message once StartupLauncher is refused, is let pass.
     /// </summary>
     internal static class Harness
     {
         internal static int RefusalsShown;
-        internal static int RefusalsRaised;
+
+        internal static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
 
         internal static Exception RunOnUiThread(Action body, int timeoutMs)
         {
@@ -25,8 +30,8 @@ namespace Tests
             {
                 Application.ThreadException += (s, e) =>
                 {
-                    if (e.Exception is TypeInitializationException && e.Exception.InnerException is System.ComponentModel.LicenseException) RefusalsRaised++;
-                    else failure = failure ?? e.Exception;
+                    if (!(e.Exception is TypeInitializationException && e.Exception.InnerException is System.ComponentModel.LicenseException))
+                        failure = failure ?? e.Exception;
                 };
                 try { body(); }
                 catch (Exception ex) { failure = failure ?? ex; }

@@ -12,11 +12,6 @@ namespace Tests
 {
     public class HistoryTests
     {
-        private static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         // The form is not shown, so PerformClick would do nothing; this raises the button's Click.
         private static void Click(object button)
         {
@@ -102,11 +97,11 @@ namespace Tests
                 {
                     using (MainForm form = new MainForm())
                     {
-                        ((ComboBox)Field(form, "baudCombo")).SelectedIndex = 11;
-                        Click(Field(form, "applyButton"));
-                        object chart = Field(form, "chartPanel");
-                        items = (IList)Field(chart, "items");
-                        labels = (IList)Field(chart, "labels");
+                        ((ComboBox)Harness.Field(form, "baudCombo")).SelectedIndex = 11;
+                        Click(Harness.Field(form, "applyButton"));
+                        object chart = Harness.Field(form, "chartPanel");
+                        items = (IList)Harness.Field(chart, "items");
+                        labels = (IList)Harness.Field(chart, "labels");
                     }
                 }, 30000));
             });
@@ -137,14 +132,14 @@ namespace Tests
                 {
                     using (MainForm form = new MainForm())
                     {
-                        ((ComboBox)Field(form, "baudCombo")).SelectedIndex = 11;
-                        object chart = Field(form, "chartPanel");
+                        ((ComboBox)Harness.Field(form, "baudCombo")).SelectedIndex = 11;
+                        object chart = Harness.Field(form, "chartPanel");
                         foreach (string[] range in new[] { new[] { "2024-05-01", "2024-05-09" }, new[] { "2024-12-30", "2025-01-02" } })
                         {
-                            ((DateTimePicker)Field(form, "fromDatePicker")).Value = DateTime.Parse(range[0]);
-                            ((DateTimePicker)Field(form, "endDate")).Value = DateTime.Parse(range[1]);
-                            Click(Field(form, "applyButton"));
-                            loaded += ((IList)Field(chart, "items")).Count;
+                            ((DateTimePicker)Harness.Field(form, "fromDatePicker")).Value = DateTime.Parse(range[0]);
+                            ((DateTimePicker)Harness.Field(form, "endDate")).Value = DateTime.Parse(range[1]);
+                            Click(Harness.Field(form, "applyButton"));
+                            loaded += ((IList)Harness.Field(chart, "items")).Count;
                         }
                     }
                 }, 30000));

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DeviceMonitor;
@@ -10,11 +9,6 @@ namespace Tests
 {
     public class MainWindowTests
     {
-        private static object Field(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>
         /// The window loads as the program joins it (Load starts every worker, the timer ticks),
         /// and closing it stops every worker thread.
@@ -28,7 +22,7 @@ namespace Tests
             Exception failure = Harness.RunOnUiThread(() =>
             {
                 MainForm form = new MainForm();
-                System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Field(form, "pollTimer");
+                System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
                 pollTimer.Tick += (s, e) =>
                 {
                     if (ticked) return;
@@ -41,7 +35,7 @@ namespace Tests
                 {
                     flagsLeft = "";
                     foreach (string flag in busyFlags)
-                        if ((bool)Field(form, flag)) flagsLeft += flag + " ";
+                        if ((bool)Harness.Field(form, flag)) flagsLeft += flag + " ";
                     Thread.Sleep(100);
                 } while (flagsLeft != "" && wait.ElapsedMilliseconds < 15000);
             }, 120000);

@@ -86,11 +86,6 @@ namespace Tests
             catch (SocketException) { }
         }
 
-        private static object Field(object target, string name)
-        {
-            return typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>
         /// Starts the loop on its own thread and asks it to stop once a request containing
         /// lastRequest (the pass's last one) has arrived.
@@ -170,7 +165,7 @@ namespace Tests
             MainForm form = RunOnePass("MonitorLoop", "login-version", f => { });
 
             Assert.Equal(new[] { true, false, false, true, false }, meters.Select(m => m.IsVisible));
-            Assert.Equal("Connection lost to \r\n" + silentHost + ".", Field(form, "offlineMessage"));
+            Assert.Equal("Connection lost to \r\n" + silentHost + ".", Harness.Field(form, "offlineMessage"));
         }
 
         /// <summary>The upload goes to UploadUrl with the channel values as the code formats them.</summary>
@@ -185,7 +180,7 @@ namespace Tests
 
             MainForm form = RunOnePass("UploadLoop", "/upload", f =>
             {
-                Racing.RaceEntry[] channels = (Racing.RaceEntry[])Field(f, "channels");
+                Racing.RaceEntry[] channels = (Racing.RaceEntry[])Harness.Field(f, "channels");
                 channels[0].Metric01 = 52.75m;
                 channels[1].Metric01 = 3.25m;
                 channels[0].Metric02 = 12.5m;

@@ -37,7 +37,7 @@ namespace Tests
 
         private static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, Any).GetValue(target);
+            return (T)Harness.Field(target, name);
         }
 
         private static void Call(object target, string name, params object[] args)
