@@ -124,8 +124,8 @@ namespace DeviceMonitor
 				awo();
 			}
 			// A channel counts as ready when it is enabled, or when its setting is 0.
-			bool firstReady = channelEnabled[0] || aa.AppSettings.hf == 0;
-			bool secondReady = channelEnabled[1] || aa.AppSettings.hl == 0;
+			bool firstReady = channelEnabled[0] || aa.AppSettings.PrimaryBoardMode == 0;
+			bool secondReady = channelEnabled[1] || aa.AppSettings.SecondaryBoardMode == 0;
 			if (firstReady & secondReady)
 			{
 				countStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15884), StringTable.Lookup(80043)) +

@@ -43,6 +43,12 @@ namespace DeviceMonitor
             portBusy = new bool[2];
             channelConfigs = new List<Item>();
             lookupRows = new List<LabelItem>();
+            // The live chart's legend: one entry per value of the point LogCycle adds, in its order.
+            string[] liveValues = { nameof(DeviceProfile.Adjust), nameof(DeviceProfile.Subtotal), nameof(DeviceProfile.Margin), nameof(DeviceProfile.Buffer), nameof(RaceEntry.FlowRate), nameof(RaceEntry.Level), nameof(RaceEntry.Pressure) };
+            for (int i = 0; i < liveValues.Length; i++)
+            {
+                lookupRows.Add(new LabelItem(liveValues[i], "", "", aa.AppSettings.ChartColors[i]));
+            }
             packets = new List<Attachment>();
             eventItems = new List<ChoicePanel>();
             // Only the first line of a TCP request is read as the request.

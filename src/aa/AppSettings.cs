@@ -49,8 +49,6 @@ namespace aa
         public static string SecondaryPort1 = "";
         public static string SecondaryPort2 = "";
         public static int SecondaryDeviceType;
-        public static int hf;
-        public static int hl;
         public static string[] DeviceSerials = { "", "", "", "", "", "", "", "", "", "" };
         public static string[] DeviceCategories = { "", "", "", "", "" };
         public static string[] ProfileCategories = { "", "", "", "", "", "", "", "", "", "" };
