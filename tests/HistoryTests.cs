@@ -117,6 +117,43 @@ namespace Tests
         }
 
         /// <summary>
+        /// A LogCycle pass, started by the window's Load, adds a point to the live chart, whose
+        /// legend has one entry for each of the point's values, in their order.
+        /// </summary>
+        [Fact]
+        public void LogCyclePointIsDrawnUnderTheLiveLegend()
+        {
+            int interval = aa.AppSettings.SaveIntervalSeconds;
+            IList items = null;
+            IList labels = null;
+            InTempDataFolder(folder =>
+            {
+                aa.AppSettings.SaveIntervalSeconds = 0;
+                try
+                {
+                    Assert.Null(Harness.RunOnUiThread(() =>
+                    {
+                        MainForm form = new MainForm();
+                        object chart = Harness.Field(form, "columnLayout");
+                        System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
+                        pollTimer.Tick += (s, e) =>
+                        {
+                            if (((IList)Harness.Field(chart, "items")).Count > 0) form.Close();
+                        };
+                        Application.Run(form);
+                        items = (IList)Harness.Field(chart, "items");
+                        labels = (IList)Harness.Field(chart, "labels");
+                    }, 90000));
+                }
+                finally { aa.AppSettings.SaveIntervalSeconds = interval; }
+            });
+            Assert.NotEmpty(items);
+            Assert.Equal(7, labels.Count);
+            Assert.Equal("Adjust", ((App.Labels.LabelItem)labels[0]).Title);
+            Assert.Equal("Pressure", ((App.Labels.LabelItem)labels[6]).Title);
+        }
+
+        /// <summary>
         /// A range of more than seven days, or one across a year end, is refused with a message
         /// and nothing is loaded into the chart.
         /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using DeviceMonitor;
@@ -42,6 +43,39 @@ namespace Tests
             Assert.Null(failure);
             Assert.True(ticked, "pollTimer never ticked");
             Assert.Equal("", flagsLeft);
+        }
+
+        /// <summary>
+        /// A board set up in PrimaryBoardMode that never answers is not ready: the status bar
+        /// shows the not-ready text for the first board in red.
+        /// </summary>
+        [Fact]
+        public void SilentConfiguredBoardTurnsTheStatusRed()
+        {
+            int mode = aa.AppSettings.PrimaryBoardMode;
+            aa.AppSettings.PrimaryBoardMode = 1;
+            string text = null;
+            Color colour = Color.Empty;
+            try
+            {
+                Assert.Null(Harness.RunOnUiThread(() =>
+                {
+                    MainForm form = new MainForm();
+                    System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
+                    pollTimer.Tick += (s, e) =>
+                    {
+                        if (text != null) return;
+                        ToolStripStatusLabel label = (ToolStripStatusLabel)Harness.Field(form, "countStatusLabel");
+                        text = label.Text;
+                        colour = label.ForeColor;
+                        form.Close();
+                    };
+                    Application.Run(form);
+                }, 120000));
+            }
+            finally { aa.AppSettings.PrimaryBoardMode = mode; }
+            Assert.Equal("[80067]", text);
+            Assert.Equal(Color.Red, colour);
         }
     }
 }
