@@ -198,8 +198,9 @@ public partial class MainForm : System.Windows.Forms.Form
             this.dataLogger = new Dialogs.Progress.ProgressForm();
             // The database rebuild runs on a worker thread while the progress dialog blocks this
             // handler modally. The rest of the start-up therefore waits until the dialog is
-            // closed, for example by CloseSplash.
-            new System.Threading.Thread(new System.Threading.ThreadStart(this.RebuildDatabases)).Start();
+            // closed, for example by CloseSplash. The rebuild starts once the dialog is shown, so
+            // its CloseSplash cannot reach the dialog before it is up.
+            this.dataLogger.Shown += (s, a) => new System.Threading.Thread(new System.Threading.ThreadStart(this.RebuildDatabases)).Start();
             this.dataLogger.ShowDialog();
         }
         new System.Threading.Thread(new System.Threading.ThreadStart(this.RefreshDailyStats)).Start();
