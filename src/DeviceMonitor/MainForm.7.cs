@@ -24,7 +24,9 @@ namespace DeviceMonitor
 
 			// The log is written only while hasPendingError is false, and the flag is set before
 			// the write. Once it is set, this whole block is skipped on later ticks until
-			// something else clears it.
+			// something else clears it. Workers append to these buffers under the same lock
+			// (WriteLog), so they are read and replaced under it too.
+			lock (logBuilder)
 			if (!hasPendingError)
 			{
 				logTextBox.Text = criticalLog.ToString();
