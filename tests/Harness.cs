@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -21,6 +22,34 @@ namespace Tests
         internal static object Field(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        /// <summary>
+        /// Runs the window as the program does, closes it on the first pollTimer tick on which
+        /// closeNow says so, then waits up to 15 s for its workers to end; returns the busy flags
+        /// still set.
+        /// </summary>
+        internal static string RunWindow(Form form, Func<bool> closeNow)
+        {
+            bool closing = false;
+            ((System.Windows.Forms.Timer)Field(form, "pollTimer")).Tick += (s, e) =>
+            {
+                if (closing || !closeNow()) return;
+                closing = true;
+                form.Close();
+            };
+            Application.Run(form);
+            string[] busyFlags = { "isLoading", "isBusy", "hasActiveFilter", "errorShown", "isLogging", "isLoggingIn", "isDatabaseOnline", "autoRefresh" };
+            string flagsLeft;
+            Stopwatch wait = Stopwatch.StartNew();
+            do
+            {
+                flagsLeft = "";
+                foreach (string flag in busyFlags)
+                    if ((bool)Field(form, flag)) flagsLeft += flag + " ";
+                Thread.Sleep(100);
+            } while (flagsLeft != "" && wait.ElapsedMilliseconds < 15000);
+            return flagsLeft;
         }
 
         internal static Exception RunOnUiThread(Action body, int timeoutMs)

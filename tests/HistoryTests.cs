@@ -135,12 +135,7 @@ namespace Tests
                     {
                         MainForm form = new MainForm();
                         object chart = Harness.Field(form, "columnLayout");
-                        System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
-                        pollTimer.Tick += (s, e) =>
-                        {
-                            if (((IList)Harness.Field(chart, "items")).Count > 0) form.Close();
-                        };
-                        Application.Run(form);
+                        Harness.RunWindow(form, () => ((IList)Harness.Field(chart, "items")).Count > 0);
                         items = (IList)Harness.Field(chart, "items");
                         labels = (IList)Harness.Field(chart, "labels");
                     }, 90000));

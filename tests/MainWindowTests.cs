@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 using DeviceMonitor;
 using Xunit;
@@ -17,29 +15,9 @@ namespace Tests
         [Fact]
         public void WindowLoadsTicksAndClosesWithNoWorkerLeft()
         {
-            string[] busyFlags = { "isLoading", "isBusy", "hasActiveFilter", "errorShown", "isLogging", "isLoggingIn", "isDatabaseOnline", "autoRefresh" };
             bool ticked = false;
             string flagsLeft = null;
-            Exception failure = Harness.RunOnUiThread(() =>
-            {
-                MainForm form = new MainForm();
-                System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
-                pollTimer.Tick += (s, e) =>
-                {
-                    if (ticked) return;
-                    ticked = true;
-                    form.Close();
-                };
-                Application.Run(form);
-                Stopwatch wait = Stopwatch.StartNew();
-                do
-                {
-                    flagsLeft = "";
-                    foreach (string flag in busyFlags)
-                        if ((bool)Harness.Field(form, flag)) flagsLeft += flag + " ";
-                    Thread.Sleep(100);
-                } while (flagsLeft != "" && wait.ElapsedMilliseconds < 15000);
-            }, 120000);
+            Exception failure = Harness.RunOnUiThread(() => flagsLeft = Harness.RunWindow(new MainForm(), () => ticked = true), 120000);
             Assert.Null(failure);
             Assert.True(ticked, "pollTimer never ticked");
             Assert.Equal("", flagsLeft);
@@ -61,16 +39,13 @@ namespace Tests
                 Assert.Null(Harness.RunOnUiThread(() =>
                 {
                     MainForm form = new MainForm();
-                    System.Windows.Forms.Timer pollTimer = (System.Windows.Forms.Timer)Harness.Field(form, "pollTimer");
-                    pollTimer.Tick += (s, e) =>
+                    ToolStripStatusLabel label = (ToolStripStatusLabel)Harness.Field(form, "countStatusLabel");
+                    Harness.RunWindow(form, () =>
                     {
-                        if (text != null) return;
-                        ToolStripStatusLabel label = (ToolStripStatusLabel)Harness.Field(form, "countStatusLabel");
                         text = label.Text;
                         colour = label.ForeColor;
-                        form.Close();
-                    };
-                    Application.Run(form);
+                        return true;
+                    });
                 }, 120000));
             }
             finally { aa.AppSettings.PrimaryBoardMode = mode; }
