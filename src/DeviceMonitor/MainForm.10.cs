@@ -906,8 +906,9 @@ public partial class MainForm : System.Windows.Forms.Form
                                 this.lastError = "Upload rev.";
                                 this.WriteLog("You are using too old version. Upload the latest version and restart the program.", true);
                                 // When the server reports a newer version, the status and log are
-                                // set here, but polling continues.
+                                // set and the help tab offers the download, but polling continues.
                                 this.isBusy2 = true;
+                                this.Invoke(new ConnectedHandler(ShowVersionInfo));
                             }
                         }
                     }

@@ -664,6 +664,17 @@ namespace DeviceMonitor
 			this.filterLabel.Visible = true;
 		}
 
+		private void OnDownloadClick(object sender, EventArgs e)
+		{
+			// Hidden while the download runs; its failure path shows the button again.
+			this.filterButton.Visible = false;
+			DownloadContext context = new DownloadContext();
+			context.Owner = this;
+			context.urlPath = "http://www.vendor.example/simple/download.php?id=<app-id>&v=" + this.lastSent;
+			context.tempFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "setup.exe");
+			new Thread(new ThreadStart(context.RunDownload)).Start();
+		}
+
 		private void OpenLinkAndExit(string exepath)
 		{
 			this.WriteLog(StringTable.Lookup(150155), true);

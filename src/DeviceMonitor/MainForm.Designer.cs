@@ -950,6 +950,7 @@ namespace DeviceMonitor
             this.filterButton.Text = "filterButton";
             this.filterButton.UseVisualStyleBackColor = true;
             this.filterButton.Visible = false;
+            this.filterButton.Click += new System.EventHandler(this.OnDownloadClick);
             // 
             // filterLabel
             // 
