@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using DeviceMonitor;
 using Xunit;
@@ -51,6 +54,39 @@ namespace Tests
             finally { aa.AppSettings.PrimaryBoardMode = mode; }
             Assert.Equal("[80067]", text);
             Assert.Equal(Color.Red, colour);
+        }
+
+        /// <summary>
+        /// A click on the new-version button starts the download; with no server answering, the
+        /// download's failure line goes to the log and the button and its label are offered again.
+        /// </summary>
+        [Fact]
+        public void FailedDownloadIsLoggedAndTheButtonIsOfferedAgain()
+        {
+            string log = "", offer = "";
+            Assert.Null(Harness.RunOnUiThread(() =>
+            {
+                MainForm form = new MainForm();
+                Button button = (Button)Harness.Field(form, "filterButton");
+                Label label = (Label)Harness.Field(form, "filterLabel");
+                StringBuilder logBuilder = (StringBuilder)Harness.Field(form, "logBuilder");
+                typeof(MainForm).GetField("lastSent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, "99");
+                bool clicked = false;
+                Stopwatch wait = Stopwatch.StartNew();
+                Harness.RunWindow(form, () =>
+                {
+                    // The click is raised as Button raises it. Mono hides a window whose paint
+                    // throws (here the refused licence check in WndProc), and PerformClick skips
+                    // buttons in a hidden window.
+                    if (!clicked) typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+                    clicked = true;
+                    offer = label.Text;
+                    return offer != "" || wait.ElapsedMilliseconds > 30000;
+                });
+                lock (logBuilder) log = logBuilder.ToString();
+            }, 120000));
+            Assert.Contains("[150095]", log);
+            Assert.Equal("[150128]99", offer);
         }
     }
 }
