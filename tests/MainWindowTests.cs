@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using App.Charts;
 using DeviceMonitor;
 using Xunit;
 
@@ -24,6 +25,29 @@ namespace Tests
             Assert.Null(failure);
             Assert.True(ticked, "pollTimer never ticked");
             Assert.Equal("", flagsLeft);
+        }
+
+        /// <summary>
+        /// A readout cell built for a number of points takes its name and readings as the plain one
+        /// does, and its paint draws the newest reading in the cell's colour.
+        /// </summary>
+        [Fact]
+        public void ReadoutCellBuiltForAPointCountShowsItsReadings()
+        {
+            PriceSparkline cell = new PriceSparkline(200) { Width = 150, Height = 60 };
+            cell.SetStyledText("Load", "", Color.Blue);
+            cell.UpdateText("12");
+            cell.UpdateText("30");
+            using (Bitmap image = new Bitmap(150, 60))
+            {
+                cell.DrawToBitmap(image, new Rectangle(0, 0, 150, 60));
+                bool drawn = false;
+                for (int x = 100; x < 150; x++)
+                    for (int y = 0; y < 60; y++)
+                        drawn |= image.GetPixel(x, y).ToArgb() == Color.Blue.ToArgb();
+                Assert.True(drawn, "the reading is not drawn");
+            }
+            Assert.Equal("Load", cell.Controls[0].Text);
         }
 
         /// <summary>

@@ -13,8 +13,7 @@ namespace App.Charts
     public class PriceSparkline : System.Windows.Forms.Panel
     {
         /// <summary>
-        /// Created only in InitializeComponent; the pointCount constructor never calls it, so every
-        /// setter that touches nameLabel throws on a cell built that way.
+        /// Created in InitializeComponent, which both constructors call.
         /// </summary>
         System.Windows.Forms.Label nameLabel; // label cell must have
 
@@ -84,6 +83,7 @@ namespace App.Charts
             LowText = "";
             HighText = "";
             RateText = "";
+            InitializeComponent(); // set up display control
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace App.Charts
             {
                 // Each suffix is translated before removal, so the stripping follows the current
                 // language; whatever remains must parse as a decimal under the current culture or
-                // the catch keeps value at 0.
+                // the catch shows the text without recording a sample.
                 value = System.Convert.ToDecimal(text.Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10348)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(13312)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10356)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10336)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10332)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(628)), "").Replace(Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10352)), ""));
                 if (value < minValue) { minValue = value; LowText = text; }
                 if (value > maxValue) { maxValue = value; HighText = text; }
@@ -184,7 +184,7 @@ namespace App.Charts
                     RateText = total.ToString(Utilities.ResourceStrings.bdu(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10348));
                 }
             }
-            catch (System.Exception) { }
+            catch (System.Exception) { Invalidate(); return; }
 
             samples.Add(value);
             // Keeps at most the 200 newest samples, dropping the oldest first.
@@ -268,6 +268,7 @@ namespace App.Charts
                     first = false;
                 }
             }
+            pen.Dispose();
 
             // draw min/max texts
             if (minValue < maxValue) // values already set on previous pass
@@ -296,6 +297,8 @@ namespace App.Charts
                         graphics.DrawString(HighText, statsFont, statsBrush, 2, this.Height - lineHeight - 2, statsFormat);
                     }
                 }
+                statsBrush.Dispose();
+                statsFormat.Dispose();
             }
 
             // draw cell value, right aligned
@@ -308,6 +311,8 @@ namespace App.Charts
                 System.Drawing.SizeF textSize = graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont);
                 int valueHeight = (int)textSize.Height;
                 graphics.DrawString(valueText, valueFont, valueBrush, this.Width, this.Height - valueHeight, valueFormat);
+                valueBrush.Dispose();
+                valueFormat.Dispose();
             }
             else // not no-text enabled
             {
@@ -318,6 +323,8 @@ namespace App.Charts
                 System.Drawing.SizeF textSize = graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont);
                 int valueHeight = (int)textSize.Height;
                 graphics.DrawString(valueText, valueFont, valueBrush, this.Width - 1, this.Height - valueHeight - 1, valueFormat);
+                valueBrush.Dispose();
+                valueFormat.Dispose();
             }
         }
 

@@ -27,8 +27,8 @@ namespace App.Launcher
 		[DllImport("user32.dll", EntryPoint = "RegisterWindowMessage")]
 		public static extern uint RegisterWindowMessage(string messageName);
 
-		[DllImport("user32.dll", EntryPoint = "SendMessage")]
-		private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+		[DllImport("user32.dll", EntryPoint = "PostMessage")]
+		private static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
 		static StartupLauncher()
 		{
@@ -49,7 +49,8 @@ namespace App.Launcher
 		private static void SendRestoreMessage()
 		{
 			// 65535 is HWND_BROADCAST, so every top-level window receives the message and the
-			// running copy can react to it. SendMessage blocks until each window has handled it.
+			// running copy can react to it. PostMessage only queues it, so a window that is not
+			// responding cannot hold this copy up.
 			IntPtr hWnd = (IntPtr)65535;
 			// The message id is registered only once and then reused, because registering the same
 			// name returns the same id in every process.
@@ -57,7 +58,7 @@ namespace App.Launcher
 			{
 				StartupLauncher.RestoreMessageId = StartupLauncher.RegisterWindowMessage(Utilities.ResourceStrings.GetString(13476));
 			}
-			StartupLauncher.SendMessage(hWnd, StartupLauncher.RestoreMessageId, IntPtr.Zero, IntPtr.Zero);
+			StartupLauncher.PostMessage(hWnd, StartupLauncher.RestoreMessageId, IntPtr.Zero, IntPtr.Zero);
 		}
 
 
@@ -83,7 +84,7 @@ namespace App.Launcher
 			// the window, licence check or single-instance check.
 			for (int index = 0; index < commandLineArgs.Length; ++index)
 			{
-				string[] strArray = commandLineArgs[index].Split('=');
+				string[] strArray = commandLineArgs[index].Split(new char[] { '=' }, 2);
 				if (strArray.Length > 1 && strArray[0].ToLower() == Utilities.ResourceStrings.GetString(18424))
 				{
 					string str = strArray[1];
