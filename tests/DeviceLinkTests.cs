@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using DeviceMonitor;
 using DeviceProtocol;
 using Hardware;
+using HidSharp;
 using Racing;
 using Xunit;
 
@@ -40,6 +46,55 @@ namespace Tests
                 new[] { extended.Basis, extended.Base, extended.Tax, extended.Fee, extended.Quantity, extended.any, extended.UnitPrice, extended.Maximum, extended.Surcharge, extended.Credit });
             Assert.Equal(new decimal[] { 426m, 380m, 33m, 1200m, 920m, 1310m, 1310m },
                 new[] { extended.Surplus, extended.Deficit, extended.Price, extended.Total, extended.Subtotal, extended.Balance, extended.Cost });
+        }
+
+        /// <summary>
+        /// A scan pass polls and parses every unit in the list however many there are: eleven HID
+        /// channel entries (three for each extended unit) go through the pass, which then stamps
+        /// its time.
+        /// </summary>
+        [Fact]
+        public void ScanPassCoversMoreThanTenUnits()
+        {
+            int mode = aa.AppSettings.ConnectionMode;
+            aa.AppSettings.ConnectionMode = 0;
+            string stamp = null;
+            try
+            {
+                Assert.Null(Harness.RunOnUiThread(() =>
+                {
+                    MainForm form = new MainForm();
+                    List<DeviceProfile> devices = (List<DeviceProfile>)Harness.Field(form, "devices");
+                    for (int i = 0; i < 11; i++)
+                        devices.Add(new DeviceProfile { Port = 3 + i % 2, hidDevice = new UnitOnPath("unit" + i / 3) });
+                    new Thread(() => typeof(MainForm).GetMethod("ScanDevices", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null)).Start();
+                    Stopwatch wait = Stopwatch.StartNew();
+                    while ((stamp = (string)Harness.Field(form, "statusMessage")) == null && wait.ElapsedMilliseconds < 10000)
+                        Thread.Sleep(50);
+                    typeof(MainForm).GetField("stopRequested", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
+                    while ((bool)Harness.Field(form, "hasActiveFilter") && wait.ElapsedMilliseconds < 20000)
+                        Thread.Sleep(50);
+                }, 60000));
+            }
+            finally { aa.AppSettings.ConnectionMode = mode; }
+            Assert.NotNull(stamp);
+        }
+
+        /// <summary>A HID unit known only by its path; nothing is ever sent to it.</summary>
+        private class UnitOnPath : HidDevice
+        {
+            private readonly string path;
+            public UnitOnPath(string path) { this.path = path; }
+            public override string DevicePath { get { return path; } }
+            public override int ProductID { get { return 20833; } }
+            public override int VendorID { get { return 1637; } }
+            public override int ReleaseNumberBcd { get { return 0; } }
+            public override int GetMaxInputReportLength() { return 0; }
+            public override int GetMaxOutputReportLength() { return 0; }
+            public override int GetMaxFeatureReportLength() { return 0; }
+            public override string GetFileSystemName() { return path; }
+            public override string GetFriendlyName() { return path; }
+            protected override DeviceStream OpenDeviceDirectly(OpenConfiguration openConfig) { throw new NotSupportedException(); }
         }
 
         /// <summary>

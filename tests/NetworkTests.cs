@@ -23,7 +23,7 @@ namespace Tests
     /// </summary>
     public class NetworkTests : IDisposable
     {
-        private static readonly string[] changedSettings = { "DataFolder", "jd", "UploadEnabled", "UploadUrl", "UploadIntervalSeconds", "MachineName", "UrlSuffix" };
+        private static readonly string[] changedSettings = { "DataFolder", "jd", "UploadEnabled", "UploadUrl", "UploadIntervalSeconds", "MachineName", "UrlSuffix", "ft" };
         private readonly object[] savedSettings = Array.ConvertAll(changedSettings, name => typeof(aa.AppSettings).GetField(name).GetValue(null));
         private readonly IWebProxy savedProxy = WebRequest.DefaultWebProxy;
         private readonly string tempFolder = Path.Combine(Path.GetTempPath(), "NetworkTests-" + Guid.NewGuid().ToString("N"));
@@ -53,8 +53,8 @@ namespace Tests
                 Directory.Delete(tempFolder, true);
         }
 
-        // Answers each request with its path's reply (empty for any other path), HTTP/1.1 with a
-        // length, one request per connection.
+        // Answers each request with its path's reply, or the reply for its path without the query
+        // (empty for any other path), HTTP/1.1 with a length, one request per connection.
         private void Serve()
         {
             try
@@ -74,7 +74,7 @@ namespace Tests
                                 string target = requestLine.Length > 1 ? requestLine[1] : "";
                                 lock (requests) requests.Add(target);
                                 string body;
-                                replies.TryGetValue(target, out body);
+                                if (!replies.TryGetValue(target, out body)) replies.TryGetValue(target.Split('?')[0], out body);
                                 byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + (body ?? "").Length + "\r\nConnection: close\r\n\r\n" + body);
                                 client.GetStream().Write(reply, 0, reply.Length);
                             }
@@ -118,7 +118,10 @@ namespace Tests
             return meter;
         }
 
-        /// <summary>Every meter kind, all on one host, stores the value its reply shape carries.</summary>
+        /// <summary>
+        /// Every meter kind, all on one host, stores the value its reply shape carries; the daily
+        /// version check reads the version the server names, and the current one is not outdated.
+        /// </summary>
         [Fact]
         public void MeterRepliesAreStoredAsTheirValues()
         {
@@ -129,12 +132,16 @@ namespace Tests
             replies["/inc/ping-imatra.php"] = "{\"Evac_W\":15,\"Hpump_W\":16,\"Sauna_W\":17}";
             replies["/inc/status/KamminIM.json"] = "{\"Evac_W\":18,\"Hpump_W\":19,\"Sauna_W\":20.5}";
             replies["/inc/mpp-get.php"] = "mppload:0:21,pp01Power:22";
+            replies["http://www.vendor.example/simple/login-version.php"] = "latestversion=\"23\";";
+            aa.AppSettings.ft = "23.4";
             string[] expected = { "1=2", "2=2.5", "3=3", "4=2", "11=11", "12=12", "13=13", "15=15", "16=16", "17=17", "18=18", "19=19", "20=20.5", "21=21", "22=22" };
             foreach (string meter in expected)
                 Meter(int.Parse(meter.Split('=')[0]), host, false, 0);
 
-            RunOnePass("MonitorLoop", "login-version", form => { });
+            MainForm form = RunOnePass("MonitorLoop", "login-version", f => { });
 
+            Assert.Equal("23", Harness.Field(form, "lastSent"));
+            Assert.False((bool)Harness.Field(form, "isBusy2"));
             Assert.Equal(expected, aa.AppSettings.jd.Select(m => m.Code + "=" + m.Price.ToString("0.####") + (m.IsVisible ? "" : " not alive")));
             Assert.All(aa.AppSettings.jd, m => Assert.True(m.Weight > 0));
         }

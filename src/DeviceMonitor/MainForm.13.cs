@@ -25,8 +25,10 @@ namespace DeviceMonitor
 			// Channel lock: each channel may be used by one exchange at a time. The wait polls
 			// every 50 ms, 101 times, so about 5 seconds. On timeout the result is a single empty
 			// string, not an empty list, so callers always get at least one entry.
+			Monitor.Enter(this.channelMask);
 			while (this.channelMask[channel])
 			{
+				Monitor.Exit(this.channelMask);
 				Thread.Sleep(50);
 				retries--;
 				if (retries < 0)
@@ -34,10 +36,13 @@ namespace DeviceMonitor
 					responses.Add("");
 					return responses;
 				}
+				Monitor.Enter(this.channelMask);
 			}
-			// This check and set are not atomic. The finally block always clears the flag, even
-			// when an exception is thrown or rethrown.
+			// The check and set run under the array's lock, so two exchanges cannot both take the
+			// channel. The finally block always clears the flag, even when an exception is thrown
+			// or rethrown.
 			this.channelMask[channel] = true;
+			Monitor.Exit(this.channelMask);
 			try
 			{
 				if (this.stopRequested)
@@ -440,8 +445,7 @@ namespace DeviceMonitor
 								{
 								}
 								// Counts rows per day to find the largest day for the chart. The
-								// count of the last day is never compared against the maximum, so
-								// maxRowCount only covers days followed by another day.
+								// count of the last day is compared after the loop.
 								bool newDay = day != lastDay;
 								if (newDay)
 								{
@@ -481,6 +485,10 @@ namespace DeviceMonitor
 					{
 						items.Add(new Item("", decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero));
 					}
+				}
+				if (rowCount > maxRowCount)
+				{
+					maxRowCount = rowCount;
 				}
 				this.chartPanel.SetData(labels, items, maxRowCount, 0);
 			}

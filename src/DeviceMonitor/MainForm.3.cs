@@ -19,8 +19,8 @@ namespace DeviceMonitor
             WriteLog(App.Strings.StringTable.Lookup(143507), true);
             List<string> dias = new List<string>();
 
-            // If this block fails, the list stays empty and every local record is treated as new.
-            // The copy still runs.
+            // If the known days cannot be read, the copy is skipped, so no local record is saved
+            // again as new.
             try
             {
                 // carrega dias em um cache - Evitar duplicacao
@@ -43,6 +43,7 @@ namespace DeviceMonitor
                 catch (Exception ex)
                 {
                     Log(App.Strings.StringTable.Lookup(143554) + ex.Message);
+                    return;
                 }
                 finally
                 {
@@ -266,6 +267,11 @@ namespace DeviceMonitor
                     pRegs.Add(new Catalog.Item("", decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero));
                 }
 
+            }
+            // The last day's count is compared here, as no later day change does it.
+            if (pCount > pMaxFluxo)
+            {
+                pMaxFluxo = pCount;
             }
             // The last argument is always 0 here.
             chartPanel.SetData(pLegs, pRegs, pMaxFluxo, 0);

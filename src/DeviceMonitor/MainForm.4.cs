@@ -126,7 +126,7 @@ namespace DeviceMonitor
 
                     query.Append(StringTable.Lookup(111128) + FormatCurrency(channels[0].Metric24));
 
-                    query.Append(StringTable.Lookup(111173) + FormatCurrency(channels[0].Metric20));
+                    query.Append(StringTable.Lookup(111173) + FormatCurrency(channels[0].Metric19));
                     query.Append(StringTable.Lookup(111190) + FormatCurrency(channels[0].Metric21));
                     query.Append(StringTable.Lookup(111196) + FormatCurrency(channels[0].Metric34));
                     query.Append(StringTable.Lookup(111221) + FormatCurrency(channels[0].Metric35));

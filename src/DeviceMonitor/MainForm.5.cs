@@ -22,9 +22,8 @@ namespace DeviceMonitor
 		private void ScanDevices()
 		{
 			hasActiveFilter = true;
-			// The per-slot value arrays have 10 entries, so the polling pass below indexes them by
-			// device position and throws once more than 10 profiles are in the list; that
-			// exception ends the loop like any other error.
+			// The per-slot value arrays are indexed by device position; the polling pass below
+			// sizes them to the device list, so any number of profiles fits.
 			string[] values0 = new string[10];
 			string[] values1 = new string[10];
 			string[] values2 = new string[10];
@@ -108,8 +107,7 @@ namespace DeviceMonitor
 					if (AppSettings.ConnectionMode == 0)
 					{
 						// Walks backwards so RemoveAt does not shift entries that are still to be
-						// checked. In HID mode this drops every profile without a HID handle,
-						// including the channel 3 and 4 entries added below.
+						// checked. In HID mode this drops every profile without a HID handle.
 						for (int i = devices.Count; i > 0; i--)
 						{
 							if (devices[i - 1].hidDevice == null)
@@ -369,13 +367,12 @@ namespace DeviceMonitor
 								{
 									WriteLog(StringTable.Lookup(101405) + extendedId + ResourceStrings.Get(11284) + extendedTag + ResourceStrings.Get(11284) + extendedLabel + ResourceStrings.Get(11284) + extendedAlias, true);
 									// One extended unit occupies three list entries: this profile
-									// (Port 2) and channels 3 and 4. All three count toward the
-									// 10-slot limit.
+									// (Port 2) and channels 3 and 4.
 									devices.Add(profile);
 									profile.Category = StringTable.Lookup(101427) + devices.Count + StringTable.Lookup(101469);
-									// Channel entries copy the identity fields but get no HID
+									// Channel entries copy the identity fields and the HID
 									// handle, so the removal pass at the top of the next HID-mode
-									// pass drops them.
+									// pass keeps them.
 									DeviceProfile channel3 = new DeviceProfile();
 									channel3.Labels = profile.Labels;
 									channel3.Aliases = profile.Aliases;
@@ -386,6 +383,7 @@ namespace DeviceMonitor
 									channel3.Serial = profile.Serial;
 									channel3.Manufacturer = profile.Manufacturer;
 									channel3.Description = profile.Description;
+									channel3.hidDevice = profile.hidDevice;
 									devices.Add(channel3);
 									channel3.Category = StringTable.Lookup(101507) + devices.Count + StringTable.Lookup(101548);
 									DeviceProfile channel4 = new DeviceProfile();
@@ -398,6 +396,7 @@ namespace DeviceMonitor
 									channel4.Serial = profile.Serial;
 									channel4.Manufacturer = profile.Manufacturer;
 									channel4.Description = profile.Description;
+									channel4.hidDevice = profile.hidDevice;
 									devices.Add(channel4);
 									channel4.Category = StringTable.Lookup(101581) + devices.Count + StringTable.Lookup(101628);
 								}
@@ -654,6 +653,15 @@ namespace DeviceMonitor
 						}
 						serialScanned = true;
 					}
+					values0 = new string[devices.Count];
+					values1 = new string[devices.Count];
+					values2 = new string[devices.Count];
+					values3 = new string[devices.Count];
+					values4 = new string[devices.Count];
+					values5 = new string[devices.Count];
+					values6 = new string[devices.Count];
+					values7 = new string[devices.Count];
+					values8 = new string[devices.Count];
 					for (int i = 0; i < devices.Count; i++)
 					{
 						// Stop checks throw so the shared catch ends the loop. Their messages are

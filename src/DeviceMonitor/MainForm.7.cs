@@ -37,9 +37,8 @@ namespace DeviceMonitor
 				{
 					// The file is opened in append mode, with the current date formatted into the
 					// file name. All writes on the same day go to one file.
-					StreamWriter sw = new StreamWriter(aa.AppSettings.fr + StringTable.Lookup(79872) + DateTime.Now.ToString(StringTable.Lookup(79882)) + StringTable.Lookup(79930), true);
-					sw.Write(eventLog.ToString());
-					sw.Close();
+					using (StreamWriter sw = new StreamWriter(aa.AppSettings.fr + StringTable.Lookup(79872) + DateTime.Now.ToString(StringTable.Lookup(79882)) + StringTable.Lookup(79930), true))
+						sw.Write(eventLog.ToString());
 					// The buffer is replaced only after a successful write. If the write throws,
 					// eventLog keeps its contents.
 					eventLog = new System.Text.StringBuilder();

@@ -851,13 +851,13 @@ namespace DeviceMonitor
                                                         }
                                                         catch (Exception ex)
                                                         {
-                                                            // A failure on one row is logged and lastError is
-                                                            // set, but the read loop goes on with the next row.
-                                                            // lastHour is still advanced after the loop, so a
-                                                            // row that failed here is not copied again unless a
-                                                            // later query selects it again.
+                                                            // A failure on one row is logged, lastError is set
+                                                            // and the read loop stops there, so no later row is
+                                                            // archived past it; the next hourly copy starts
+                                                            // again from the failed row.
                                                             WriteLog(StringTable.Lookup(125311) + ex.Message, true);
                                                             lastError = StringTable.Lookup(125316);
+                                                            break;
                                                         }
                                                     }
                                                 }

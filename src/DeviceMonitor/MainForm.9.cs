@@ -178,6 +178,7 @@ namespace DeviceMonitor
                                     }
                                     string statflag = resultflag ? Strings2.GetOrDefault(ResourceStrings.Get(16392), StringTable.Lookup(77010)) : Strings2.GetOrDefault(ResourceStrings.Get(16388), StringTable.Lookup(77020));
                                     WriteLog(Strings2.GetOrDefault("", ResourceStrings.Get(16396)).Replace(ResourceStrings.Get(16400), modeename).Replace(ResourceStrings.Get(16404), leedecotation).Replace(ResourceStrings.Get(16408), statflag), true);
+                                    response = resultflag ? ResourceStrings.Get(10376) : StringTable.Lookup(77242);
 
                                 }
                                 else if (request.Contains(StringTable.Lookup(77043)))
@@ -209,12 +210,13 @@ namespace DeviceMonitor
                                                 List<byte[]> queries = new List<byte[]>();
                                                 queries.Add(DeviceDataHelpers.FrameWithChecksum(msg));
                                                 List<string> lines = QueryDevice(devices[n], queries);
-                                                if (lines.Count == 0 || (!(lines[0].Contains(ResourceStrings.Get(16380))) && !(lines[0].StartsWith(ResourceStrings.Get(16384)))))
+                                                bool sent = !(lines.Count == 0 || (!(lines[0].Contains(ResourceStrings.Get(16380))) && !(lines[0].StartsWith(ResourceStrings.Get(16384)))));
+                                                if (!sent)
                                                 {
                                                     result = false;
                                                 }
 
-                                                WriteLog(StringTable.Lookup(77131) + msg + StringTable.Lookup(77171) + devices[n].Category + StringTable.Lookup(77194) + (result ? ResourceStrings.Get(10376) : StringTable.Lookup(77198)), true);
+                                                WriteLog(StringTable.Lookup(77131) + msg + StringTable.Lookup(77171) + devices[n].Category + StringTable.Lookup(77194) + (sent ? ResourceStrings.Get(10376) : StringTable.Lookup(77198)), true);
                                             }
                                         }
                                     }
@@ -297,7 +299,7 @@ namespace DeviceMonitor
                                 swresponse.Write(Environment.NewLine);
                                 swresponse.Write(StringTable.Lookup(77833));
                                 swresponse.Write(Environment.NewLine);
-                                swresponse.Write(StringTable.Lookup(77854) + response.Length.ToString());
+                                swresponse.Write(StringTable.Lookup(77854) + System.Text.Encoding.UTF8.GetByteCount(response).ToString());
                                 swresponse.Write(Environment.NewLine);
                                 swresponse.Write(Environment.NewLine);
                             }
@@ -307,7 +309,7 @@ namespace DeviceMonitor
                                 swresponse.Write(Environment.NewLine);
                                 swresponse.Write(StringTable.Lookup(77906));
                                 swresponse.Write(Environment.NewLine);
-                                swresponse.Write(StringTable.Lookup(77931) + response.Length.ToString());
+                                swresponse.Write(StringTable.Lookup(77931) + System.Text.Encoding.UTF8.GetByteCount(response).ToString());
                                 swresponse.Write(Environment.NewLine);
                                 swresponse.Write(Environment.NewLine);
                             }

@@ -342,6 +342,7 @@ namespace DeviceMonitor
                     }
                     finally
                     {
+                        if (reader != null) reader.Close();
                         if (connection != null) connection.Close();
                     }
 

@@ -604,8 +604,7 @@ namespace DeviceMonitor
         /// Serial reader: opens the configured port, runs a fixed command handshake, then reads
         /// data lines and keeps the latest block per address in packets. The isReadingPort flag
         /// makes a second call return at once while a read is running; it is cleared only after the
-        /// port is closed. Every failure is swallowed, so a failed handshake just ends the read
-        /// with no message.
+        /// port is closed. A failure, such as a failed handshake, ends the read and is logged.
         /// </summary>
         private void PollSerialPort()
         {
@@ -740,7 +739,7 @@ namespace DeviceMonitor
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { Log("Port exception: " + ex.Message); }
             finally
             {
                 // Closing sends an empty line, then waits 50 ms before Close so it can be written;
