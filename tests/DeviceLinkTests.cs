@@ -49,6 +49,24 @@ namespace Tests
         }
 
         /// <summary>
+        /// The flag summaries name the set bits that have a name; a bit set past the named ones
+        /// (from position 23) is skipped and the summary is still written.
+        /// </summary>
+        [Fact]
+        public void FlagSummarySkipsBitsPastTheNamedOnes()
+        {
+            DeviceProfile named = new DeviceProfile(), withUnnamed = new DeviceProfile();
+            foreach (Action<DeviceProfile, string> summary in new Action<DeviceProfile, string>[] { DeviceDataHelpers.BuildFlagSummary, DeviceDataHelpers.BuildStatusSummary })
+            {
+                summary(named, "000001000000000000000000000");
+                withUnnamed.Note = "";
+                summary(withUnnamed, "000001000000000000000000100");
+                Assert.NotEqual("", named.Note);
+                Assert.Equal(named.Note, withUnnamed.Note);
+            }
+        }
+
+        /// <summary>
         /// A scan pass polls and parses every unit in the list however many there are: eleven HID
         /// channel entries (three for each extended unit) go through the pass, which then stamps
         /// its time.
