@@ -10,6 +10,7 @@ using Hardware;
 using HidSharp;
 using Racing;
 using Xunit;
+using Configuration;
 
 namespace Tests
 {
@@ -74,8 +75,8 @@ namespace Tests
         [Fact]
         public void ScanPassCoversMoreThanTenUnits()
         {
-            int mode = aa.AppSettings.ConnectionMode;
-            aa.AppSettings.ConnectionMode = 0;
+            int mode = AppSettings.ConnectionMode;
+            AppSettings.ConnectionMode = 0;
             string stamp = null;
             try
             {
@@ -94,7 +95,7 @@ namespace Tests
                         Thread.Sleep(50);
                 }, 60000));
             }
-            finally { aa.AppSettings.ConnectionMode = mode; }
+            finally { AppSettings.ConnectionMode = mode; }
             Assert.NotNull(stamp);
         }
 

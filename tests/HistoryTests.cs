@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DeviceMonitor;
 using Xunit;
+using Configuration;
 
 namespace Tests
 {
@@ -24,19 +25,19 @@ namespace Tests
         /// </summary>
         private static void InTempDataFolder(Action<string> body)
         {
-            string saved = aa.AppSettings.DataFolder;
-            int layout = aa.AppSettings.ColumnLayout;
-            byte[] hb = aa.AppSettings.hb;
+            string saved = AppSettings.DataFolder;
+            int layout = AppSettings.ColumnLayout;
+            byte[] hb = AppSettings.hb;
             string folder = Path.Combine(Path.GetTempPath(), "HistoryTests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            aa.AppSettings.DataFolder = folder;
+            AppSettings.DataFolder = folder;
             try { body(folder); }
             finally
             {
-                aa.AppSettings.DataFolder = saved;
-                aa.AppSettings.ColumnLayout = layout;
-                aa.AppSettings.hb = hb;
-                aa.AppSettings.jd.Clear();
+                AppSettings.DataFolder = saved;
+                AppSettings.ColumnLayout = layout;
+                AppSettings.hb = hb;
+                AppSettings.jd.Clear();
                 SQLiteConnection.ClearAllPools();
                 Directory.Delete(folder, true);
             }
@@ -51,27 +52,27 @@ namespace Tests
         {
             InTempDataFolder(folder =>
             {
-                aa.AppSettings.ColumnLayout = 3;
-                aa.AppSettings.hb = new byte[] { 1, 2, 250 };
-                aa.AppSettings.jd.Add(new Data.Models.StyleOption("meter", "", 1, "127.0.0.1", Color.Teal));
-                aa.AppSettings.Save();
-                aa.AppSettings.ColumnLayout = 0;
-                aa.AppSettings.hb = new byte[0];
-                aa.AppSettings.jd.Clear();
+                AppSettings.ColumnLayout = 3;
+                AppSettings.hb = new byte[] { 1, 2, 250 };
+                AppSettings.jd.Add(new Data.Models.StyleOption("meter", "", 1, "127.0.0.1", Color.Teal));
+                AppSettings.Save();
+                AppSettings.ColumnLayout = 0;
+                AppSettings.hb = new byte[0];
+                AppSettings.jd.Clear();
 
-                aa.AppSettings.Load();
+                AppSettings.Load();
 
-                Assert.Equal(3, aa.AppSettings.ColumnLayout);
-                Assert.Equal(new byte[] { 1, 2, 250 }, aa.AppSettings.hb);
-                Assert.Single(aa.AppSettings.jd);
-                Assert.Equal("127.0.0.1", aa.AppSettings.jd[0].Title);
-                Assert.Equal(Color.Teal.ToArgb(), aa.AppSettings.jd[0].Tint.ToArgb());
+                Assert.Equal(3, AppSettings.ColumnLayout);
+                Assert.Equal(new byte[] { 1, 2, 250 }, AppSettings.hb);
+                Assert.Single(AppSettings.jd);
+                Assert.Equal("127.0.0.1", AppSettings.jd[0].Title);
+                Assert.Equal(Color.Teal.ToArgb(), AppSettings.jd[0].Tint.ToArgb());
             });
         }
 
         private static void MakeInvData()
         {
-            using (SQLiteConnection con = new SQLiteConnection(aa.AppSettings.jl()))
+            using (SQLiteConnection con = new SQLiteConnection(AppSettings.jl()))
             {
                 con.Open();
                 new SQLiteCommand("create table InvData (InverterDate text, min_0 real, min_1 real, min_2 real, min_3 real, max_0 real, max_1 real, max_2 real, max_3 real, prod_0 real, prod_1 real, prod_2 real, prod_3 real, kWh_0 real, kWh_1 real, kWh_2 real, kWh_3 real, cost_0 real, cost_1 real, cost_2 real, cost_3 real, Sellvolume real);" +
@@ -123,12 +124,12 @@ namespace Tests
         [Fact]
         public void LogCyclePointIsDrawnUnderTheLiveLegend()
         {
-            int interval = aa.AppSettings.SaveIntervalSeconds;
+            int interval = AppSettings.SaveIntervalSeconds;
             IList items = null;
             IList labels = null;
             InTempDataFolder(folder =>
             {
-                aa.AppSettings.SaveIntervalSeconds = 0;
+                AppSettings.SaveIntervalSeconds = 0;
                 try
                 {
                     Assert.Null(Harness.RunOnUiThread(() =>
@@ -140,7 +141,7 @@ namespace Tests
                         labels = (IList)Harness.Field(chart, "labels");
                     }, 90000));
                 }
-                finally { aa.AppSettings.SaveIntervalSeconds = interval; }
+                finally { AppSettings.SaveIntervalSeconds = interval; }
             });
             Assert.NotEmpty(items);
             Assert.Equal(7, labels.Count);

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using App.Charts;
 using DeviceMonitor;
 using Xunit;
+using Configuration;
 
 namespace Tests
 {
@@ -57,8 +58,8 @@ namespace Tests
         [Fact]
         public void SilentConfiguredBoardTurnsTheStatusRed()
         {
-            int mode = aa.AppSettings.PrimaryBoardMode;
-            aa.AppSettings.PrimaryBoardMode = 1;
+            int mode = AppSettings.PrimaryBoardMode;
+            AppSettings.PrimaryBoardMode = 1;
             string text = null;
             Color colour = Color.Empty;
             try
@@ -75,7 +76,7 @@ namespace Tests
                     });
                 }, 120000));
             }
-            finally { aa.AppSettings.PrimaryBoardMode = mode; }
+            finally { AppSettings.PrimaryBoardMode = mode; }
             Assert.Equal("[80067]", text);
             Assert.Equal(Color.Red, colour);
         }

@@ -13,6 +13,7 @@ using App.Strings;
 using Data.Models;
 using DeviceMonitor;
 using Xunit;
+using Configuration;
 
 namespace Tests
 {
@@ -24,7 +25,7 @@ namespace Tests
     public class NetworkTests : IDisposable
     {
         private static readonly string[] changedSettings = { "DataFolder", "jd", "UploadEnabled", "UploadUrl", "UploadIntervalSeconds", "MachineName", "UrlSuffix", "ft" };
-        private readonly object[] savedSettings = Array.ConvertAll(changedSettings, name => typeof(aa.AppSettings).GetField(name).GetValue(null));
+        private readonly object[] savedSettings = Array.ConvertAll(changedSettings, name => typeof(AppSettings).GetField(name).GetValue(null));
         private readonly IWebProxy savedProxy = WebRequest.DefaultWebProxy;
         private readonly string tempFolder = Path.Combine(Path.GetTempPath(), "NetworkTests-" + Guid.NewGuid().ToString("N"));
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -34,8 +35,8 @@ namespace Tests
 
         public NetworkTests()
         {
-            aa.AppSettings.DataFolder = tempFolder;
-            aa.AppSettings.jd = new List<StyleOption>();
+            AppSettings.DataFolder = tempFolder;
+            AppSettings.jd = new List<StyleOption>();
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             host = "127.0.0.1:" + port;
@@ -48,7 +49,7 @@ namespace Tests
             listener.Stop();
             WebRequest.DefaultWebProxy = savedProxy;
             for (int i = 0; i < changedSettings.Length; i++)
-                typeof(aa.AppSettings).GetField(changedSettings[i]).SetValue(null, savedSettings[i]);
+                typeof(AppSettings).GetField(changedSettings[i]).SetValue(null, savedSettings[i]);
             if (Directory.Exists(tempFolder))
                 Directory.Delete(tempFolder, true);
         }
@@ -114,7 +115,7 @@ namespace Tests
             StyleOption meter = new StyleOption("m" + code, "W", code, host, Color.Black);
             meter.IsVisible = visible;
             meter.Weight = lastSeen;
-            aa.AppSettings.jd.Add(meter);
+            AppSettings.jd.Add(meter);
             return meter;
         }
 
@@ -133,7 +134,7 @@ namespace Tests
             replies["/inc/status/KamminIM.json"] = "{\"Evac_W\":18,\"Hpump_W\":19,\"Sauna_W\":20.5}";
             replies["/inc/mpp-get.php"] = "mppload:0:21,pp01Power:22";
             replies["http://www.vendor.example/simple/login-version.php"] = "latestversion=\"23\";";
-            aa.AppSettings.ft = "23.4";
+            AppSettings.ft = "23.4";
             string[] expected = { "1=2", "2=2.5", "3=3", "4=2", "11=11", "12=12", "13=13", "15=15", "16=16", "17=17", "18=18", "19=19", "20=20.5", "21=21", "22=22" };
             foreach (string meter in expected)
                 Meter(int.Parse(meter.Split('=')[0]), host, false, 0);
@@ -142,8 +143,8 @@ namespace Tests
 
             Assert.Equal("23", Harness.Field(form, "lastSent"));
             Assert.False((bool)Harness.Field(form, "isBusy2"));
-            Assert.Equal(expected, aa.AppSettings.jd.Select(m => m.Code + "=" + m.Price.ToString("0.####") + (m.IsVisible ? "" : " not alive")));
-            Assert.All(aa.AppSettings.jd, m => Assert.True(m.Weight > 0));
+            Assert.Equal(expected, AppSettings.jd.Select(m => m.Code + "=" + m.Price.ToString("0.####") + (m.IsVisible ? "" : " not alive")));
+            Assert.All(AppSettings.jd, m => Assert.True(m.Weight > 0));
         }
 
         /// <summary>
@@ -179,11 +180,11 @@ namespace Tests
         [Fact]
         public void UploadRequestCarriesTheChannelValues()
         {
-            aa.AppSettings.UploadEnabled = true;
-            aa.AppSettings.UploadUrl = "http://" + host + "/upload";
-            aa.AppSettings.UploadIntervalSeconds = 0;
-            aa.AppSettings.MachineName = "site7";
-            aa.AppSettings.UrlSuffix = "&end";
+            AppSettings.UploadEnabled = true;
+            AppSettings.UploadUrl = "http://" + host + "/upload";
+            AppSettings.UploadIntervalSeconds = 0;
+            AppSettings.MachineName = "site7";
+            AppSettings.UrlSuffix = "&end";
 
             MainForm form = RunOnePass("UploadLoop", "/upload", f =>
             {

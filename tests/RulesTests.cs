@@ -7,8 +7,9 @@ using System.Windows.Forms;
 using App.Filtering;
 using App.RuleEditor;
 using DeviceMonitor;
-using k;
+using Alerts;
 using Xunit;
+using Configuration;
 
 namespace Tests
 {
@@ -19,19 +20,19 @@ namespace Tests
     public class RulesTests : IDisposable
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        private readonly string oldFolder = aa.AppSettings.DataFolder;
-        private readonly List<AlertRule> oldRecords = aa.AppSettings.Records;
+        private readonly string oldFolder = AppSettings.DataFolder;
+        private readonly List<AlertRule> oldRecords = AppSettings.Records;
         private readonly string folder = Path.Combine(Path.GetTempPath(), "RulesTests-" + Guid.NewGuid().ToString("N"));
 
         public RulesTests()
         {
-            aa.AppSettings.DataFolder = folder;
+            AppSettings.DataFolder = folder;
         }
 
         public void Dispose()
         {
-            aa.AppSettings.DataFolder = oldFolder;
-            aa.AppSettings.Records = oldRecords;
+            AppSettings.DataFolder = oldFolder;
+            AppSettings.Records = oldRecords;
             if (Directory.Exists(folder)) Directory.Delete(folder, true);
         }
 
@@ -57,9 +58,9 @@ namespace Tests
 
         private static string[] SavedNames()
         {
-            aa.AppSettings.Records = null;
-            aa.AppSettings.Load();
-            return aa.AppSettings.Records.Select(r => r.ain).ToArray();
+            AppSettings.Records = null;
+            AppSettings.Load();
+            return AppSettings.Records.Select(r => r.ain).ToArray();
         }
 
         /// <summary>
@@ -74,7 +75,7 @@ namespace Tests
             rule.ais[0] = 25;
             rule.aiu[0] = 1;
             rule.aiv = 2;
-            aa.AppSettings.Records = new List<AlertRule> { rule, Rule("Grid lost", 0, 1) };
+            AppSettings.Records = new List<AlertRule> { rule, Rule("Grid lost", 0, 1) };
             bool opened = false;
             Exception failure = Harness.RunOnUiThread(() =>
             {
@@ -114,7 +115,7 @@ namespace Tests
             }, 30000);
             Assert.Null(failure);
             Assert.True(opened, "FilterForm did not open");
-            AlertRule edited = aa.AppSettings.Records[0];
+            AlertRule edited = AppSettings.Records[0];
             Assert.Equal("Battery nearly full", edited.ain);
             Assert.Equal(new[] { 0, 2, 0, 0, 0 }, edited.aio);
             Assert.Equal(new[] { 1, 2 }, edited.aip.Take(2));
@@ -125,7 +126,7 @@ namespace Tests
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0 }, edited.aiu);
             Assert.Equal(2, edited.aiv);
             Assert.Equal(new[] { "Battery nearly full", "Grid lost" }, SavedNames());
-            Assert.Equal(70, aa.AppSettings.Records[0].air[0]);
+            Assert.Equal(70, AppSettings.Records[0].air[0]);
         }
 
         /// <summary>
@@ -177,7 +178,7 @@ namespace Tests
         [Fact]
         public void DeletingARuleRemovesTheSelectedOne()
         {
-            aa.AppSettings.Records = new List<AlertRule> { Rule("A", 0, 1), Rule("B", 0, 1), Rule("C", 0, 1) };
+            AppSettings.Records = new List<AlertRule> { Rule("A", 0, 1), Rule("B", 0, 1), Rule("C", 0, 1) };
             string[] listed = null;
             int afterEmptySelection = -1;
             Exception failure = Harness.RunOnUiThread(() =>
@@ -191,7 +192,7 @@ namespace Tests
                 listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
                 grid.ClearSelection();
                 Call(form, "OnDeleteRowClick", null, null);
-                afterEmptySelection = aa.AppSettings.Records.Count;
+                afterEmptySelection = AppSettings.Records.Count;
                 form.Dispose();
             }, 30000);
             Assert.Null(failure);

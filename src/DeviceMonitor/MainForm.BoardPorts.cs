@@ -12,6 +12,8 @@ using Catalog;
 using DeviceProtocol;
 using Localization;
 using Utilities;
+using Configuration;
+using Alerts;
 
 namespace DeviceMonitor
 {
@@ -57,11 +59,11 @@ namespace DeviceMonitor
 					bool firstChannel = channel == 0;
 					if (firstChannel)
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
 					}
 					else
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort2, 115200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort2, 115200, Parity.None, 8, StopBits.One);
 					}
 					// The same port setup is repeated three times in this method. Any change to
 					// timeouts, buffer size or line ending must be made in all three places, or
@@ -130,11 +132,11 @@ namespace DeviceMonitor
 					bool firstChannelSlow = channel == 0;
 					if (firstChannelSlow)
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort1, 1200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort1, 1200, Parity.None, 8, StopBits.One);
 					}
 					else
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort2, 1200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort2, 1200, Parity.None, 8, StopBits.One);
 					}
 					serialPort.WriteBufferSize = 2;
 					serialPort.WriteTimeout = 1000;
@@ -163,11 +165,11 @@ namespace DeviceMonitor
 					bool firstChannelFast = channel == 0;
 					if (firstChannelFast)
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
 					}
 					else
 					{
-						serialPort = new SerialPort(aa.AppSettings.SerialPort2, 115200, Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.SerialPort2, 115200, Parity.None, 8, StopBits.One);
 					}
 					serialPort.WriteBufferSize = 2;
 					serialPort.WriteTimeout = 1000;
@@ -277,7 +279,7 @@ namespace DeviceMonitor
 		/// Maps rule.States[index] to a display text. Index 0 always gets the fixed first text
 		/// whatever its state. States outside 0 to 4 give an empty string.
 		/// </summary>
-		private string GetStatusText(k.AlertRule rule, int index)
+		private string GetStatusText(AlertRule rule, int index)
 		{
 			bool skip = ResourceStrings.IsSet(500);
 			string result;
@@ -359,46 +361,46 @@ namespace DeviceMonitor
 			{
 				List<Item> items = new List<Item>();
 				List<LabelItem> labels = new List<LabelItem>();
-				labels.Add(new LabelItem(ResourceStrings.GetString(17232), "", ResourceStrings.GetString(10336), aa.AppSettings.Color1));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17236), "", ResourceStrings.GetString(10336), aa.AppSettings.Color2, aa.AppSettings.ShowSeriesA[1] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17240), "", ResourceStrings.GetString(10336), aa.AppSettings.Color3, aa.AppSettings.ShowSeriesA[2] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17244), "", ResourceStrings.GetString(10336), aa.AppSettings.Color4, aa.AppSettings.ShowSeriesA[3] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17248), "", ResourceStrings.GetString(10336), aa.AppSettings.Color5, aa.AppSettings.ShowSeriesA[4] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17252), "", ResourceStrings.GetString(10336), Color.SteelBlue, aa.AppSettings.ShowSeriesA[5] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17256), "", ResourceStrings.GetString(10336), Color.Magenta, aa.AppSettings.ShowSeriesA[6] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17260), "", ResourceStrings.GetString(10336), Color.LimeGreen, aa.AppSettings.ShowSeriesA[7] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17264), "", ResourceStrings.GetString(10336), Color.Brown, aa.AppSettings.ShowSeriesA[8] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17268), "", ResourceStrings.GetString(10336), Color.Cyan, aa.AppSettings.ShowSeriesA[9] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17272), "", ResourceStrings.GetString(10336), aa.AppSettings.Color1, aa.AppSettings.ShowSeriesB[0] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17276), "", ResourceStrings.GetString(10336), aa.AppSettings.Color2, aa.AppSettings.ShowSeriesB[1] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17280), "", ResourceStrings.GetString(10336), aa.AppSettings.Color3, aa.AppSettings.ShowSeriesB[2] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17284), "", ResourceStrings.GetString(10336), aa.AppSettings.Color4, aa.AppSettings.ShowSeriesB[3] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17288), "", ResourceStrings.GetString(10336), aa.AppSettings.Color5, aa.AppSettings.ShowSeriesB[4] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17292), "", ResourceStrings.GetString(10336), Color.SteelBlue, aa.AppSettings.ShowSeriesB[5] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17296), "", ResourceStrings.GetString(10336), Color.Magenta, aa.AppSettings.ShowSeriesB[6] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17300), "", ResourceStrings.GetString(10336), Color.LimeGreen, aa.AppSettings.ShowSeriesB[7] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17304), "", ResourceStrings.GetString(10336), Color.Brown, aa.AppSettings.ShowSeriesB[8] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17308), "", ResourceStrings.GetString(10336), Color.Cyan, aa.AppSettings.ShowSeriesB[9] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17312), "", ResourceStrings.GetString(10332), aa.AppSettings.Color1));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17316), "", ResourceStrings.GetString(10332), aa.AppSettings.Color2, aa.AppSettings.ShowSeriesA[1] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17320), "", ResourceStrings.GetString(10332), aa.AppSettings.Color3, aa.AppSettings.ShowSeriesA[2] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17324), "", ResourceStrings.GetString(10332), aa.AppSettings.Color4, aa.AppSettings.ShowSeriesA[3] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17328), "", ResourceStrings.GetString(10332), aa.AppSettings.Color5, aa.AppSettings.ShowSeriesA[4] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17332), "", ResourceStrings.GetString(10332), Color.SteelBlue, aa.AppSettings.ShowSeriesA[5] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17336), "", ResourceStrings.GetString(10332), Color.Magenta, aa.AppSettings.ShowSeriesA[6] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17340), "", ResourceStrings.GetString(10332), Color.LimeGreen, aa.AppSettings.ShowSeriesA[7] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17344), "", ResourceStrings.GetString(10332), Color.Brown, aa.AppSettings.ShowSeriesA[8] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17348), "", ResourceStrings.GetString(10332), Color.Cyan, aa.AppSettings.ShowSeriesA[9] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17352), "", ResourceStrings.GetString(10332), aa.AppSettings.Color1, aa.AppSettings.ShowSeriesB[0] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17356), "", ResourceStrings.GetString(10332), aa.AppSettings.Color2, aa.AppSettings.ShowSeriesB[1] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17360), "", ResourceStrings.GetString(10332), aa.AppSettings.Color3, aa.AppSettings.ShowSeriesB[2] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17364), "", ResourceStrings.GetString(10332), aa.AppSettings.Color4, aa.AppSettings.ShowSeriesB[3] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17368), "", ResourceStrings.GetString(10332), aa.AppSettings.Color5, aa.AppSettings.ShowSeriesB[4] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17372), "", ResourceStrings.GetString(10332), Color.SteelBlue, aa.AppSettings.ShowSeriesB[5] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17376), "", ResourceStrings.GetString(10332), Color.Magenta, aa.AppSettings.ShowSeriesB[6] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17380), "", ResourceStrings.GetString(10332), Color.LimeGreen, aa.AppSettings.ShowSeriesB[7] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17384), "", ResourceStrings.GetString(10332), Color.Brown, aa.AppSettings.ShowSeriesB[8] > 0));
-				labels.Add(new LabelItem(ResourceStrings.GetString(17388), "", ResourceStrings.GetString(10332), Color.Cyan, aa.AppSettings.ShowSeriesB[9] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17232), "", ResourceStrings.GetString(10336), AppSettings.Color1));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17236), "", ResourceStrings.GetString(10336), AppSettings.Color2, AppSettings.ShowSeriesA[1] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17240), "", ResourceStrings.GetString(10336), AppSettings.Color3, AppSettings.ShowSeriesA[2] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17244), "", ResourceStrings.GetString(10336), AppSettings.Color4, AppSettings.ShowSeriesA[3] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17248), "", ResourceStrings.GetString(10336), AppSettings.Color5, AppSettings.ShowSeriesA[4] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17252), "", ResourceStrings.GetString(10336), Color.SteelBlue, AppSettings.ShowSeriesA[5] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17256), "", ResourceStrings.GetString(10336), Color.Magenta, AppSettings.ShowSeriesA[6] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17260), "", ResourceStrings.GetString(10336), Color.LimeGreen, AppSettings.ShowSeriesA[7] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17264), "", ResourceStrings.GetString(10336), Color.Brown, AppSettings.ShowSeriesA[8] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17268), "", ResourceStrings.GetString(10336), Color.Cyan, AppSettings.ShowSeriesA[9] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17272), "", ResourceStrings.GetString(10336), AppSettings.Color1, AppSettings.ShowSeriesB[0] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17276), "", ResourceStrings.GetString(10336), AppSettings.Color2, AppSettings.ShowSeriesB[1] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17280), "", ResourceStrings.GetString(10336), AppSettings.Color3, AppSettings.ShowSeriesB[2] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17284), "", ResourceStrings.GetString(10336), AppSettings.Color4, AppSettings.ShowSeriesB[3] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17288), "", ResourceStrings.GetString(10336), AppSettings.Color5, AppSettings.ShowSeriesB[4] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17292), "", ResourceStrings.GetString(10336), Color.SteelBlue, AppSettings.ShowSeriesB[5] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17296), "", ResourceStrings.GetString(10336), Color.Magenta, AppSettings.ShowSeriesB[6] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17300), "", ResourceStrings.GetString(10336), Color.LimeGreen, AppSettings.ShowSeriesB[7] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17304), "", ResourceStrings.GetString(10336), Color.Brown, AppSettings.ShowSeriesB[8] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17308), "", ResourceStrings.GetString(10336), Color.Cyan, AppSettings.ShowSeriesB[9] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17312), "", ResourceStrings.GetString(10332), AppSettings.Color1));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17316), "", ResourceStrings.GetString(10332), AppSettings.Color2, AppSettings.ShowSeriesA[1] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17320), "", ResourceStrings.GetString(10332), AppSettings.Color3, AppSettings.ShowSeriesA[2] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17324), "", ResourceStrings.GetString(10332), AppSettings.Color4, AppSettings.ShowSeriesA[3] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17328), "", ResourceStrings.GetString(10332), AppSettings.Color5, AppSettings.ShowSeriesA[4] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17332), "", ResourceStrings.GetString(10332), Color.SteelBlue, AppSettings.ShowSeriesA[5] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17336), "", ResourceStrings.GetString(10332), Color.Magenta, AppSettings.ShowSeriesA[6] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17340), "", ResourceStrings.GetString(10332), Color.LimeGreen, AppSettings.ShowSeriesA[7] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17344), "", ResourceStrings.GetString(10332), Color.Brown, AppSettings.ShowSeriesA[8] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17348), "", ResourceStrings.GetString(10332), Color.Cyan, AppSettings.ShowSeriesA[9] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17352), "", ResourceStrings.GetString(10332), AppSettings.Color1, AppSettings.ShowSeriesB[0] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17356), "", ResourceStrings.GetString(10332), AppSettings.Color2, AppSettings.ShowSeriesB[1] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17360), "", ResourceStrings.GetString(10332), AppSettings.Color3, AppSettings.ShowSeriesB[2] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17364), "", ResourceStrings.GetString(10332), AppSettings.Color4, AppSettings.ShowSeriesB[3] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17368), "", ResourceStrings.GetString(10332), AppSettings.Color5, AppSettings.ShowSeriesB[4] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17372), "", ResourceStrings.GetString(10332), Color.SteelBlue, AppSettings.ShowSeriesB[5] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17376), "", ResourceStrings.GetString(10332), Color.Magenta, AppSettings.ShowSeriesB[6] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17380), "", ResourceStrings.GetString(10332), Color.LimeGreen, AppSettings.ShowSeriesB[7] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17384), "", ResourceStrings.GetString(10332), Color.Brown, AppSettings.ShowSeriesB[8] > 0));
+				labels.Add(new LabelItem(ResourceStrings.GetString(17388), "", ResourceStrings.GetString(10332), Color.Cyan, AppSettings.ShowSeriesB[9] > 0));
 				string lastDay = "";
 				string day = "";
 				int rowCount = 0;
@@ -416,7 +418,7 @@ namespace DeviceMonitor
 					string date = dates[i];
 					try
 					{
-						SQLiteConnection sqliteConnection = new SQLiteConnection(StringTable.Lookup(140368) + aa.AppSettings.DataFolder + StringTable.Lookup(140404) + date.Substring(0, 4) + StringTable.Lookup(140425));
+						SQLiteConnection sqliteConnection = new SQLiteConnection(StringTable.Lookup(140368) + AppSettings.DataFolder + StringTable.Lookup(140404) + date.Substring(0, 4) + StringTable.Lookup(140425));
 						// The date is put into the SQL text with single quotes doubled. This keeps
 						// a quote in the date from ending the SQL string literal.
 						SQLiteCommand sqliteCommand = new SQLiteCommand(StringTable.Lookup(140438) + StringTable.Lookup(140476) + StringTable.Lookup(140492) + StringTable.Lookup(140504) + StringTable.Lookup(140533) + StringTable.Lookup(140556) + StringTable.Lookup(140577) + StringTable.Lookup(140581) + date.Replace("'", "''") + ResourceStrings.GetString(13872), sqliteConnection);
@@ -653,9 +655,9 @@ namespace DeviceMonitor
 				// the busy flags to clear.
 				this.stopRequested = true;
 				this.WriteLog(Strings2.GetOrDefault(ResourceStrings.GetString(17396), StringTable.Lookup(79715)) + StringTable.Lookup(79750), true);
-				aa.AppSettings.SplitterDistance = this.historySplitter.SplitterDistance;
-				aa.AppSettings.ColumnLayout = this.columnLayout.GetLayout();
-				aa.AppSettings.Save();
+				AppSettings.SplitterDistance = this.historySplitter.SplitterDistance;
+				AppSettings.ColumnLayout = this.columnLayout.GetLayout();
+				AppSettings.Save();
 				int j = 30;
 				while (j > 0 && (this.hasActiveFilter || this.errorShown || this.isBusy || this.isDatabaseOnline || this.isLogging || this.isLoggingIn || this.isLoading))
 				{

@@ -13,6 +13,7 @@ using Catalog;
 using Orders;
 using DeviceProtocol;
 using Utilities;
+using Configuration;
 
 namespace DeviceMonitor
 {
@@ -58,9 +59,9 @@ namespace DeviceMonitor
                 if (stopRequested) throw new Exception(StringTable.Lookup(137089));
                 Log(StringTable.Lookup(137126) + (portIndex + 1).ToString());
                 if (portIndex == 0)
-                    port = new SerialPort(aa.AppSettings.Port1Name, aa.AppSettings.Port1BaudRate, Parity.None, 8, StopBits.One);
+                    port = new SerialPort(AppSettings.Port1Name, AppSettings.Port1BaudRate, Parity.None, 8, StopBits.One);
                 else
-                    port = new SerialPort(aa.AppSettings.Port2Name, aa.AppSettings.Port2BaudRate, Parity.None, 8, StopBits.One);
+                    port = new SerialPort(AppSettings.Port2Name, AppSettings.Port2BaudRate, Parity.None, 8, StopBits.One);
                 // A two-byte write buffer keeps each command from queuing up in the driver, and
                 // the 1000-byte received threshold keeps DataReceived from firing, because
                 // responses are read synchronously by ReadPortResponse.
@@ -313,8 +314,8 @@ namespace DeviceMonitor
                 WriteLog(StringTable.Lookup(143816), true);
                 try
                 {
-                    SQLiteConnection connection = new SQLiteConnection(aa.AppSettings.GetConnectionString());
-                    SQLiteCommand firstCommand = new SQLiteCommand(StringTable.Lookup(143862) + aa.AppSettings.DataFolder + StringTable.Lookup(143910) + StringTable.Lookup(143957), connection);
+                    SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
+                    SQLiteCommand firstCommand = new SQLiteCommand(StringTable.Lookup(143862) + AppSettings.DataFolder + StringTable.Lookup(143910) + StringTable.Lookup(143957), connection);
                     SQLiteCommand secondCommand = new SQLiteCommand(StringTable.Lookup(143976) + StringTable.Lookup(143980), connection);
                     SQLiteCommand thirdCommand = new SQLiteCommand(StringTable.Lookup(144009) + StringTable.Lookup(144016), connection);
                     SQLiteCommand yearQuery = new SQLiteCommand(StringTable.Lookup(144049), connection);
@@ -350,7 +351,7 @@ namespace DeviceMonitor
                     {
                         if (years[yearIndex].Length == 4)
                         {
-                            string yearConnectionString = StringTable.Lookup(144085) + aa.AppSettings.DataFolder + StringTable.Lookup(144126) + years[yearIndex] + StringTable.Lookup(144143);
+                            string yearConnectionString = StringTable.Lookup(144085) + AppSettings.DataFolder + StringTable.Lookup(144126) + years[yearIndex] + StringTable.Lookup(144143);
                             SQLiteConnection yearConnection = new SQLiteConnection(yearConnectionString);
                             SQLiteCommand yearCommand1 = new SQLiteCommand(ResourceStrings.GetString(15952), yearConnection);
                             SQLiteCommand yearCommand2 = new SQLiteCommand(ResourceStrings.GetString(15956), yearConnection);
@@ -402,7 +403,7 @@ namespace DeviceMonitor
                                 // followed by 03.
                                 string monthText = ((month < 10) ? ResourceStrings.GetString(544) : "") + month.ToString() ?? "";
                                 SQLiteConnection monthConnection = new SQLiteConnection(yearConnectionString);
-                                SQLiteCommand monthCommand1 = new SQLiteCommand(StringTable.Lookup(144155) + aa.AppSettings.DataFolder + StringTable.Lookup(144188) + StringTable.Lookup(144221), monthConnection);
+                                SQLiteCommand monthCommand1 = new SQLiteCommand(StringTable.Lookup(144155) + AppSettings.DataFolder + StringTable.Lookup(144188) + StringTable.Lookup(144221), monthConnection);
                                 SQLiteCommand monthCommand2 = new SQLiteCommand(StringTable.Lookup(144239) + StringTable.Lookup(144272) + years[yearIndex] + monthText + StringTable.Lookup(144293), monthConnection);
                                 try
                                 {
@@ -476,7 +477,7 @@ namespace DeviceMonitor
             {
                 SQLiteCommand query;
                 Item item;
-                SQLiteConnection connection = new SQLiteConnection(aa.AppSettings.GetConnectionString());
+                SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
                 query = new SQLiteCommand(StringTable.Lookup(140235) + StringTable.Lookup(140253) + StringTable.Lookup(140300) + StringTable.Lookup(140327), connection);
                 SQLiteDataReader reader = null;
                 try
@@ -515,7 +516,7 @@ namespace DeviceMonitor
                     int colorIndex = year - firstYear;
                     // ChartColors is indexed by year offset 0 to 6, so it needs at least seven
                     // entries.
-                    labels.Add(new LabelItem(year.ToString() ?? "", "", ResourceStrings.GetString(10348), aa.AppSettings.ChartColors[colorIndex]));
+                    labels.Add(new LabelItem(year.ToString() ?? "", "", ResourceStrings.GetString(10348), AppSettings.ChartColors[colorIndex]));
                 }
 
                 for (int month = 1; month <= 12; month++)
@@ -567,9 +568,9 @@ namespace DeviceMonitor
             int rowIndex = dataGrid.SelectedRows[0].Index;
             // Grid rows past the end of the saved list, such as a new-row placeholder, are ignored
             // instead of removed.
-            if (rowIndex >= aa.AppSettings.Records.Count) return;
-            aa.AppSettings.Records.RemoveAt(rowIndex);
-            aa.AppSettings.Save();
+            if (rowIndex >= AppSettings.Records.Count) return;
+            AppSettings.Records.RemoveAt(rowIndex);
+            AppSettings.Save();
             FillRecordGrid();
         }
 

@@ -4,11 +4,12 @@ using System.Text;
 using App.Labels;
 using App.Strings;
 using Catalog;
-using d;
+using Ui.Panels;
 using Hardware;
 using Racing;
 using Storage;
 using Utilities;
+using Configuration;
 
 namespace DeviceMonitor
 {
@@ -47,7 +48,7 @@ namespace DeviceMonitor
             string[] liveValues = { nameof(DeviceProfile.Adjust), nameof(DeviceProfile.Subtotal), nameof(DeviceProfile.Margin), nameof(DeviceProfile.Buffer), nameof(RaceEntry.FlowRate), nameof(RaceEntry.Level), nameof(RaceEntry.Pressure) };
             for (int i = 0; i < liveValues.Length; i++)
             {
-                lookupRows.Add(new LabelItem(liveValues[i], "", "", aa.AppSettings.ChartColors[i]));
+                lookupRows.Add(new LabelItem(liveValues[i], "", "", AppSettings.ChartColors[i]));
             }
             packets = new List<Attachment>();
             eventItems = new List<ChoicePanel>();

@@ -1,4 +1,4 @@
-using aa;
+using Configuration;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;

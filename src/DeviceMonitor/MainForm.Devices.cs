@@ -152,18 +152,18 @@ namespace DeviceMonitor
 
         private void AddChoiceRow(string name, string description, string[] options, int index, string command, bool byPosition)
         {
-            d.ChoicePanel row = new d.ChoicePanel();
-            row.ahy = new Label { Text = name, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
-            row.ahz = new Label { Text = description, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
-            row.aia = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
-            row.aia.Items.AddRange(options);
+            Ui.Panels.ChoicePanel row = new Ui.Panels.ChoicePanel();
+            row.NameLabel = new Label { Text = name, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            row.DescriptionLabel = new Label { Text = description, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            row.ChoiceBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+            row.ChoiceBox.Items.AddRange(options);
             if (index >= 0 && index < options.Length)
-                row.aia.SelectedIndex = index;
-            row.aib = new Button { Text = ">", Tag = command };
-            row.aib.Click += (sender, e) =>
+                row.ChoiceBox.SelectedIndex = index;
+            row.SendButton = new Button { Text = ">", Tag = command };
+            row.SendButton.Click += (sender, e) =>
             {
-                if (row.aia.SelectedIndex < 0) return;
-                string choice = byPosition ? row.aia.SelectedIndex.ToString("00") : row.aia.SelectedItem.ToString();
+                if (row.ChoiceBox.SelectedIndex < 0) return;
+                string choice = byPosition ? row.ChoiceBox.SelectedIndex.ToString("00") : row.ChoiceBox.SelectedItem.ToString();
                 OnSendCommandClick(sender, new Events.StatusChangedArgs(command + choice, false));
             };
             eventItems.Add(row);

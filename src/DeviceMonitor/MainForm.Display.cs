@@ -8,6 +8,7 @@ using App.Strings;
 using Hardware;
 using Localization;
 using Utilities;
+using Configuration;
 namespace DeviceMonitor
 {
 	public partial class MainForm : Form
@@ -37,7 +38,7 @@ namespace DeviceMonitor
 				{
 					// The file is opened in append mode, with the current date formatted into the
 					// file name. All writes on the same day go to one file.
-					using (StreamWriter sw = new StreamWriter(aa.AppSettings.fr + StringTable.Lookup(79872) + DateTime.Now.ToString(StringTable.Lookup(79882)) + StringTable.Lookup(79930), true))
+					using (StreamWriter sw = new StreamWriter(AppSettings.fr + StringTable.Lookup(79872) + DateTime.Now.ToString(StringTable.Lookup(79882)) + StringTable.Lookup(79930), true))
 						sw.Write(eventLog.ToString());
 					// The buffer is replaced only after a successful write. If the write throws,
 					// eventLog keeps its contents.
@@ -85,17 +86,17 @@ namespace DeviceMonitor
 			if (!isArmed)
 			{
 				isArmed = true;
-				for (int i = 0; i < aa.AppSettings.DeviceSerials.Length; i++)
+				for (int i = 0; i < AppSettings.DeviceSerials.Length; i++)
 				{
 					// Entries of 5 characters or fewer count as unconfigured, and their column is
 					// hidden. Grid column i + 1 matches entry i, because column 0 holds the row
 					// names.
-					if (aa.AppSettings.DeviceSerials[i].Length > 5)
+					if (AppSettings.DeviceSerials[i].Length > 5)
 					{
 						bool found = false;
 						for (int j = 0; j < devices.Count; j++)
 						{
-							if (devices[j].Category == aa.AppSettings.DeviceSerials[i])
+							if (devices[j].Category == AppSettings.DeviceSerials[i])
 							{
 								// Every matching device is written into the same column, so when
 								// several devices share a Category, the last one wins.
@@ -125,8 +126,8 @@ namespace DeviceMonitor
 				awo();
 			}
 			// A channel counts as ready when it is enabled, or when its setting is 0.
-			bool firstReady = channelEnabled[0] || aa.AppSettings.PrimaryBoardMode == 0;
-			bool secondReady = channelEnabled[1] || aa.AppSettings.SecondaryBoardMode == 0;
+			bool firstReady = channelEnabled[0] || AppSettings.PrimaryBoardMode == 0;
+			bool secondReady = channelEnabled[1] || AppSettings.SecondaryBoardMode == 0;
 			if (firstReady & secondReady)
 			{
 				countStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15884), StringTable.Lookup(80043)) +
@@ -273,10 +274,10 @@ namespace DeviceMonitor
 			foreach (Control control in l)
 			{
 				if (control is Button)
-					((Button)control).Font = aa.AppSettings.gw;
+					((Button)control).Font = AppSettings.gw;
 				else
 				if (control is CheckBox)
-					((CheckBox)control).Font = aa.AppSettings.gw;
+					((CheckBox)control).Font = AppSettings.gw;
 				else
 				if (control is DataGridView)
 				{
@@ -286,9 +287,9 @@ namespace DeviceMonitor
 					{
 						// Column 0 uses the gu font, and all other columns use gw.
 						if (column.Index == 0)
-							column.DefaultCellStyle.Font = aa.AppSettings.gu;
+							column.DefaultCellStyle.Font = AppSettings.gu;
 						else
-							column.DefaultCellStyle.Font = aa.AppSettings.gw;
+							column.DefaultCellStyle.Font = AppSettings.gw;
 					}
 					foreach (DataGridViewRow row in grid.Rows)
 					{
@@ -312,18 +313,18 @@ namespace DeviceMonitor
 					if (!((combo.Tag != null) && (combo.Tag.ToString() == ResourceStrings.bdu(600))) &&
 						!((combo.Tag != null) && (combo.Tag.ToString() == ResourceStrings.bdu(13260))) &&
 						!((combo.Tag != null) && (combo.Tag.ToString().StartsWith(ResourceStrings.bdu(12356)))))
-						combo.Font = aa.AppSettings.gw;
+						combo.Font = AppSettings.gw;
 				}
 				else
 				if (control is Label)
 				{
 					if (((Label)control).Name == StringTable.Lookup(78989))
-						((Label)control).Font = aa.AppSettings.gw;
+						((Label)control).Font = AppSettings.gw;
 					else
 					if (((Label)control).Name == StringTable.Lookup(79013))
-						((Label)control).Font = aa.AppSettings.gu;
+						((Label)control).Font = AppSettings.gu;
 					else
-						((Label)control).Font = aa.AppSettings.gu;
+						((Label)control).Font = AppSettings.gu;
 				}
 				else
 				if (control is TextBox)
@@ -332,10 +333,10 @@ namespace DeviceMonitor
 					TextBox textBox = (TextBox)control;
 					// Only the font family changes. Size and style are taken from the current
 					// font.
-					textBox.Font = new Font(aa.AppSettings.gw.FontFamily, textBox.Font.Size, textBox.Font.Style);
+					textBox.Font = new Font(AppSettings.gw.FontFamily, textBox.Font.Size, textBox.Font.Style);
 				}
 			}
-			mainTabs.Font = aa.AppSettings.gw;
+			mainTabs.Font = AppSettings.gw;
 			// Dopasowanie nazw zakładek
 			System.Collections.Generic.List<TabPage> tabs = new System.Collections.Generic.List<TabPage>();
 			tabs.Add(historyTab);

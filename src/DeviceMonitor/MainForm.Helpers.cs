@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using App.Strings;
 using DeviceProtocol;
+using Configuration;
 
 namespace DeviceMonitor
 {
@@ -68,8 +69,8 @@ namespace DeviceMonitor
             pageGrid.Columns.Clear();
             pageGrid.Rows.Clear();
             pageGrid.Columns.Add("name", "");
-            for (int i = 0; i < aa.AppSettings.DeviceSerials.Length; i++)
-                pageGrid.Columns.Add("device" + (i + 1), aa.AppSettings.DeviceSerials[i]);
+            for (int i = 0; i < AppSettings.DeviceSerials.Length; i++)
+                pageGrid.Columns.Add("device" + (i + 1), AppSettings.DeviceSerials[i]);
             string[] rowNames = { "Mode", "Basis", "Base", "CalculateFee", "Tax", "Fee", "Total", "Cost", "Price", "Code", "Quantity", "Rate", "UnitPrice", "any", "CalculateMargin", "Discount", "Surcharge", "Multiplier", "Surplus", "Ceiling", "Credit", "Deficit", "Offset", "Minimum", "Maximum", "Note", "Title", "Category", "Labels" };
             foreach (string rowName in rowNames)
                 AddGridRow(pageGrid, rowName, rowName);
@@ -180,7 +181,7 @@ namespace DeviceMonitor
         private decimal ReadDailyStats()
         {
             decimal lowest = 0;
-            using (SQLiteConnection connection = new SQLiteConnection(aa.AppSettings.jl()))
+            using (SQLiteConnection connection = new SQLiteConnection(AppSettings.jl()))
             using (SQLiteCommand command = new SQLiteCommand("select sum(kWh_0+kWh_1+kWh_2+kWh_3), min(min_0+min_1+min_2+min_3), max(max_0+max_1+max_2+max_3), avg(prod_0+prod_1+prod_2+prod_3) from InvData where InverterDate = @day", connection))
             {
                 command.Parameters.Add(CreateParameter("@day", DateTime.Now.ToString("yyyy-MM-dd"), DbType.String));
@@ -251,7 +252,7 @@ namespace DeviceMonitor
             isLoggingIn = true;
             while (!stopRequested)
             {
-                if (aa.AppSettings.PortName != "")
+                if (AppSettings.PortName != "")
                     PollSerialPort();
                 for (int i = 0; i < 50 && !stopRequested; i++)
                     Thread.Sleep(100);

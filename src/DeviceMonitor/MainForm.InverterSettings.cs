@@ -651,14 +651,14 @@ namespace DeviceMonitor
 					configLayout.RowCount++;
 					// Each row has a fixed height of 45 pixels, so 10 items take 450 pixels.
 					configLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 45f));
-					configLayout.Controls.Add(eventItems[row].ahy, 0, row);
-					configLayout.Controls.Add(eventItems[row].ahz, 1, row);
-					configLayout.Controls.Add(eventItems[row].aia, 2, row);
-					configLayout.Controls.Add(eventItems[row].aib, 3, row);
+					configLayout.Controls.Add(eventItems[row].NameLabel, 0, row);
+					configLayout.Controls.Add(eventItems[row].DescriptionLabel, 1, row);
+					configLayout.Controls.Add(eventItems[row].ChoiceBox, 2, row);
+					configLayout.Controls.Add(eventItems[row].SendButton, 3, row);
 					// Only the first two columns are set to fill their cells; the other two keep
 					// their own sizing.
-					eventItems[row].ahy.Dock = DockStyle.Fill;
-					eventItems[row].ahz.Dock = DockStyle.Fill;
+					eventItems[row].NameLabel.Dock = DockStyle.Fill;
+					eventItems[row].DescriptionLabel.Dock = DockStyle.Fill;
 				}
 				// With no items, the label and table visibility are left as they were.
 				if (eventItems.Count > 0)

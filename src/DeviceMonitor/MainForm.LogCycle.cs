@@ -1,4 +1,4 @@
-using aa;
+using Configuration;
 using System;
 using System.Windows.Forms;
 using System.Drawing;

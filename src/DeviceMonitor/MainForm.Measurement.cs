@@ -9,6 +9,7 @@ using Racing;
 using DeviceProtocol;
 using App.Launcher;
 using Utilities;
+using Configuration;
 namespace DeviceMonitor
 {
     public partial class MainForm : System.Windows.Forms.Form
@@ -53,7 +54,7 @@ namespace DeviceMonitor
                     try
                     {
                         if (stopRequested) throw new Exception(StringTable.Lookup(104963));
-                        if (aa.AppSettings.PrimaryBoardMode == 1)
+                        if (AppSettings.PrimaryBoardMode == 1)
                         {
                             if (!channelEnabled[0])
                             {
@@ -130,7 +131,7 @@ namespace DeviceMonitor
                             if (stopRequested) throw new Exception(StringTable.Lookup(105328));
                             Log(StringTable.Lookup(105358));
                         }
-                        else if (aa.AppSettings.PrimaryBoardMode == 2)
+                        else if (AppSettings.PrimaryBoardMode == 2)
                         {
                             if (stopRequested) throw new Exception(StringTable.Lookup(105399));
                             List<string> detail = ReadFromPort(detailCommands, 0);
@@ -156,7 +157,7 @@ namespace DeviceMonitor
                         else for (int idx = 0, count = previousSummaries.Length; idx < count; idx++) previousSummaries[idx].Position = 0;
                         // The second group is handled in the same shape as the first, but writes
                         // into deltaSummaries and secondTotals.
-                        if (aa.AppSettings.SecondaryBoardMode == 1)
+                        if (AppSettings.SecondaryBoardMode == 1)
                         {
                             if (!channelEnabled[1])
                             {
@@ -220,7 +221,7 @@ namespace DeviceMonitor
                             if (stopRequested) throw new Exception(StringTable.Lookup(106024));
                             Log(StringTable.Lookup(106060));
                         }
-                        else if (aa.AppSettings.SecondaryBoardMode == 2)
+                        else if (AppSettings.SecondaryBoardMode == 2)
                         {
                             if (stopRequested) throw new Exception(StringTable.Lookup(106099));
                             List<string> detail = ReadFromPort(detailCommands, 1);
@@ -293,7 +294,7 @@ namespace DeviceMonitor
                         }
                         // The configured percent of Metric06 is deducted, and the result is
                         // clamped at 0. Example: 500 - 10 * 200 / 100 gives 480.
-                        decimal netValue = sumMetric05 - aa.AppSettings.DeductionPercent * sumMetric06 / 100;
+                        decimal netValue = sumMetric05 - AppSettings.DeductionPercent * sumMetric06 / 100;
                         if (netValue < 0) netValue = 0;
                         decimal remaining = 0;
                         // The estimate is positive only when the summed rate is negative, and
@@ -432,7 +433,7 @@ namespace DeviceMonitor
         /// </summary>
         void SaveReadingToDatabase(string prefix, string date, string time, decimal rateNow, decimal rateAverage, decimal rateShort)
         {
-            SQLiteConnection connection = new SQLiteConnection(aa.AppSettings.GetConnectionString());
+            SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
             SQLiteCommand command = new SQLiteCommand(StringTable.Lookup(143335) + StringTable.Lookup(143348), connection);
             // The key is prefix, date and time concatenated with no separator.
             command.Parameters.Add(CreateParameter(StringTable.Lookup(143350), prefix + date + time, DbType.String));
@@ -442,7 +443,7 @@ namespace DeviceMonitor
             command.Parameters.Add(CreateParameter(StringTable.Lookup(143424), 1000 * rateShort, DbType.Double));
             // The short rate is divided by the first power rating. When that rating is 0, 0 is
             // stored instead of dividing by zero.
-            command.Parameters.Add(CreateParameter(StringTable.Lookup(143467), aa.AppSettings.PowerRatings[0] == 0 ? 0 : 1000 * rateShort / (decimal)aa.AppSettings.PowerRatings[0], DbType.Double));
+            command.Parameters.Add(CreateParameter(StringTable.Lookup(143467), AppSettings.PowerRatings[0] == 0 ? 0 : 1000 * rateShort / (decimal)AppSettings.PowerRatings[0], DbType.Double));
             try { connection.Open(); command.ExecuteNonQuery(); }
             finally { if (connection != null) connection.Close(); }
         }

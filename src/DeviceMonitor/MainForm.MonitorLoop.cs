@@ -11,6 +11,8 @@ using System.Net.Sockets;
 using System.Management;
 using System.Data.SqlClient;
 using System.Data.SQLite;
+using Configuration;
+using Alerts;
 
 
 namespace DeviceMonitor
@@ -174,7 +176,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
     private void OnFormLoad(object sender, System.EventArgs e)
     {
-        Localization.Strings2.LoadLanguage(aa.AppSettings.fw);
+        Localization.Strings2.LoadLanguage(AppSettings.fw);
         System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
         int revision = version.Revision;
         int minor = version.Minor;
@@ -183,7 +185,7 @@ public partial class MainForm : System.Windows.Forms.Form
         // The compact version string puts major and minor together with no dot, then a dot and the
         // revision, so 2.3 with revision 4 becomes "23.4". MonitorLoop compares it by prefix with
         // the version reported by the server.
-        aa.AppSettings.ft = major.ToString() + minor.ToString() + "." + revision.ToString();
+        AppSettings.ft = major.ToString() + minor.ToString() + "." + revision.ToString();
         // The revision is shown in the title only when it is non-zero, so 2.3.0 displays as "2.3".
         if (revision > 0)
         {
@@ -218,21 +220,21 @@ public partial class MainForm : System.Windows.Forms.Form
         // Polling starts before the grids and localized text are set up below, so a timer tick
         // must not assume that setup has finished.
         this.pollTimer.Enabled = true;
-        this.checkB.ForeColor = aa.AppSettings.gr;
-        this.autoScrollCheck.ForeColor = aa.AppSettings.gt;
+        this.checkB.ForeColor = AppSettings.gr;
+        this.autoScrollCheck.ForeColor = AppSettings.gt;
         this.PopulateGrids();
-        this.columnLayout.SetData(this.lookupRows, this.channelConfigs, -5, aa.AppSettings.ColumnLayout);
+        this.columnLayout.SetData(this.lookupRows, this.channelConfigs, -5, AppSettings.ColumnLayout);
         this.columnLayout.adp = true;
         this.ApplyLocalizedText();
         this.fromDatePicker.Value = System.DateTime.Now;
         this.endDate.Value = System.DateTime.Now;
         this.filterCombo.SelectedIndex = 0;
         this.baudCombo.SelectedIndex = 5;
-        if (aa.AppSettings.il)
+        if (AppSettings.il)
         {
             // Listens on every interface. Start throws if the configured port is already in use,
             // and that would end this handler before BeginAccept runs.
-            this.listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, aa.AppSettings.im);
+            this.listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, AppSettings.im);
             this.listener.Start();
             this.WriteLog("TCP server is running on " + this.listener.LocalEndpoint?.ToString(), true);
             this.BeginAccept();
@@ -312,16 +314,16 @@ public partial class MainForm : System.Windows.Forms.Form
     {
         System.Collections.Generic.List<Catalog.Item> list = new System.Collections.Generic.List<Catalog.Item>();
         System.Collections.Generic.List<App.Labels.LabelItem> list2 = new System.Collections.Generic.List<App.Labels.LabelItem>();
-        list2.Add(new App.Labels.LabelItem("Date", "", "DateTime", aa.AppSettings.go));
-        list2.Add(new App.Labels.LabelItem("Min Inverter kW", "", "DateTime", aa.AppSettings.gq));
-        list2.Add(new App.Labels.LabelItem("Max Inverter kW", "", "DateTime", aa.AppSettings.gr));
-        list2.Add(new App.Labels.LabelItem("Total Inverter kW", "", "DateTime", aa.AppSettings.gs));
-        list2.Add(new App.Labels.LabelItem("Inverter kWh", "", "DateTime", aa.AppSettings.gs));
-        list2.Add(new App.Labels.LabelItem("Inverter Cost €", "", "DateTime", aa.AppSettings.gt));
-        list2.Add(new App.Labels.LabelItem("Sold kWh", "", "DateTime", aa.AppSettings.gt));
+        list2.Add(new App.Labels.LabelItem("Date", "", "DateTime", AppSettings.go));
+        list2.Add(new App.Labels.LabelItem("Min Inverter kW", "", "DateTime", AppSettings.gq));
+        list2.Add(new App.Labels.LabelItem("Max Inverter kW", "", "DateTime", AppSettings.gr));
+        list2.Add(new App.Labels.LabelItem("Total Inverter kW", "", "DateTime", AppSettings.gs));
+        list2.Add(new App.Labels.LabelItem("Inverter kWh", "", "DateTime", AppSettings.gs));
+        list2.Add(new App.Labels.LabelItem("Inverter Cost €", "", "DateTime", AppSettings.gt));
+        list2.Add(new App.Labels.LabelItem("Sold kWh", "", "DateTime", AppSettings.gt));
         try
         {
-            System.Data.SQLite.SQLiteConnection sqliteConnection = new System.Data.SQLite.SQLiteConnection(aa.AppSettings.jl());
+            System.Data.SQLite.SQLiteConnection sqliteConnection = new System.Data.SQLite.SQLiteConnection(AppSettings.jl());
             System.Data.SQLite.SQLiteCommand sqliteCommand = null;
             System.Data.SQLite.SQLiteDataReader sqliteDataReader = null;
             // A mode outside 0–8 leaves the command null. ExecuteReader then throws, and the catch
@@ -549,7 +551,7 @@ public partial class MainForm : System.Windows.Forms.Form
             while (true)
             {
                 str = "";
-                for (int i = 0; i < aa.AppSettings.DeviceSerials.Length; i++)
+                for (int i = 0; i < AppSettings.DeviceSerials.Length; i++)
                 {
                     // Only the first three categories in he are included in the device list sent
                     // with the daily report.
@@ -559,7 +561,7 @@ public partial class MainForm : System.Windows.Forms.Form
                     }
                     for (int j = 0; j < this.devices.Count; j++)
                     {
-                        if (this.devices[j].Category == aa.AppSettings.DeviceSerials[i])
+                        if (this.devices[j].Category == AppSettings.DeviceSerials[i])
                         {
                             if (str != "")
                             {
@@ -569,9 +571,9 @@ public partial class MainForm : System.Windows.Forms.Form
                         }
                     }
                 }
-                for (int k = 0; k < aa.AppSettings.jd.Count; k++)
+                for (int k = 0; k < AppSettings.jd.Count; k++)
                 {
-                    Data.Models.StyleOption au = aa.AppSettings.jd[k];
+                    Data.Models.StyleOption au = AppSettings.jd[k];
                     if (au.Code == 1 || au.Code == 2)
                     {
                         try
@@ -848,9 +850,9 @@ public partial class MainForm : System.Windows.Forms.Form
                     }
                 }
                 System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-                for (int num10 = 0; num10 < aa.AppSettings.jd.Count; num10++)
+                for (int num10 = 0; num10 < AppSettings.jd.Count; num10++)
                 {
-                    Data.Models.StyleOption au2 = aa.AppSettings.jd[num10];
+                    Data.Models.StyleOption au2 = AppSettings.jd[num10];
                     // A meter is flagged once, when it goes from visible to silent for more than
                     // 120,000 ms. Titles are de-duplicated, so a host shared by several codes is
                     // listed once.
@@ -888,7 +890,7 @@ public partial class MainForm : System.Windows.Forms.Form
                 {
                     num = System.DateTime.Now.DayOfYear;
                     string text8 = "http://www.vendor.example/simple/login-version.php?id=<app-id>";
-                    text8 = text8 + "&v=" + aa.AppSettings.ft + aa.AppSettings.fu + "&l=" + str + "&ping=" + this.batchSize.ToString() + "," + this.FormatCurrency(this.channels[0].Metric26);
+                    text8 = text8 + "&v=" + AppSettings.ft + AppSettings.fu + "&l=" + str + "&ping=" + this.batchSize.ToString() + "," + this.FormatCurrency(this.channels[0].Metric26);
                     try
                     {
                         System.Net.WebRequest webRequest8 = System.Net.WebRequest.Create(text8);
@@ -901,7 +903,7 @@ public partial class MainForm : System.Windows.Forms.Form
                             this.lastSent = xml.Substring(num11, num12 - num11);
                             // The check is a prefix match against the compact version form, so
                             // "23" matches "23.4".
-                            if (!aa.AppSettings.ft.StartsWith(this.lastSent))
+                            if (!AppSettings.ft.StartsWith(this.lastSent))
                             {
                                 this.lastError = "Upload rev.";
                                 this.WriteLog("You are using too old version. Upload the latest version and restart the program.", true);
@@ -952,7 +954,7 @@ public partial class MainForm : System.Windows.Forms.Form
     /// EVU-DTB4, and anything else shows "[NONE]". The "\v" and "\f" characters separate the parts
     /// of the line.
     /// </summary>
-    private string BuildStatusText(k.AlertRule rule)
+    private string BuildStatusText(AlertRule rule)
     {
         return string.Concat(new string[]
         {

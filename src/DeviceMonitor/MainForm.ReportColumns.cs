@@ -1,4 +1,4 @@
-using aa;
+using Configuration;
 using System.Windows.Forms;
 using App.Strings;
 using Utilities;

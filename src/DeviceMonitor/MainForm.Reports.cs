@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
+using Configuration;
 
 namespace DeviceMonitor
 {
@@ -24,7 +25,7 @@ namespace DeviceMonitor
             try
             {
                 // carrega dias em um cache - Evitar duplicacao
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(aa.AppSettings.GetConnectionString());
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.GetConnectionString());
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand(App.Strings.StringTable.Lookup(143545), con);
                 System.Data.SQLite.SQLiteDataReader reader = null;
                 try
@@ -65,7 +66,7 @@ namespace DeviceMonitor
 			int pLinkat = 0;
             try
             {
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(App.Strings.StringTable.Lookup(143578) + aa.AppSettings.DataFolder + App.Strings.StringTable.Lookup(143620));
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(App.Strings.StringTable.Lookup(143578) + AppSettings.DataFolder + App.Strings.StringTable.Lookup(143620));
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand(App.Strings.StringTable.Lookup(143633), con);
                 System.Data.SQLite.SQLiteDataReader reader = null;
                 try
@@ -178,11 +179,11 @@ namespace DeviceMonitor
             List<Catalog.Item> pRegs = new List<Catalog.Item>();
             List<App.Labels.LabelItem> pLegs = new List<App.Labels.LabelItem>();
 
-            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140671), Utilities.ResourceStrings.Get(13852), Utilities.ResourceStrings.Get(10336), aa.AppSettings.LegendStyle1));
-            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140700), Utilities.ResourceStrings.Get(13856), Utilities.ResourceStrings.Get(10336), aa.AppSettings.LegendStyle2));
-            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140722), Utilities.ResourceStrings.Get(13860), Utilities.ResourceStrings.Get(10336), aa.AppSettings.LegendStyle3));
-            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140737), Utilities.ResourceStrings.Get(13864), Utilities.ResourceStrings.Get(10336), aa.AppSettings.LegendStyle4));
-            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140764), Utilities.ResourceStrings.Get(13868), Utilities.ResourceStrings.Get(10336), aa.AppSettings.LegendStyle5));
+            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140671), Utilities.ResourceStrings.Get(13852), Utilities.ResourceStrings.Get(10336), AppSettings.LegendStyle1));
+            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140700), Utilities.ResourceStrings.Get(13856), Utilities.ResourceStrings.Get(10336), AppSettings.LegendStyle2));
+            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140722), Utilities.ResourceStrings.Get(13860), Utilities.ResourceStrings.Get(10336), AppSettings.LegendStyle3));
+            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140737), Utilities.ResourceStrings.Get(13864), Utilities.ResourceStrings.Get(10336), AppSettings.LegendStyle4));
+            pLegs.Add(new App.Labels.LabelItem(App.Strings.StringTable.Lookup(140764), Utilities.ResourceStrings.Get(13868), Utilities.ResourceStrings.Get(10336), AppSettings.LegendStyle5));
 
             string pTmpDay = "";
             string pThDay = "";
@@ -197,7 +198,7 @@ namespace DeviceMonitor
                     // Each day opens the database for its own year, taken from the first four
                     // characters of the date string. A date shorter than four characters throws
                     // here and falls through to the outer catch.
-                    System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(App.Strings.StringTable.Lookup(140768) + aa.AppSettings.DataFolder + App.Strings.StringTable.Lookup(140796) + pTmpDt.Substring(0, 4) + App.Strings.StringTable.Lookup(140827));
+                    System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(App.Strings.StringTable.Lookup(140768) + AppSettings.DataFolder + App.Strings.StringTable.Lookup(140796) + pTmpDt.Substring(0, 4) + App.Strings.StringTable.Lookup(140827));
                     // The day string is placed straight into the query text, so it must already be
                     // in the format the table stores.
                     System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand(App.Strings.StringTable.Lookup(140846) + App.Strings.StringTable.Lookup(140852) + App.Strings.StringTable.Lookup(140888) + App.Strings.StringTable.Lookup(140936) + App.Strings.StringTable.Lookup(140964) + App.Strings.StringTable.Lookup(140986) + App.Strings.StringTable.Lookup(141032) + App.Strings.StringTable.Lookup(141069) + App.Strings.StringTable.Lookup(141078) + App.Strings.StringTable.Lookup(141088) + App.Strings.StringTable.Lookup(141108) + App.Strings.StringTable.Lookup(141128) + App.Strings.StringTable.Lookup(141153) + App.Strings.StringTable.Lookup(141168) + App.Strings.StringTable.Lookup(141189) + pTmpDt + Utilities.ResourceStrings.Get(13872), con);

@@ -4,6 +4,8 @@ using App.Filtering;
 using App.RuleEditor;
 using Dialogs.ItemEditor;
 using Utilities;
+using Configuration;
+using Alerts;
 
 namespace DeviceMonitor
 {
@@ -19,16 +21,16 @@ namespace DeviceMonitor
         private void FillRecordGrid()
         {
             dataGrid.Rows.Clear();
-            for (int i = 0; i < aa.AppSettings.Records.Count; i++)
+            for (int i = 0; i < AppSettings.Records.Count; i++)
             {
-                k.AlertRule rule = aa.AppSettings.Records[i];
+                AlertRule rule = AppSettings.Records[i];
                 string[] status = BuildStatusText(rule).Split('\v', '\f');
                 dataGrid.Rows.Add((i + 1).ToString(), rule.ain, GetRuleText(rule), rule.aix, status[0], status[1], status[2]);
             }
             meterList.Items.Clear();
-            for (int i = 0; i < aa.AppSettings.jd.Count; i++)
+            for (int i = 0; i < AppSettings.jd.Count; i++)
             {
-                meterList.Items.Add(aa.AppSettings.jd[i].Name);
+                meterList.Items.Add(AppSettings.jd[i].Name);
             }
         }
 
@@ -36,7 +38,7 @@ namespace DeviceMonitor
         /// Describes the conditions of a rule: slot 0 always, then each slot up to the first
         /// connector 0 or below, which adds only its connector text, as the rule tester does.
         /// </summary>
-        private string GetRuleText(k.AlertRule rule)
+        private string GetRuleText(AlertRule rule)
         {
             string text = "";
             for (int i = 0; i < 5; i++)
@@ -62,9 +64,9 @@ namespace DeviceMonitor
             {
                 return ResourceStrings.GetString(ids[variable]);
             }
-            if (variable > 8 && aa.AppSettings.jd.Count > variable - 9)
+            if (variable > 8 && AppSettings.jd.Count > variable - 9)
             {
-                return aa.AppSettings.jd[variable - 9].Name;
+                return AppSettings.jd[variable - 9].Name;
             }
             return variable.ToString();
         }
@@ -90,13 +92,13 @@ namespace DeviceMonitor
         {
             if (dataGrid.SelectedRows.Count == 0) return;
             int rowIndex = dataGrid.SelectedRows[0].Index;
-            if (rowIndex >= aa.AppSettings.Records.Count) return;
-            using (FilterForm form = new FilterForm(aa.AppSettings.Records[rowIndex]))
+            if (rowIndex >= AppSettings.Records.Count) return;
+            using (FilterForm form = new FilterForm(AppSettings.Records[rowIndex]))
             {
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
-                    aa.AppSettings.Records[rowIndex] = form.Criteria;
-                    aa.AppSettings.Save();
+                    AppSettings.Records[rowIndex] = form.Criteria;
+                    AppSettings.Save();
                     FillRecordGrid();
                 }
             }
@@ -110,8 +112,8 @@ namespace DeviceMonitor
         {
             if (dataGrid.SelectedRows.Count == 0) return;
             int rowIndex = dataGrid.SelectedRows[0].Index;
-            if (rowIndex >= aa.AppSettings.Records.Count) return;
-            using (RuleEditorForm form = new RuleEditorForm(aa.AppSettings.Records[rowIndex]))
+            if (rowIndex >= AppSettings.Records.Count) return;
+            using (RuleEditorForm form = new RuleEditorForm(AppSettings.Records[rowIndex]))
             {
                 form.ShowDialog(this);
             }
@@ -124,12 +126,12 @@ namespace DeviceMonitor
         private void OnMeterListDoubleClick(object sender, EventArgs e)
         {
             int index = meterList.SelectedIndex;
-            if (index < 0 || index >= aa.AppSettings.jd.Count) return;
-            using (ItemEditorForm form = new ItemEditorForm(aa.AppSettings.jd[index]))
+            if (index < 0 || index >= AppSettings.jd.Count) return;
+            using (ItemEditorForm form = new ItemEditorForm(AppSettings.jd[index]))
             {
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
-                    aa.AppSettings.Save();
+                    AppSettings.Save();
                     FillRecordGrid();
                 }
             }

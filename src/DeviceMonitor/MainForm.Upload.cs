@@ -9,6 +9,7 @@ using System.IO;
 using App.Strings;
 using Hardware;
 using Utilities;
+using Configuration;
 
 
 
@@ -52,7 +53,7 @@ namespace DeviceMonitor
                         // inner loop is also capped at 1000 sleeps of 100 ms, so one cycle never
                         // waits longer than about 100 seconds even when the interval is larger.
                         // With a 30 second interval, the loop breaks after roughly 300 ticks.
-                        if (elapsedTimer.ElapsedMilliseconds > (lastTick + aa.AppSettings.UploadIntervalSeconds * 1000))
+                        if (elapsedTimer.ElapsedMilliseconds > (lastTick + AppSettings.UploadIntervalSeconds * 1000))
                             break;
                         Thread.Sleep(100);
                     }
@@ -70,9 +71,9 @@ namespace DeviceMonitor
                     // Categories beyond the fifth are ignored because profiles has only five
                     // slots. When several devices share a category, the last one in the devices
                     // list wins the slot. Every match is still added to summary.
-                    for (int i = 0; i < aa.AppSettings.DeviceCategories.Length && i < 5; i++)
+                    for (int i = 0; i < AppSettings.DeviceCategories.Length && i < 5; i++)
                         for (int j = 0; j < devices.Count; j++)
-                            if (devices[j].Category == aa.AppSettings.DeviceCategories[i])
+                            if (devices[j].Category == AppSettings.DeviceCategories[i])
                             {
                                 profiles[i] = devices[j];
                                 // The separator goes only between entries, so an empty summary
@@ -96,10 +97,10 @@ namespace DeviceMonitor
 
                     // Skips the prefix when the URL already ends with either of the two given
                     // endings, so the prefix is never doubled.
-                    if (aa.AppSettings.UploadUrl.EndsWith(ResourceStrings.Get(11168)) == false && aa.AppSettings.UploadUrl.EndsWith(ResourceStrings.Get(13880)) == false)
+                    if (AppSettings.UploadUrl.EndsWith(ResourceStrings.Get(11168)) == false && AppSettings.UploadUrl.EndsWith(ResourceStrings.Get(13880)) == false)
                         query.Append(ResourceStrings.Get(11168));
                     query.Append(StringTable.Lookup(110695));
-                    query.Append(aa.AppSettings.MachineName);
+                    query.Append(AppSettings.MachineName);
 
                     // Sends 1 or 0 depending on whether the first profile's Mode matches the given
                     // value. An unmatched category leaves a default profile, which is reported
@@ -269,11 +270,11 @@ namespace DeviceMonitor
                     query.Append(StringTable.Lookup(114216) + FormatCurrency(profiles[3].Maximum));
                     query.Append(StringTable.Lookup(114264) + FormatCurrency(profiles[4].Maximum));
                     query.Append(StringTable.Lookup(114292));
-                    query.Append(aa.AppSettings.UrlSuffix);
+                    query.Append(AppSettings.UrlSuffix);
 
                     // The query is always built and the cycle state below is always updated, even
                     // when upload is disabled. Only the network request is skipped.
-                    if (aa.AppSettings.UploadEnabled)
+                    if (AppSettings.UploadEnabled)
                     {
                         // Any failure of the request is caught here, including timeouts and error
                         // replies raised by GetResponse. It is logged, and the loop goes on to the
@@ -281,9 +282,9 @@ namespace DeviceMonitor
                         try
                         {
                             WriteLog(StringTable.Lookup(114338), false);
-                            WriteLog(aa.AppSettings.UploadUrl + query.ToString(), false);
+                            WriteLog(AppSettings.UploadUrl + query.ToString(), false);
 
-                            WebRequest wer = WebRequest.Create(aa.AppSettings.UploadUrl + query.ToString());
+                            WebRequest wer = WebRequest.Create(AppSettings.UploadUrl + query.ToString());
                             // Timeout is in milliseconds, so a request that gets no response
                             // within 5 seconds fails and is handled by the catch below.
                             wer.Timeout = 5000;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.SQLite;
 using System.Drawing;
+using Configuration;
 
 namespace App.Charts
 {
@@ -218,9 +219,9 @@ namespace App.Charts
             nameLabel.Width = Width - 2;
 
             System.Drawing.Graphics graphics = e.Graphics;
-            this.BackColor = aa.AppSettings.fy;
+            this.BackColor = AppSettings.fy;
 
-            System.Drawing.Pen pen = new System.Drawing.Pen(Color.LightGray, aa.AppSettings.gb);
+            System.Drawing.Pen pen = new System.Drawing.Pen(Color.LightGray, AppSettings.gb);
 
             int start = 0;
             int step = 1;
@@ -273,7 +274,7 @@ namespace App.Charts
             // draw min/max texts
             if (minValue < maxValue) // values already set on previous pass
             {
-                System.Drawing.Font statsFont = aa.AppSettings.gy;
+                System.Drawing.Font statsFont = AppSettings.gy;
                 System.Drawing.StringFormat statsFormat = new System.Drawing.StringFormat();
                 statsFormat.Alignment = System.Drawing.StringAlignment.Near;
                 System.Drawing.SolidBrush statsBrush = new System.Drawing.SolidBrush(Color.Black);
@@ -304,7 +305,7 @@ namespace App.Charts
             // draw cell value, right aligned
             if (noText) // no-text enabled
             {
-                System.Drawing.Font valueFont = aa.AppSettings.gw;
+                System.Drawing.Font valueFont = AppSettings.gw;
                 System.Drawing.StringFormat valueFormat = new System.Drawing.StringFormat();
                 valueFormat.Alignment = System.Drawing.StringAlignment.Far;
                 System.Drawing.SolidBrush valueBrush = new System.Drawing.SolidBrush(valueColor);
@@ -316,7 +317,7 @@ namespace App.Charts
             }
             else // not no-text enabled
             {
-                System.Drawing.Font valueFont = aa.AppSettings.gx;
+                System.Drawing.Font valueFont = AppSettings.gx;
                 System.Drawing.StringFormat valueFormat = new System.Drawing.StringFormat();
                 valueFormat.Alignment = System.Drawing.StringAlignment.Far;
                 System.Drawing.SolidBrush valueBrush = new System.Drawing.SolidBrush(valueColor);
@@ -337,7 +338,7 @@ namespace App.Charts
             // 
             this.nameLabel.Parent = this;
             this.nameLabel.AutoSize = false;
-            this.nameLabel.Font = new System.Drawing.Font(aa.AppSettings.gw.FontFamily, 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+            this.nameLabel.Font = new System.Drawing.Font(AppSettings.gw.FontFamily, 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.nameLabel.Location = new System.Drawing.Point(2, 2);
             this.nameLabel.Name = ("-");
             this.nameLabel.Size = new System.Drawing.Size(this.Width / 2, this.Height - 4);

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using DeviceProtocol;
 using Utilities;
+using Configuration;
+using Alerts;
 
 namespace App.Filtering
 {
@@ -66,14 +68,14 @@ namespace App.Filtering
         Label lblName;
         TextBox txtName;
         CheckBox chkHidden;
-        public k.AlertRule Criteria;
+        public AlertRule Criteria;
         public int PageIndex;
         public int PageSize;
 
         /// <summary>
         /// The form edits the passed rule; its controls are filled from it on Load.
         /// </summary>
-        public FilterForm(k.AlertRule criteria)
+        public FilterForm(AlertRule criteria)
         {
             InitializeComponent();
             Criteria = criteria;
@@ -235,12 +237,12 @@ namespace App.Filtering
                 {
                     combo.Items.Clear();
                     string unitName = "";
-                    // End types from 9 upward index aa.AppSettings.jd at endType - 9; the lookup
+                    // End types from 9 upward index AppSettings.jd at endType - 9; the lookup
                     // is skipped when jd has too few entries, and the unit name alone then picks
                     // which list is built.
-                    if (aa.AppSettings.jd.Count > endType - 9)
+                    if (AppSettings.jd.Count > endType - 9)
                     {
-                        unitName = aa.AppSettings.jd[endType - 9].Category;
+                        unitName = AppSettings.jd[endType - 9].Category;
                     }
                     if (unitName == ResourceStrings.bdu(10336))
                     {
@@ -593,9 +595,9 @@ namespace App.Filtering
             {
                 combo.Items.Clear();
                 combo.Items.AddRange(new object[] { ResourceStrings.bdu(10476), ResourceStrings.bdu(10480), ResourceStrings.bdu(10484), ResourceStrings.bdu(10488), ResourceStrings.bdu(10492), ResourceStrings.bdu(10496), ResourceStrings.bdu(10500), "7", "8" });
-                for (int i = 0; i < aa.AppSettings.jd.Count; i++)
+                for (int i = 0; i < AppSettings.jd.Count; i++)
                 {
-                    combo.Items.Add(aa.AppSettings.jd[i].Name);
+                    combo.Items.Add(AppSettings.jd[i].Name);
                 }
             }
 

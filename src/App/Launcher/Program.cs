@@ -1,4 +1,4 @@
-using aa;
+using Configuration;
 using App.Licensing;
 using App.Strings;
 using DeviceMonitor;

@@ -2,10 +2,11 @@ namespace App.RuleEditor {
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using w = Utilities;
+    using Alerts;
+    using Utilities;
 
     public class RuleEditorForm : Form {
-        public k.AlertRule CurrentRule;
+        public AlertRule CurrentRule;
         private decimal lastValue4;
         private decimal lastValue6;
         private int selectedState;
@@ -45,7 +46,7 @@ namespace App.RuleEditor {
         /// The dialog keeps the passed rule and reads it on every tick and URL test. Selecting
         /// index 0 first sets the state before the first tick.
         /// </summary>
-        public RuleEditorForm(k.AlertRule g) {
+        public RuleEditorForm(AlertRule g) {
             InitializeComponent();
             this.CurrentRule = g;
             this.stateComboBox.SelectedIndex = 0;
@@ -53,7 +54,7 @@ namespace App.RuleEditor {
             this.urlTextBox.Text = g.aix;
         }
 
-        private string DescribeRule(k.AlertRule i) {
+        private string DescribeRule(AlertRule i) {
             string str = "";
             for (int j = 0; j < 5; j++) {
                 // Mirrors the evaluation cutoff: slot 0 is always described, and the first later
@@ -70,25 +71,25 @@ namespace App.RuleEditor {
 
         private string DescribeVariable(int i) {
             if (i == 0) {
-                return w.ResourceStrings.bdu(10476);
+                return ResourceStrings.bdu(10476);
             }
             if (i == 1) {
-                return w.ResourceStrings.bdu(10480);
+                return ResourceStrings.bdu(10480);
             }
             if (i == 2) {
-                return w.ResourceStrings.bdu(10484);
+                return ResourceStrings.bdu(10484);
             }
             if (i == 3) {
-                return w.ResourceStrings.bdu(10488);
+                return ResourceStrings.bdu(10488);
             }
             if (i == 4) {
-                return w.ResourceStrings.bdu(10492);
+                return ResourceStrings.bdu(10492);
             }
             if (i == 5) {
-                return w.ResourceStrings.bdu(10496);
+                return ResourceStrings.bdu(10496);
             }
             if (i == 6) {
-                return w.ResourceStrings.bdu(10500);
+                return ResourceStrings.bdu(10500);
             }
             return "";
         }
@@ -100,51 +101,51 @@ namespace App.RuleEditor {
                 return i.ToString();
             }
             if (i != 0) {
-                return w.ResourceStrings.bdu(10504);
+                return ResourceStrings.bdu(10504);
             }
-            return w.ResourceStrings.bdu(10508);
+            return ResourceStrings.bdu(10508);
         }
 
         private string DescribeOperator(int i) {
             if (i == 0) {
-                return w.ResourceStrings.bdu(10512);
+                return ResourceStrings.bdu(10512);
             }
             if (i == 1) {
-                return w.ResourceStrings.bdu(10516);
+                return ResourceStrings.bdu(10516);
             }
             if (i == 2) {
-                return w.ResourceStrings.bdu(10520);
+                return ResourceStrings.bdu(10520);
             }
             if (i == 3) {
-                return w.ResourceStrings.bdu(10524);
+                return ResourceStrings.bdu(10524);
             }
             if (i == 4) {
-                return w.ResourceStrings.bdu(10528);
+                return ResourceStrings.bdu(10528);
             }
             if (i == 5) {
-                return w.ResourceStrings.bdu(10532);
+                return ResourceStrings.bdu(10532);
             }
             return "";
         }
 
-        private string DescribeConnector(k.AlertRule biVar, int i) {
+        private string DescribeConnector(AlertRule biVar, int i) {
             if (i == 0) {
-                return w.ResourceStrings.bdu(10536);
+                return ResourceStrings.bdu(10536);
             }
             if (biVar.aio[i] == 0) {
-                return w.ResourceStrings.bdu(10540);
+                return ResourceStrings.bdu(10540);
             }
             if (biVar.aio[i] == 1) {
-                return w.ResourceStrings.bdu(10544);
+                return ResourceStrings.bdu(10544);
             }
             if (biVar.aio[i] == 2) {
-                return w.ResourceStrings.bdu(10548);
+                return ResourceStrings.bdu(10548);
             }
             if (biVar.aio[i] == 3) {
-                return w.ResourceStrings.bdu(10552);
+                return ResourceStrings.bdu(10552);
             }
             if (biVar.aio[i] == 4) {
-                return w.ResourceStrings.bdu(10556);
+                return ResourceStrings.bdu(10556);
             }
             return "";
         }
@@ -199,7 +200,7 @@ namespace App.RuleEditor {
             }
             // State is the combo box index, so 0 or 1 in the order the items were added.
             this.selectedState = this.stateComboBox.SelectedIndex;
-            k.AlertRule biVar = this.CurrentRule;
+            AlertRule biVar = this.CurrentRule;
             bool[] zArr = new bool[5];
             for (int i = 0; i < 5; i++) {
                 // Slot 0 is always evaluated; a later slot with connector 0 or below ends the
@@ -244,11 +245,11 @@ namespace App.RuleEditor {
                 }
             }
             if (z) {
-                this.resultValueLabel.Text = w.ResourceStrings.bdu(10564);
+                this.resultValueLabel.Text = ResourceStrings.bdu(10564);
                 this.resultValueLabel.ForeColor = Color.Green;
             }
             else {
-                this.resultValueLabel.Text = w.ResourceStrings.bdu(10560);
+                this.resultValueLabel.Text = ResourceStrings.bdu(10560);
                 this.resultValueLabel.ForeColor = Color.Red;
             }
         }
@@ -312,16 +313,16 @@ namespace App.RuleEditor {
                 // the prefix plus Base64 of user, separator and password in the system default
                 // encoding.
                 if (this.CurrentRule.aiy != "") {
-                    string s = this.CurrentRule.aiy + w.ResourceStrings.bdu(10568) + this.CurrentRule.aiz;
+                    string s = this.CurrentRule.aiy + ResourceStrings.bdu(10568) + this.CurrentRule.aiz;
                     string text = System.Convert.ToBase64String(System.Text.Encoding.Default.GetBytes(s));
-                    webRequest.Headers[w.ResourceStrings.bdu(10572)] = w.ResourceStrings.bdu(10576) + text;
+                    webRequest.Headers[ResourceStrings.bdu(10572)] = ResourceStrings.bdu(10576) + text;
                 }
                 // Blocks the UI thread until the reply arrives; any failure, including a bad URL,
                 // is shown in the label together with the exception message.
                 this.urlResponseValueLabel.Text = new System.IO.StreamReader(webRequest.GetResponse().GetResponseStream()).ReadToEnd();
             }
             catch (System.Exception e) {
-                this.urlResponseValueLabel.Text = w.ResourceStrings.bdu(10580) + e.Message;
+                this.urlResponseValueLabel.Text = ResourceStrings.bdu(10580) + e.Message;
             }
         }
 
@@ -371,11 +372,11 @@ namespace App.RuleEditor {
             this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okButton.Location = new Point(789, 0x223);
             this.okButton.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            this.okButton.Name = w.ResourceStrings.bdu(10368);
+            this.okButton.Name = ResourceStrings.bdu(10368);
             this.okButton.Size = new Size(0x77, 0x22);
             this.okButton.TabIndex = 1;
-            this.okButton.Tag = w.ResourceStrings.bdu(10372);
-            this.okButton.Text = w.ResourceStrings.bdu(10376);
+            this.okButton.Tag = ResourceStrings.bdu(10372);
+            this.okButton.Text = ResourceStrings.bdu(10376);
             this.okButton.UseVisualStyleBackColor = true;
             this.okButton.Click += OkButton_Click;
             this.toolTip.AutoPopDelay = 0x4e20;
@@ -397,122 +398,122 @@ namespace App.RuleEditor {
             this.testValuesGroupBox.Controls.Add(this.stateLabel);
             this.testValuesGroupBox.Controls.Add(this.stateComboBox);
             this.testValuesGroupBox.Location = new Point(12, 12);
-            this.testValuesGroupBox.Name = w.ResourceStrings.bdu(10584);
+            this.testValuesGroupBox.Name = ResourceStrings.bdu(10584);
             this.testValuesGroupBox.Size = new Size(0x380, 0x129);
             this.testValuesGroupBox.TabIndex = 42;
             this.testValuesGroupBox.TabStop = false;
-            this.testValuesGroupBox.Text = w.ResourceStrings.bdu(10588);
+            this.testValuesGroupBox.Text = ResourceStrings.bdu(10588);
             this.value6TextBox.Location = new Point(0xa3, 0x100);
-            this.value6TextBox.Name = w.ResourceStrings.bdu(10592);
+            this.value6TextBox.Name = ResourceStrings.bdu(10592);
             this.value6TextBox.Size = new Size(0x2c0, 0x1a);
             this.value6TextBox.TabIndex = 0x4a;
-            this.value6TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value6TextBox.Text = ResourceStrings.bdu(544);
             this.value5TextBox.Location = new Point(0xa3, 220);
-            this.value5TextBox.Name = w.ResourceStrings.bdu(10596);
+            this.value5TextBox.Name = ResourceStrings.bdu(10596);
             this.value5TextBox.Size = new Size(0x2c0, 0x1a);
             this.value5TextBox.TabIndex = 0x49;
-            this.value5TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value5TextBox.Text = ResourceStrings.bdu(544);
             this.value6Label.AutoSize = true;
             this.value6Label.Location = new Point(0x19, 0x103);
-            this.value6Label.Name = w.ResourceStrings.bdu(10600);
+            this.value6Label.Name = ResourceStrings.bdu(10600);
             this.value6Label.Size = new Size(0x80, 20);
             this.value6Label.TabIndex = 0x48;
-            this.value6Label.Text = w.ResourceStrings.bdu(10604);
+            this.value6Label.Text = ResourceStrings.bdu(10604);
             this.value5Label.AutoSize = true;
             this.value5Label.Location = new Point(0x19, 0xdf);
-            this.value5Label.Name = w.ResourceStrings.bdu(10408);
+            this.value5Label.Name = ResourceStrings.bdu(10408);
             this.value5Label.Size = new Size(0x5f, 20);
             this.value5Label.TabIndex = 0x47;
-            this.value5Label.Text = w.ResourceStrings.bdu(10608);
+            this.value5Label.Text = ResourceStrings.bdu(10608);
             this.value4TextBox.Location = new Point(0xa3, 0xb6);
-            this.value4TextBox.Name = w.ResourceStrings.bdu(10612);
+            this.value4TextBox.Name = ResourceStrings.bdu(10612);
             this.value4TextBox.Size = new Size(0x2c0, 0x1a);
             this.value4TextBox.TabIndex = 70;
-            this.value4TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value4TextBox.Text = ResourceStrings.bdu(544);
             this.value3TextBox.Location = new Point(0xa3, 146);
-            this.value3TextBox.Name = w.ResourceStrings.bdu(10616);
+            this.value3TextBox.Name = ResourceStrings.bdu(10616);
             this.value3TextBox.Size = new Size(0x2c0, 0x1a);
             this.value3TextBox.TabIndex = 0x45;
-            this.value3TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value3TextBox.Text = ResourceStrings.bdu(544);
             this.value2TextBox.Location = new Point(0xa3, 110);
-            this.value2TextBox.Name = w.ResourceStrings.bdu(10620);
+            this.value2TextBox.Name = ResourceStrings.bdu(10620);
             this.value2TextBox.Size = new Size(0x2c0, 0x1a);
             this.value2TextBox.TabIndex = 0x44;
-            this.value2TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value2TextBox.Text = ResourceStrings.bdu(544);
             this.value1TextBox.Location = new Point(0xa3, 0x4a);
-            this.value1TextBox.Name = w.ResourceStrings.bdu(10624);
+            this.value1TextBox.Name = ResourceStrings.bdu(10624);
             this.value1TextBox.Size = new Size(0x2c0, 0x1a);
             this.value1TextBox.TabIndex = 0x43;
-            this.value1TextBox.Text = w.ResourceStrings.bdu(544);
+            this.value1TextBox.Text = ResourceStrings.bdu(544);
             this.value4Label.AutoSize = true;
             this.value4Label.Location = new Point(0x19, 0xb9);
-            this.value4Label.Name = w.ResourceStrings.bdu(10628);
+            this.value4Label.Name = ResourceStrings.bdu(10628);
             this.value4Label.Size = new Size(0x71, 20);
             this.value4Label.TabIndex = 0x42;
-            this.value4Label.Text = w.ResourceStrings.bdu(10632);
+            this.value4Label.Text = ResourceStrings.bdu(10632);
             this.value3Label.AutoSize = true;
             this.value3Label.Location = new Point(0x19, 0x95);
-            this.value3Label.Name = w.ResourceStrings.bdu(10636);
+            this.value3Label.Name = ResourceStrings.bdu(10636);
             this.value3Label.Size = new Size(80, 20);
             this.value3Label.TabIndex = 60;
-            this.value3Label.Text = w.ResourceStrings.bdu(10640);
+            this.value3Label.Text = ResourceStrings.bdu(10640);
             this.value2Label.AutoSize = true;
             this.value2Label.Location = new Point(0x19, 0x71);
-            this.value2Label.Name = w.ResourceStrings.bdu(10644);
+            this.value2Label.Name = ResourceStrings.bdu(10644);
             this.value2Label.Size = new Size(0x67, 20);
             this.value2Label.TabIndex = 0x36;
-            this.value2Label.Text = w.ResourceStrings.bdu(10648);
+            this.value2Label.Text = ResourceStrings.bdu(10648);
             this.value1Label.AutoSize = true;
             this.value1Label.Location = new Point(0x19, 0x4d);
-            this.value1Label.Name = w.ResourceStrings.bdu(10460);
+            this.value1Label.Name = ResourceStrings.bdu(10460);
             this.value1Label.Size = new Size(0x77, 20);
             this.value1Label.TabIndex = 0x30;
-            this.value1Label.Text = w.ResourceStrings.bdu(10652);
+            this.value1Label.Text = ResourceStrings.bdu(10652);
             this.stateLabel.AutoSize = true;
             this.stateLabel.Location = new Point(0x19, 0x29);
-            this.stateLabel.Name = w.ResourceStrings.bdu(10448);
+            this.stateLabel.Name = ResourceStrings.bdu(10448);
             this.stateLabel.Size = new Size(0x6f, 20);
             this.stateLabel.TabIndex = 0x2a;
-            this.stateLabel.Text = w.ResourceStrings.bdu(10656);
+            this.stateLabel.Text = ResourceStrings.bdu(10656);
             this.stateComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.stateComboBox.FormattingEnabled = true;
-            this.stateComboBox.Items.AddRange(new object[] { w.ResourceStrings.bdu(10508), w.ResourceStrings.bdu(10504) });
+            this.stateComboBox.Items.AddRange(new object[] { ResourceStrings.bdu(10508), ResourceStrings.bdu(10504) });
             this.stateComboBox.Location = new Point(0xa3, 0x26);
             this.stateComboBox.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            this.stateComboBox.Name = w.ResourceStrings.bdu(10660);
+            this.stateComboBox.Name = ResourceStrings.bdu(10660);
             this.stateComboBox.Size = new Size(0x2c0, 0x1c);
             this.stateComboBox.TabIndex = 40;
-            this.stateComboBox.Tag = w.ResourceStrings.bdu(10404);
+            this.stateComboBox.Tag = ResourceStrings.bdu(10404);
             this.ruleGroupBox.Controls.Add(this.resultValueLabel);
             this.ruleGroupBox.Controls.Add(this.resultLabel);
             this.ruleGroupBox.Controls.Add(this.ruleLabel);
             this.ruleGroupBox.Controls.Add(this.ruleTextBox);
             this.ruleGroupBox.Location = new Point(12, 0x13b);
-            this.ruleGroupBox.Name = w.ResourceStrings.bdu(10664);
+            this.ruleGroupBox.Name = ResourceStrings.bdu(10664);
             this.ruleGroupBox.Size = new Size(0x380, 0x67);
             this.ruleGroupBox.TabIndex = 0x2b;
             this.ruleGroupBox.TabStop = false;
-            this.ruleGroupBox.Text = w.ResourceStrings.bdu(10668);
+            this.ruleGroupBox.Text = ResourceStrings.bdu(10668);
             this.resultValueLabel.AutoSize = true;
             this.resultValueLabel.Location = new Point(0x73, 0x45);
-            this.resultValueLabel.Name = w.ResourceStrings.bdu(10672);
+            this.resultValueLabel.Name = ResourceStrings.bdu(10672);
             this.resultValueLabel.Size = new Size(0x3d, 20);
             this.resultValueLabel.TabIndex = 0x45;
-            this.resultValueLabel.Text = w.ResourceStrings.bdu(10560);
+            this.resultValueLabel.Text = ResourceStrings.bdu(10560);
             this.resultLabel.AutoSize = true;
             this.resultLabel.Location = new Point(0x19, 0x45);
-            this.resultLabel.Name = w.ResourceStrings.bdu(10676);
+            this.resultLabel.Name = ResourceStrings.bdu(10676);
             this.resultLabel.Size = new Size(0x3b, 20);
             this.resultLabel.TabIndex = 0x44;
-            this.resultLabel.Text = w.ResourceStrings.bdu(10680);
+            this.resultLabel.Text = ResourceStrings.bdu(10680);
             this.ruleLabel.AutoSize = true;
             this.ruleLabel.Location = new Point(0x19, 0x22);
-            this.ruleLabel.Name = w.ResourceStrings.bdu(10440);
+            this.ruleLabel.Name = ResourceStrings.bdu(10440);
             this.ruleLabel.Size = new Size(0x58, 20);
             this.ruleLabel.TabIndex = 0x43;
-            this.ruleLabel.Text = w.ResourceStrings.bdu(10684);
+            this.ruleLabel.Text = ResourceStrings.bdu(10684);
             this.ruleTextBox.Location = new Point(0x77, 0x1f);
-            this.ruleTextBox.Name = w.ResourceStrings.bdu(10688);
+            this.ruleTextBox.Name = ResourceStrings.bdu(10688);
             this.ruleTextBox.ReadOnly = true;
             this.ruleTextBox.Size = new Size(0x2ec, 0x1a);
             this.ruleTextBox.TabIndex = 0x2b;
@@ -521,11 +522,11 @@ namespace App.RuleEditor {
             this.evaluateTimer.Tick += EvaluateTimer_Tick;
             this.testUrlButton.Location = new Point(0x1d, 0x1f);
             this.testUrlButton.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            this.testUrlButton.Name = w.ResourceStrings.bdu(10692);
+            this.testUrlButton.Name = ResourceStrings.bdu(10692);
             this.testUrlButton.Size = new Size(0x93, 0x22);
             this.testUrlButton.TabIndex = 0x2c;
-            this.testUrlButton.Tag = w.ResourceStrings.bdu(10372);
-            this.testUrlButton.Text = w.ResourceStrings.bdu(10696);
+            this.testUrlButton.Tag = ResourceStrings.bdu(10372);
+            this.testUrlButton.Text = ResourceStrings.bdu(10696);
             this.testUrlButton.UseVisualStyleBackColor = true;
             this.testUrlButton.Click += TestUrlButton_Click;
             this.urlGroupBox.Controls.Add(this.urlResponseValueLabel);
@@ -533,28 +534,28 @@ namespace App.RuleEditor {
             this.urlGroupBox.Controls.Add(this.urlTextBox);
             this.urlGroupBox.Controls.Add(this.testUrlButton);
             this.urlGroupBox.Location = new Point(12, 0x1a8);
-            this.urlGroupBox.Name = w.ResourceStrings.bdu(10700);
+            this.urlGroupBox.Name = ResourceStrings.bdu(10700);
             this.urlGroupBox.Size = new Size(0x380, 0x6c);
             this.urlGroupBox.TabIndex = 70;
             this.urlGroupBox.TabStop = false;
-            this.urlGroupBox.Text = w.ResourceStrings.bdu(10704);
+            this.urlGroupBox.Text = ResourceStrings.bdu(10704);
             this.urlTextBox.Location = new Point(0xb7, 0x24);
-            this.urlTextBox.Name = w.ResourceStrings.bdu(10708);
+            this.urlTextBox.Name = ResourceStrings.bdu(10708);
             this.urlTextBox.ReadOnly = true;
             this.urlTextBox.Size = new Size(0x2ac, 0x1a);
             this.urlTextBox.TabIndex = 0x2b;
             this.urlResponseValueLabel.AutoSize = true;
             this.urlResponseValueLabel.Location = new Point(0x73, 0x4f);
-            this.urlResponseValueLabel.Name = w.ResourceStrings.bdu(10712);
+            this.urlResponseValueLabel.Name = ResourceStrings.bdu(10712);
             this.urlResponseValueLabel.Size = new Size(0x3d, 20);
             this.urlResponseValueLabel.TabIndex = 0x47;
-            this.urlResponseValueLabel.Text = w.ResourceStrings.bdu(10560);
+            this.urlResponseValueLabel.Text = ResourceStrings.bdu(10560);
             this.urlResponseLabel.AutoSize = true;
             this.urlResponseLabel.Location = new Point(0x19, 0x4f);
-            this.urlResponseLabel.Name = w.ResourceStrings.bdu(10420);
+            this.urlResponseLabel.Name = ResourceStrings.bdu(10420);
             this.urlResponseLabel.Size = new Size(0x3b, 20);
             this.urlResponseLabel.TabIndex = 70;
-            this.urlResponseLabel.Text = w.ResourceStrings.bdu(10680);
+            this.urlResponseLabel.Text = ResourceStrings.bdu(10680);
             base.AcceptButton = this.okButton;
             base.AutoScaleDimensions = new SizeF(9f, 20f);
             base.AutoScaleMode = AutoScaleMode.Font;
@@ -567,11 +568,11 @@ namespace App.RuleEditor {
             base.Controls.Add(this.okButton);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
             base.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            base.Name = w.ResourceStrings.bdu(10716);
+            base.Name = ResourceStrings.bdu(10716);
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             base.StartPosition = FormStartPosition.CenterParent;
-            this.Text = w.ResourceStrings.bdu(10720);
+            this.Text = ResourceStrings.bdu(10720);
             this.testValuesGroupBox.ResumeLayout(false);
             this.testValuesGroupBox.PerformLayout();
             this.ruleGroupBox.ResumeLayout(false);

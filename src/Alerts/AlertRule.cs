@@ -1,4 +1,4 @@
-namespace k
+namespace Alerts
 {
     /// <summary>
     /// An alert rule edited in FilterForm: up to five conditions joined by connectors, a

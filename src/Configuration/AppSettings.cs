@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 
-namespace aa
+namespace Configuration
 {
     /// <summary>
     /// The program's settings. Load and Save keep every field in one XML file, settings.xml in
@@ -59,7 +59,7 @@ namespace aa
 
         // Network meters, alert rules and served readings.
         public static List<Data.Models.StyleOption> jd = new List<Data.Models.StyleOption>();
-        public static List<k.AlertRule> Records = new List<k.AlertRule>();
+        public static List<Alerts.AlertRule> Records = new List<Alerts.AlertRule>();
         public static List<Racing.RaceEntry> Readings = new List<Racing.RaceEntry>();
 
         // Upload, page server and logging.
