@@ -29,14 +29,14 @@ namespace Tests
                 "(230.1 50.0 229.8 49.9 0115 0092 003 380 52.10 012 085 0030 0004 089.5 52.12 00007 00010110 00 00 00426 010",
                 "", "", "(00.5 120.0 095.3 0003 00000 00000 00000 00000 00000 00000", "");
             Assert.Equal(new decimal[] { 230.1m, 50.0m, 229.8m, 49.9m, 115m, 92m, 3m, 380m, 52.10m, 12m, 85m, 30m, 4m, 89.5m, 52.12m, 7m, 426m },
-                new[] { sensor.Basis, sensor.Base, sensor.Tax, sensor.Fee, sensor.Total, sensor.Cost, sensor.Price, sensor.Minimum, sensor.Quantity, sensor.UnitPrice, sensor.Discount, sensor.Maximum, sensor.Multiplier, sensor.Surcharge, sensor.Rate, sensor.any, sensor.Surplus });
+                new[] { sensor.Basis, sensor.Base, sensor.Tax, sensor.Fee, sensor.Total, sensor.Cost, sensor.Price, sensor.Minimum, sensor.Quantity, sensor.UnitPrice, sensor.Discount, sensor.Maximum, sensor.Multiplier, sensor.Surcharge, sensor.Rate, sensor.DischargeCurrent, sensor.Surplus });
             Assert.Equal(new decimal[] { 0.5m, 120.0m, 3m, 95.3m }, new[] { sensor.Offset, sensor.Credit, sensor.Deficit, sensor.Threshold });
 
             DeviceProfile compact = new DeviceProfile { Port = 1 };
             DeviceDataHelpers.ParseCompactReport(compact,
                 "^D1102301,500,2298,499,0115,0092,003,521,527,0,7,12,85,30,0,0,426,380,895,521,0,0,0,1,0,0,0", "", "", "", "");
             Assert.Equal(new decimal[] { 230.1m, 50.0m, 229.8m, 49.9m, 115m, 92m, 3m, 52.1m, 52.7m, 52.7m, 7m, 12m, 85m, 30m, 426m, 380m, 89.5m, 52.1m },
-                new[] { compact.Basis, compact.Base, compact.Tax, compact.Fee, compact.Total, compact.Cost, compact.Price, compact.Quantity, compact.Rate, compact.Threshold, compact.any, compact.UnitPrice, compact.Discount, compact.Maximum, compact.Surplus, compact.Deficit, compact.Surcharge, compact.Credit });
+                new[] { compact.Basis, compact.Base, compact.Tax, compact.Fee, compact.Total, compact.Cost, compact.Price, compact.Quantity, compact.Rate, compact.Threshold, compact.DischargeCurrent, compact.UnitPrice, compact.Discount, compact.Maximum, compact.Surplus, compact.Deficit, compact.Surcharge, compact.Credit });
 
             DeviceProfile extended = new DeviceProfile { Port = 2 };
             DeviceDataHelpers.ParseExtendedReport(extended,
@@ -44,7 +44,7 @@ namespace Tests
                 "", "", "", "",
                 "^D0890426,380,0,0,0,0,0,1150,0,0,920,1200,0,0,1310,33,0,0,0,0,0,0", "");
             Assert.Equal(new decimal[] { 229.8m, 49.9m, 230.2m, 50.01m, 52.1m, 7.5m, 0m, 30m, 230.1m, 50.0m },
-                new[] { extended.Basis, extended.Base, extended.Tax, extended.Fee, extended.Quantity, extended.any, extended.UnitPrice, extended.Maximum, extended.Surcharge, extended.Credit });
+                new[] { extended.Basis, extended.Base, extended.Tax, extended.Fee, extended.Quantity, extended.DischargeCurrent, extended.UnitPrice, extended.Maximum, extended.Surcharge, extended.Credit });
             Assert.Equal(new decimal[] { 426m, 380m, 33m, 1200m, 920m, 1310m, 1310m },
                 new[] { extended.Surplus, extended.Deficit, extended.Price, extended.Total, extended.Subtotal, extended.Balance, extended.Cost });
         }

@@ -72,7 +72,7 @@ namespace Tests
 
         private static void MakeInvData()
         {
-            using (SQLiteConnection con = new SQLiteConnection(AppSettings.jl()))
+            using (SQLiteConnection con = new SQLiteConnection(AppSettings.HistoryConnectionString()))
             {
                 con.Open();
                 new SQLiteCommand("create table InvData (InverterDate text, min_0 real, min_1 real, min_2 real, min_3 real, max_0 real, max_1 real, max_2 real, max_3 real, prod_0 real, prod_1 real, prod_2 real, prod_3 real, kWh_0 real, kWh_1 real, kWh_2 real, kWh_3 real, cost_0 real, cost_1 real, cost_2 real, cost_3 real, Sellvolume real);" +
@@ -84,7 +84,7 @@ namespace Tests
 
         /// <summary>
         /// Generating the by-month history (list entry 11, LoadHistory(5)) on an InvData file at
-        /// jl() gives one chart item per month, each value under its own legend entry.
+        /// HistoryConnectionString() gives one chart item per month, each value under its own legend entry.
         /// </summary>
         [Fact]
         public void GenerateByMonthChartsInvDataRows()

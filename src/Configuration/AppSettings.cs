@@ -132,13 +132,8 @@ namespace Configuration
             return Database("Archive.db3");
         }
 
-        public static string GetConnectionString()
-        {
-            return MainConnectionString();
-        }
-
         /// <summary>The inverter history database (table InvData) that LoadHistory reads.</summary>
-        public static string jl()
+        public static string HistoryConnectionString()
         {
             return Database("InvData.db3");
         }

@@ -656,7 +656,7 @@ namespace DeviceMonitor
 				this.stopRequested = true;
 				this.WriteLog(Strings2.GetOrDefault(ResourceStrings.GetString(17396), StringTable.Lookup(79715)) + StringTable.Lookup(79750), true);
 				AppSettings.SplitterDistance = this.historySplitter.SplitterDistance;
-				AppSettings.ColumnLayout = this.columnLayout.GetLayout();
+				AppSettings.ColumnLayout = this.columnLayout.GetZoom();
 				AppSettings.Save();
 				int j = 30;
 				while (j > 0 && (this.hasActiveFilter || this.errorShown || this.isBusy || this.isDatabaseOnline || this.isLogging || this.isLoggingIn || this.isLoading))

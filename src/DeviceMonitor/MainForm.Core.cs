@@ -314,7 +314,7 @@ namespace DeviceMonitor
                 WriteLog(StringTable.Lookup(143816), true);
                 try
                 {
-                    SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
+                    SQLiteConnection connection = new SQLiteConnection(AppSettings.MainConnectionString());
                     SQLiteCommand firstCommand = new SQLiteCommand(StringTable.Lookup(143862) + AppSettings.DataFolder + StringTable.Lookup(143910) + StringTable.Lookup(143957), connection);
                     SQLiteCommand secondCommand = new SQLiteCommand(StringTable.Lookup(143976) + StringTable.Lookup(143980), connection);
                     SQLiteCommand thirdCommand = new SQLiteCommand(StringTable.Lookup(144009) + StringTable.Lookup(144016), connection);
@@ -477,7 +477,7 @@ namespace DeviceMonitor
             {
                 SQLiteCommand query;
                 Item item;
-                SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
+                SQLiteConnection connection = new SQLiteConnection(AppSettings.MainConnectionString());
                 query = new SQLiteCommand(StringTable.Lookup(140235) + StringTable.Lookup(140253) + StringTable.Lookup(140300) + StringTable.Lookup(140327), connection);
                 SQLiteDataReader reader = null;
                 try

@@ -76,7 +76,7 @@ namespace DeviceMonitor
             List<Catalog.Item> pRegs = new List<Catalog.Item>();
             try
             {
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.jl());
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.HistoryConnectionString());
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand("select InverterDate as Date, min (min_0+min_1+min_2+min_3) as Min_Power, max(max_0+max_1+max_2+max_3) as Max_Power, sum(prod_0+prod_1+prod_2+prod_3) as Power, sum(kWh_0+kWh_1+kWh_2+kWh_3) as Kwh, sum(cost_0+cost_1+cost_2+cost_3) as cost, Sellvolume from InvData where InverterDate >= @first and InverterDate <= @last group by InverterDate order by InverterDate", con);
                 selectcommand.Parameters.Add(CreateParameter("@first", pDt[0], System.Data.DbType.String));
                 selectcommand.Parameters.Add(CreateParameter("@last", pDt[pDt.Count - 1], System.Data.DbType.String));
@@ -121,7 +121,7 @@ namespace DeviceMonitor
             int pMaxFluxo = 0;
             try
             {
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.jl());
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.HistoryConnectionString());
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand("select InverterDate, min_0+min_1+min_2+min_3, max_0+max_1+max_2+max_3, prod_0+prod_1+prod_2+prod_3, kWh_0+kWh_1+kWh_2+kWh_3, cost_0+cost_1+cost_2+cost_3, Sellvolume from InvData where InverterDate >= @first and InverterDate <= @last order by InverterDate", con);
                 selectcommand.Parameters.Add(CreateParameter("@first", pDt[0], System.Data.DbType.String));
                 selectcommand.Parameters.Add(CreateParameter("@last", pDt[pDt.Count - 1], System.Data.DbType.String));
@@ -168,7 +168,7 @@ namespace DeviceMonitor
             System.Data.DataTable table = new System.Data.DataTable();
             try
             {
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.jl());
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.HistoryConnectionString());
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand("select * from InvData where InverterDate >= @first and InverterDate <= @last order by InverterDate", con);
                 selectcommand.Parameters.Add(CreateParameter("@first", pDt[0], System.Data.DbType.String));
                 selectcommand.Parameters.Add(CreateParameter("@last", pDt[pDt.Count - 1], System.Data.DbType.String));

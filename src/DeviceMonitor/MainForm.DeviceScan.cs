@@ -785,14 +785,14 @@ namespace DeviceMonitor
 						if (devices[i].Port != 3 && devices[i].Port != 4)
 						{
 							reserveSum += devices[i].UnitPrice - devices[i].Discount;
-							bufferSum += devices[i].CalculateMargin();
+							bufferSum += devices[i].CalculateBatteryPower();
 							marginSum += devices[i].Surplus + devices[i].Deficit;
 							carrySum += devices[i].Multiplier + devices[i].Offset;
 						}
 						balanceSum += devices[i].Total;
 						subtotalSum += devices[i].Cost;
 						rebateSum += devices[i].Price;
-						adjustSum += devices[i].CalculateFee();
+						adjustSum += devices[i].CalculateGridPower();
 						if (devices[i].Mode == ResourceStrings.Get(632))
 						{
 							primaryModeCount++;

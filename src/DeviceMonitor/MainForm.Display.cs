@@ -20,7 +20,7 @@ namespace DeviceMonitor
 		/// <param name="args">Argumenty zdarzenia</param>
 		private void OnRefreshTick(object sender, EventArgs args)
 		{
-			if (ResourceStrings.bds(316))
+			if (ResourceStrings.IsSet(316))
 				return;
 
 			// The log is written only while hasPendingError is false, and the flag is set before
@@ -234,7 +234,7 @@ namespace DeviceMonitor
 		/// </summary>
 		private void ApplyLocalizedText()
 		{
-			if (ResourceStrings.bds(320))
+			if (ResourceStrings.IsSet(320))
 				return;
 
 			Cursor.Current = Cursors.WaitCursor; // Podczas przekazywania tekstu myszka wygląda inaczej

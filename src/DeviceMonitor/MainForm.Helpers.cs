@@ -61,7 +61,7 @@ namespace DeviceMonitor
 
         /// <summary>
         /// Lays out pageGrid: column 0 names the rows and one column follows per configured device
-        /// (AppSettings.he), hidden until FillColumn fills it; the 29 rows are those FillColumn
+        /// (AppSettings.DeviceSerials), hidden until FillColumn fills it; the 29 rows are those FillColumn
         /// writes, named after the fields they show.
         /// </summary>
         private void PopulateGrids()
@@ -71,7 +71,7 @@ namespace DeviceMonitor
             pageGrid.Columns.Add("name", "");
             for (int i = 0; i < AppSettings.DeviceSerials.Length; i++)
                 pageGrid.Columns.Add("device" + (i + 1), AppSettings.DeviceSerials[i]);
-            string[] rowNames = { "Mode", "Basis", "Base", "CalculateFee", "Tax", "Fee", "Total", "Cost", "Price", "Code", "Quantity", "Rate", "UnitPrice", "any", "CalculateMargin", "Discount", "Surcharge", "Multiplier", "Surplus", "Ceiling", "Credit", "Deficit", "Offset", "Minimum", "Maximum", "Note", "Title", "Category", "Labels" };
+            string[] rowNames = { "Mode", "Basis", "Base", "CalculateGridPower", "Tax", "Fee", "Total", "Cost", "Price", "Code", "Quantity", "Rate", "UnitPrice", "DischargeCurrent", "CalculateBatteryPower", "Discount", "Surcharge", "Multiplier", "Surplus", "Ceiling", "Credit", "Deficit", "Offset", "Minimum", "Maximum", "Note", "Title", "Category", "Labels" };
             foreach (string rowName in rowNames)
                 AddGridRow(pageGrid, rowName, rowName);
         }
@@ -181,7 +181,7 @@ namespace DeviceMonitor
         private decimal ReadDailyStats()
         {
             decimal lowest = 0;
-            using (SQLiteConnection connection = new SQLiteConnection(AppSettings.jl()))
+            using (SQLiteConnection connection = new SQLiteConnection(AppSettings.HistoryConnectionString()))
             using (SQLiteCommand command = new SQLiteCommand("select sum(kWh_0+kWh_1+kWh_2+kWh_3), min(min_0+min_1+min_2+min_3), max(max_0+max_1+max_2+max_3), avg(prod_0+prod_1+prod_2+prod_3) from InvData where InverterDate = @day", connection))
             {
                 command.Parameters.Add(CreateParameter("@day", DateTime.Now.ToString("yyyy-MM-dd"), DbType.String));

@@ -18,7 +18,7 @@ namespace DeviceMonitor
 		{
 			// When this check is true, the method returns before parsing and leaves the table
 			// layout and inverterBox untouched.
-			if (ResourceStrings.bds(312))
+			if (ResourceStrings.IsSet(312))
 			{
 				return;
 			}

@@ -1024,12 +1024,12 @@ namespace DeviceMonitor
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125913), ScaleToInt(2, profiles[4].Base), DbType.Int32));
                                 step++;
                                 // The calculated fee is bound with DbType.Int32 like the stored
-                                // fields. CalculateFee runs once per slot on every pass.
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125959), ScaleToInt(1, profiles[0].CalculateFee()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125965), ScaleToInt(1, profiles[1].CalculateFee()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125968), ScaleToInt(1, profiles[2].CalculateFee()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126017), ScaleToInt(1, profiles[3].CalculateFee()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126046), ScaleToInt(1, profiles[4].CalculateFee()), DbType.Int32));
+                                // fields. CalculateGridPower runs once per slot on every pass.
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125959), ScaleToInt(1, profiles[0].CalculateGridPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125965), ScaleToInt(1, profiles[1].CalculateGridPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(125968), ScaleToInt(1, profiles[2].CalculateGridPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126017), ScaleToInt(1, profiles[3].CalculateGridPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126046), ScaleToInt(1, profiles[4].CalculateGridPower()), DbType.Int32));
                                 step++;
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126095), ScaleToInt(2, profiles[0].Tax), DbType.Int32));
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126131), ScaleToInt(2, profiles[1].Tax), DbType.Int32));
@@ -1061,11 +1061,11 @@ namespace DeviceMonitor
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126678), ScaleToInt(3, profiles[3].Quantity), DbType.Int32));
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126695), ScaleToInt(3, profiles[4].Quantity), DbType.Int32));
                                 step++;
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126717), ScaleToInt(1, profiles[0].CalculateMargin()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126742), ScaleToInt(1, profiles[1].CalculateMargin()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126747), ScaleToInt(1, profiles[2].CalculateMargin()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126767), ScaleToInt(1, profiles[3].CalculateMargin()), DbType.Int32));
-                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126803), ScaleToInt(1, profiles[4].CalculateMargin()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126717), ScaleToInt(1, profiles[0].CalculateBatteryPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126742), ScaleToInt(1, profiles[1].CalculateBatteryPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126747), ScaleToInt(1, profiles[2].CalculateBatteryPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126767), ScaleToInt(1, profiles[3].CalculateBatteryPower()), DbType.Int32));
+                                mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126803), ScaleToInt(1, profiles[4].CalculateBatteryPower()), DbType.Int32));
                                 step++;
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126822), ScaleToInt(3, profiles[0].Rate), DbType.Int32));
                                 mainInsert.Parameters.Add(CreateParameter(StringTable.Lookup(126823), ScaleToInt(3, profiles[1].Rate), DbType.Int32));
@@ -1248,11 +1248,11 @@ namespace DeviceMonitor
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129910), ScaleToInt(2, profiles[8].Base), DbType.Int32));
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129913), ScaleToInt(2, profiles[9].Base), DbType.Int32));
                                     step++;
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129925), ScaleToInt(1, profiles[5].CalculateFee()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129928), ScaleToInt(1, profiles[6].CalculateFee()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129938), ScaleToInt(1, profiles[7].CalculateFee()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129986), ScaleToInt(1, profiles[8].CalculateFee()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129987), ScaleToInt(1, profiles[9].CalculateFee()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129925), ScaleToInt(1, profiles[5].CalculateGridPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129928), ScaleToInt(1, profiles[6].CalculateGridPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129938), ScaleToInt(1, profiles[7].CalculateGridPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129986), ScaleToInt(1, profiles[8].CalculateGridPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(129987), ScaleToInt(1, profiles[9].CalculateGridPower()), DbType.Int32));
                                     step++;
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130022), ScaleToInt(2, profiles[5].Tax), DbType.Int32));
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130056), ScaleToInt(2, profiles[6].Tax), DbType.Int32));
@@ -1284,11 +1284,11 @@ namespace DeviceMonitor
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130580), ScaleToInt(3, profiles[8].Quantity), DbType.Int32));
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130603), ScaleToInt(3, profiles[9].Quantity), DbType.Int32));
                                     step++;
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130608), ScaleToInt(1, profiles[5].CalculateMargin()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130644), ScaleToInt(1, profiles[6].CalculateMargin()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130649), ScaleToInt(1, profiles[7].CalculateMargin()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130653), ScaleToInt(1, profiles[8].CalculateMargin()), DbType.Int32));
-                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130657), ScaleToInt(1, profiles[9].CalculateMargin()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130608), ScaleToInt(1, profiles[5].CalculateBatteryPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130644), ScaleToInt(1, profiles[6].CalculateBatteryPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130649), ScaleToInt(1, profiles[7].CalculateBatteryPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130653), ScaleToInt(1, profiles[8].CalculateBatteryPower()), DbType.Int32));
+                                    extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130657), ScaleToInt(1, profiles[9].CalculateBatteryPower()), DbType.Int32));
                                     step++;
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130683), ScaleToInt(3, profiles[5].Rate), DbType.Int32));
                                     extraInsert.Parameters.Add(CreateParameter(StringTable.Lookup(130725), ScaleToInt(3, profiles[6].Rate), DbType.Int32));

@@ -433,7 +433,7 @@ namespace DeviceMonitor
         /// </summary>
         void SaveReadingToDatabase(string prefix, string date, string time, decimal rateNow, decimal rateAverage, decimal rateShort)
         {
-            SQLiteConnection connection = new SQLiteConnection(AppSettings.GetConnectionString());
+            SQLiteConnection connection = new SQLiteConnection(AppSettings.MainConnectionString());
             SQLiteCommand command = new SQLiteCommand(StringTable.Lookup(143335) + StringTable.Lookup(143348), connection);
             // The key is prefix, date and time concatenated with no separator.
             command.Parameters.Add(CreateParameter(StringTable.Lookup(143350), prefix + date + time, DbType.String));

@@ -224,7 +224,7 @@ public partial class MainForm : System.Windows.Forms.Form
         this.autoScrollCheck.ForeColor = AppSettings.gt;
         this.PopulateGrids();
         this.columnLayout.SetData(this.lookupRows, this.channelConfigs, -5, AppSettings.ColumnLayout);
-        this.columnLayout.adp = true;
+        this.columnLayout.WheelZoomEnabled = true;
         this.ApplyLocalizedText();
         this.fromDatePicker.Value = System.DateTime.Now;
         this.endDate.Value = System.DateTime.Now;
@@ -323,7 +323,7 @@ public partial class MainForm : System.Windows.Forms.Form
         list2.Add(new App.Labels.LabelItem("Sold kWh", "", "DateTime", AppSettings.gt));
         try
         {
-            System.Data.SQLite.SQLiteConnection sqliteConnection = new System.Data.SQLite.SQLiteConnection(AppSettings.jl());
+            System.Data.SQLite.SQLiteConnection sqliteConnection = new System.Data.SQLite.SQLiteConnection(AppSettings.HistoryConnectionString());
             System.Data.SQLite.SQLiteCommand sqliteCommand = null;
             System.Data.SQLite.SQLiteDataReader sqliteDataReader = null;
             // A mode outside 0–8 leaves the command null. ExecuteReader then throws, and the catch
@@ -488,13 +488,13 @@ public partial class MainForm : System.Windows.Forms.Form
     {
         MainForm.CommandWorker worker = new MainForm.CommandWorker();
         worker.Owner = this;
-        // The event arguments must be a StatusChangedArgs, or the cast throws. When GetSucceeded
+        // The event arguments must be a StatusChangedArgs, or the cast throws. When GetToAllDevices
         // is false, the command is aimed at the inverter chosen in inverterBox. Otherwise
         // selectedInverter stays -1.
-        worker.cmd = ((Events.StatusChangedArgs)e).GetMessage();
-        bool flag = ((Events.StatusChangedArgs)e).GetSucceeded();
+        worker.cmd = ((Events.StatusChangedArgs)e).GetCommand();
+        bool toAllDevices = ((Events.StatusChangedArgs)e).GetToAllDevices();
         worker.selectedInverter = -1;
-        if (!flag)
+        if (!toAllDevices)
         {
             worker.selectedInverter = ((Orders.OrderLine)this.inverterBox.SelectedItem).GetQuantity();
         }

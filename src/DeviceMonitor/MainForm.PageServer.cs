@@ -350,7 +350,7 @@ namespace DeviceMonitor
                 }
                 try
                 {
-                    System.Data.SQLite.SQLiteConnection mConnection = new System.Data.SQLite.SQLiteConnection(AppSettings.GetConnectionString());
+                    System.Data.SQLite.SQLiteConnection mConnection = new System.Data.SQLite.SQLiteConnection(AppSettings.MainConnectionString());
                     System.Data.SQLite.SQLiteCommand mCommand = null;
 
                     if (nn == 0)

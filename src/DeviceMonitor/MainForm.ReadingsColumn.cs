@@ -35,7 +35,7 @@ namespace DeviceMonitor
             pageGrid.Rows[0].Cells[column].Value = DeviceProtocol.DeviceDataHelpers.MapLabelText(profile.Mode) + Utilities.ResourceStrings.GetString(11168) + DeviceProtocol.DeviceDataHelpers.MapCodeToName(profile.Region);
             pageGrid.Rows[1].Cells[column].Value = profile.Basis.ToString(Utilities.ResourceStrings.GetString(11288)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10332));
             pageGrid.Rows[2].Cells[column].Value = profile.Base.ToString(Utilities.ResourceStrings.GetString(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(13268));
-            pageGrid.Rows[3].Cells[column].Value = profile.CalculateFee().ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10336));
+            pageGrid.Rows[3].Cells[column].Value = profile.CalculateGridPower().ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10336));
             pageGrid.Rows[4].Cells[column].Value = profile.Tax.ToString(Utilities.ResourceStrings.GetString(11288)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10332));
             pageGrid.Rows[5].Cells[column].Value = profile.Fee.ToString(Utilities.ResourceStrings.GetString(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(13268));
             pageGrid.Rows[6].Cells[column].Value = profile.Total.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10340));
@@ -45,8 +45,8 @@ namespace DeviceMonitor
             pageGrid.Rows[10].Cells[column].Value = profile.Quantity.ToString(Utilities.ResourceStrings.GetString(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10332));
             pageGrid.Rows[11].Cells[column].Value = profile.Rate.ToString(Utilities.ResourceStrings.GetString(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10332));
             pageGrid.Rows[12].Cells[column].Value = profile.UnitPrice.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(628));
-            pageGrid.Rows[13].Cells[column].Value = profile.any.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(628));
-            pageGrid.Rows[14].Cells[column].Value = profile.CalculateMargin().ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10336));
+            pageGrid.Rows[13].Cells[column].Value = profile.DischargeCurrent.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(628));
+            pageGrid.Rows[14].Cells[column].Value = profile.CalculateBatteryPower().ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10336));
             pageGrid.Rows[15].Cells[column].Value = profile.Discount.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10352));
             pageGrid.Rows[16].Cells[column].Value = profile.Surcharge.ToString(Utilities.ResourceStrings.GetString(11288)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(10332));
             pageGrid.Rows[17].Cells[column].Value = profile.Multiplier.ToString(Utilities.ResourceStrings.GetString(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.GetString(628));

@@ -16,7 +16,7 @@ namespace DeviceMonitor
         {
             // When this is false the method does nothing, and the grid keeps whatever columns it
             // already had.
-            if(ResourceStrings.bds(464))
+            if(ResourceStrings.IsSet(464))
             {
                 // SuspendLayout and Visible = false stop the grid from re-laying out and
                 // repainting after each of the possibly hundreds of column adds. They must stay

@@ -25,7 +25,7 @@ namespace DeviceMonitor
             try
             {
                 // carrega dias em um cache - Evitar duplicacao
-                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.GetConnectionString());
+                System.Data.SQLite.SQLiteConnection con = new System.Data.SQLite.SQLiteConnection(AppSettings.MainConnectionString());
                 System.Data.SQLite.SQLiteCommand selectcommand = new System.Data.SQLite.SQLiteCommand(App.Strings.StringTable.Lookup(143545), con);
                 System.Data.SQLite.SQLiteDataReader reader = null;
                 try

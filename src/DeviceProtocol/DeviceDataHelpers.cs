@@ -43,7 +43,7 @@ namespace DeviceProtocol
 		/// </summary>
 		static DeviceDataHelpers()
 		{
-			if (ResourceStrings.bds(608)) {
+			if (ResourceStrings.IsSet(608)) {
 				return;
 			}
 			compactFlagNames = new string[]{
@@ -116,7 +116,7 @@ namespace DeviceProtocol
 		public static string ExtractChecksummedText(byte[] data)
 		{
 			byte[] payload = null;
-			if (!ResourceStrings.bds(524)) {
+			if (!ResourceStrings.IsSet(524)) {
 				if (data.Length < 4) {
 					return "";
 				}
@@ -208,7 +208,7 @@ namespace DeviceProtocol
 			int keyIndex = 0;
 			byte stopValue = 0;
 			int j = 0;
-			bool resumed = ResourceStrings.bds(528);
+			bool resumed = ResourceStrings.IsSet(528);
 			if (!resumed) {
 				sum = 38;
 				array = HexToBytes(hex);
@@ -248,7 +248,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseIndexedReading(RaceEntry entry, string text, int index)
 		{
-			if (ResourceStrings.bds(532)) {
+			if (ResourceStrings.IsSet(532)) {
 				return;
 			}
 			try {
@@ -286,7 +286,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseLimitLine(RaceEntry entry, string text)
 		{
-			if (ResourceStrings.bds(536)) {
+			if (ResourceStrings.IsSet(536)) {
 				return;
 			}
 			if (text == null || text == "") {
@@ -390,7 +390,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseSensorReport(DeviceProfile profile, string summary, string model, string mode, string status, string regionData)
 		{
-			if (ResourceStrings.bds(540)) {
+			if (ResourceStrings.IsSet(540)) {
 				try {
 					if (!summary.Contains(ResourceStrings.bdu(13896)) && summary.Length > 50) {
 						string[] fields = summary.Split(new char[]{' '});
@@ -432,7 +432,7 @@ namespace DeviceProtocol
 							profile.Multiplier = ParseDecimal(fields[12]);
 							profile.Surcharge = ParseDecimal(fields[13]);
 							profile.Rate = ParseDecimal(fields[14]);
-							profile.any = ParseDecimal(fields[15]);
+							profile.DischargeCurrent = ParseDecimal(fields[15]);
 							profile.Title = fields[16];
 							profile.Surplus = ParseDecimal(fields[19]);
 							profile.Label = fields[20].Substring(0, 3);
@@ -576,7 +576,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void BuildFlagSummary(DeviceProfile profile, string flags)
 		{
-			if (ResourceStrings.bds(544)) {
+			if (ResourceStrings.IsSet(544)) {
 				if (flags.Contains(ResourceStrings.bdu(13896)) || flags.Length > 50 || flags.Length < 20) {
 					return;
 				}
@@ -680,7 +680,7 @@ namespace DeviceProtocol
 		{
 			ushort crc = 0;
 			string result = null;
-			if (!ResourceStrings.bds(548)) {
+			if (!ResourceStrings.IsSet(548)) {
 				crc = ComputeCrc16(Encoding.ASCII.GetBytes(text));
 				result = "";
 			}
@@ -753,7 +753,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static string GetCodeDescription(int code)
 		{
-			if (ResourceStrings.bds(552)) {
+			if (ResourceStrings.IsSet(552)) {
 				return null;
 			}
 			string text = string.Empty;
@@ -800,7 +800,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseChannelArray(RaceEntry[] entries, string text)
 		{
-			if (!ResourceStrings.bds(556)) {
+			if (!ResourceStrings.IsSet(556)) {
 				return;
 			}
 			try {
@@ -844,7 +844,7 @@ namespace DeviceProtocol
 
 		public static string MapLabelText(string label)
 		{
-			if (ResourceStrings.bds(560)) {
+			if (ResourceStrings.IsSet(560)) {
 				return null;
 			}
 			string text = label;
@@ -904,7 +904,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseFlagBits(DeviceProfile profile, string flags)
 		{
-			if (ResourceStrings.bds(564))
+			if (ResourceStrings.IsSet(564))
 			{
 				if (flags.Contains(ResourceStrings.bdu(13896)) || flags.Length > 50 || flags.Length < 25) {
 					return;
@@ -949,7 +949,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseBinaryPacket(RaceEntry[] entries, string packet)
 		{
-			if (ResourceStrings.bds(568)) {
+			if (ResourceStrings.IsSet(568)) {
 				return;
 			}
 			byte[] array = HexToBytes(packet.Substring(1));
@@ -1102,7 +1102,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseExtendedReport(DeviceProfile profile, string extendedInfo3, string extendedInfo2, string extendedInfo1, string reserved1, string reserved2, string additions, string temperature)
 		{
-			if (!ResourceStrings.bds(572)) {
+			if (!ResourceStrings.IsSet(572)) {
 				return;
 			}
 			try {
@@ -1129,7 +1129,7 @@ namespace DeviceProtocol
 					// magnitude, a positive one to UnitPrice. Zero sets neither.
 					decimal num = ParseDecimal(fields[6]) / 10m;
 					if (num < 0m) {
-						profile.any = decimal.MinusOne * num;
+						profile.DischargeCurrent = decimal.MinusOne * num;
 					}
 					if (num > 0m) {
 						profile.UnitPrice = num;
@@ -1248,7 +1248,7 @@ namespace DeviceProtocol
 		public static ushort ComputeCrc16(byte[] data)
 		{
 			ushort crc = 0;
-			if (!ResourceStrings.bds(576)) {
+			if (!ResourceStrings.IsSet(576)) {
 				int length = data.Length;
 				ushort[] table = new ushort[]{0,
 					4129,
@@ -1299,7 +1299,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseTableReport(RaceEntry entry, string text)
 		{
-			if (!ResourceStrings.bds(580)) {
+			if (!ResourceStrings.IsSet(580)) {
 				return;
 			}
 			if (text == null || text == "") {
@@ -1346,7 +1346,7 @@ namespace DeviceProtocol
 				profile.Multiplier = ParseDecimal(fields[12]);
 				profile.Surcharge = ParseDecimal(fields[13]);
 				profile.Rate = ParseDecimal(fields[14]);
-				profile.any = ParseDecimal(fields[15]);
+				profile.DischargeCurrent = ParseDecimal(fields[15]);
 				profile.Title = fields[16];
 				profile.Surplus = ParseDecimal(fields[19]);
 				profile.Label = fields[20].Substring(0, 3);
@@ -1361,7 +1361,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseCompactReport(DeviceProfile profile, string extendedInfo1, string extendedInfo3, string extendedInfoMode, string additions, string temperature)
 		{
-			if (!ResourceStrings.bds(584)) {
+			if (!ResourceStrings.IsSet(584)) {
 				return;
 			}
 			try {
@@ -1378,7 +1378,7 @@ namespace DeviceProtocol
 					profile.Rate = ParseDecimal(fields[8]) / 10m;
 					// Rate and Threshold are both read from field 8.
 					profile.Threshold = ParseDecimal(fields[8]) / 10m;
-					profile.any = ParseDecimal(fields[10]);
+					profile.DischargeCurrent = ParseDecimal(fields[10]);
 					profile.UnitPrice = ParseDecimal(fields[11]);
 					profile.Discount = ParseDecimal(fields[12]);
 					profile.Maximum = ParseDecimal(fields[13]);
@@ -1503,7 +1503,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void BuildStatusSummary(DeviceProfile profile, string flags)
 		{
-			if (ResourceStrings.bds(588))
+			if (ResourceStrings.IsSet(588))
 			{
 				if (flags.Contains(ResourceStrings.bdu(13896)) || flags.Length > 50 || flags.Length < 20) {
 					return;
@@ -1565,7 +1565,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseDetailedPacket(RaceEntry entry, string packet)
 		{
-			if (ResourceStrings.bds(592)) {
+			if (ResourceStrings.IsSet(592)) {
 				return;
 			}
 			byte[] array = HexToBytes(packet.Substring(1));
@@ -1692,7 +1692,7 @@ namespace DeviceProtocol
 			string deviceId = null;
 			string key = null;
 			byte[] array = null;
-			if (!ResourceStrings.bds(596)) {
+			if (!ResourceStrings.IsSet(596)) {
 				deviceId = GetDeviceId("");
 				key = deviceId.Replace(ResourceStrings.bdu(11212), "");
 				array = HexToBytes(key);
@@ -1716,7 +1716,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseCompactPacket(RaceEntry entry, string packet)
 		{
-			if (ResourceStrings.bds(600)) {
+			if (ResourceStrings.IsSet(600)) {
 				byte[] array = HexToBytes(packet.Substring(1));
 				int offset = 8;
 				int cellCount = (int)array[offset];
@@ -1792,7 +1792,7 @@ namespace DeviceProtocol
 		/// </summary>
 		public static void ParseRangeValues(RaceEntry entry, string packet)
 		{
-			if (ResourceStrings.bds(604)) {
+			if (ResourceStrings.IsSet(604)) {
 				return;
 			}
 			byte[] array = HexToBytes(packet.Substring(1));

@@ -8,23 +8,23 @@ namespace Events
     /// </summary>
     public class StatusChangedArgs : EventArgs
     {
-        private string message;
-        private bool succeeded;
+        private string command;
+        private bool toAllDevices;
 
-        public StatusChangedArgs(string message, bool succeeded)
+        public StatusChangedArgs(string command, bool toAllDevices)
         {
-            this.message = message;
-            this.succeeded = succeeded;
+            this.command = command;
+            this.toAllDevices = toAllDevices;
         }
 
-        public string GetMessage()
+        public string GetCommand()
         {
-            return message;
+            return command;
         }
 
-        public bool GetSucceeded()
+        public bool GetToAllDevices()
         {
-            return succeeded;
+            return toAllDevices;
         }
     }
 }

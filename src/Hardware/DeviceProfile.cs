@@ -61,7 +61,7 @@ namespace Hardware
         public decimal Rate;
         public decimal UnitPrice;
         public decimal Premium;
-        public decimal any;
+        public decimal DischargeCurrent;
         public decimal Discount;
         public decimal Multiplier;
         public decimal Surcharge;
@@ -86,20 +86,20 @@ namespace Hardware
 
         /// <summary>
         /// Battery power in W: battery voltage (Quantity) times charge current (UnitPrice) less
-        /// discharge current (any); positive while charging.
+        /// discharge current; positive while charging.
         /// </summary>
-        public decimal CalculateMargin()
+        public decimal CalculateBatteryPower()
         {
-            return Quantity * (UnitPrice - any);
+            return Quantity * (UnitPrice - DischargeCurrent);
         }
 
         /// <summary>
         /// Grid power in W, from the balance of the unit: output power (Cost) plus battery
         /// power, less what the two PV inputs (Surplus, Deficit) deliver.
         /// </summary>
-        public decimal CalculateFee()
+        public decimal CalculateGridPower()
         {
-            return Cost + CalculateMargin() - Surplus - Deficit;
+            return Cost + CalculateBatteryPower() - Surplus - Deficit;
         }
     }
 }

@@ -31,34 +31,29 @@ namespace Utilities
             return GetString(id);
         }
 
-        public static bool bds(int id)
-        {
-            return setFlags.Contains(id);
-        }
-
         public static bool GetFlag(int id)
         {
-            return bds(id);
+            return IsSet(id);
         }
 
         public static bool IsSet(int id)
         {
-            return bds(id);
+            return setFlags.Contains(id);
         }
 
         public static bool IsEnabled(int id)
         {
-            return bds(id);
+            return IsSet(id);
         }
 
         public static bool IsDisabled(int id)
         {
-            return bds(id);
+            return IsSet(id);
         }
 
         public static bool CheckFlag(int id)
         {
-            return bds(id);
+            return IsSet(id);
         }
 
         public static byte[] bdr(byte[] data)

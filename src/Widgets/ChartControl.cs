@@ -25,7 +25,7 @@ namespace Widgets
         /// <summary>
         /// whether the mouse wheel may change the zoom (the live chart)
         /// </summary>
-        public bool adp = false;
+        public bool WheelZoomEnabled = false;
 
         /// <summary>
         /// construct empty, double-buffered
@@ -54,7 +54,7 @@ namespace Widgets
         /// <summary>
         /// current zoom, as the user left it, to save and pass back to SetData
         /// </summary>
-        public int GetLayout()
+        public int GetZoom()
         {
             return zoom;
         }
@@ -65,7 +65,7 @@ namespace Widgets
         protected override void OnMouseWheel(System.Windows.Forms.MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            if (!adp) { return; }
+            if (!WheelZoomEnabled) { return; }
             zoom = Math.Max(0, zoom + Math.Sign(e.Delta));
             Invalidate();
         }

@@ -21,7 +21,7 @@ namespace App.Filtering
 
         void InitializeComponent()
         {
-            if (ResourceStrings.bds(104))
+            if (ResourceStrings.IsSet(104))
             {
                 btnSubmit = new System.Windows.Forms.Button();
                 btnClose = new System.Windows.Forms.Button();

@@ -88,7 +88,7 @@ namespace App.Filtering
         /// </summary>
         void FillValueCombo(ComboBox combo, int endType, int value)
         {
-            if (!ResourceStrings.bds(84))
+            if (!ResourceStrings.IsSet(84))
             {
                 combo.Items.Clear();
                 // Type 0 offers two labels; any non-zero value selects the second one.
@@ -360,7 +360,7 @@ namespace App.Filtering
         /// </summary>
         void FillEdgeCombo(ComboBox combo, int endType, int value)
         {
-            if (!ResourceStrings.bds(88))
+            if (!ResourceStrings.IsSet(88))
             {
                 combo.Items.Clear();
                 if (endType == 0)
@@ -409,7 +409,7 @@ namespace App.Filtering
         /// </summary>
         void btnSubmit_Click(object sender, EventArgs e)
         {
-            if (!ResourceStrings.bds(92))
+            if (!ResourceStrings.IsSet(92))
             {
                 // Both resource strings are removed from every text field before storing, so
                 // stored text never contains them.
@@ -663,7 +663,7 @@ namespace App.Filtering
         /// </summary>
         void cmbPath0Aout_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ResourceStrings.bds(96))
+            if (ResourceStrings.IsSet(96))
             {
                 cmbPath0End.Visible = cmbPath0Aout.SelectedIndex > 0;
                 cmbPath0AoutPlus.Visible = cmbPath0Aout.SelectedIndex > 0;
@@ -684,7 +684,7 @@ namespace App.Filtering
 
         void cmbPath1Aout_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!ResourceStrings.bds(100))
+            if (!ResourceStrings.IsSet(100))
             {
                 cmbPath1End.Visible = cmbPath1Aout.SelectedIndex > 0;
                 cmbPath1AoutPlus.Visible = cmbPath1Aout.SelectedIndex > 0;
