@@ -315,8 +315,8 @@ namespace DeviceProtocol
 		public static string AppendChecksumChars(string text)
 		{
 			ushort crc = ComputeCrc16(Encoding.ASCII.GetBytes(text));
-			int high = (int)(crc >> 8 & byte.MaxValue);
-			int low = (int)(crc & byte.MaxValue);
+			int high = crc >> 8 & byte.MaxValue;
+			int low = crc & byte.MaxValue;
 			return text + ((char)high).ToString() + ((char)low).ToString();
 		}
 
@@ -411,8 +411,7 @@ namespace DeviceProtocol
 								}
 							} catch (Exception) {
 							}
-							string title = ResourceStrings.bdu(18024);
-							profile.Title = title;
+							profile.Title = ResourceStrings.bdu(18024);
 						} else {
 							profile.Basis = ParseDecimal(fields[0].Substring(1));
 							profile.Base = ParseDecimal(fields[1]);
@@ -686,12 +685,12 @@ namespace DeviceProtocol
 			}
 			int i = 0;
 			while (i < text.Length) {
-				int code = (int)text[i];
+				int code = text[i];
 				result = result + code.ToString(ResourceStrings.bdu(18108)) + ResourceStrings.bdu(11212);
 				i++;
 			}
-			int high = (int)(crc >> 8 & byte.MaxValue);
-			int low = (int)(crc & byte.MaxValue);
+			int high = crc >> 8 & byte.MaxValue;
+			int low = crc & byte.MaxValue;
 			result = result + high.ToString(ResourceStrings.bdu(18108)) + ResourceStrings.bdu(11212);
 			return result + low.ToString(ResourceStrings.bdu(18108));
 		}
@@ -953,7 +952,7 @@ namespace DeviceProtocol
 				return;
 			}
 			byte[] array = HexToBytes(packet.Substring(1));
-			int count = (int)array[7];
+			int count = array[7];
 			if (count > 8) {
 				count = 8;
 			}
@@ -966,14 +965,14 @@ namespace DeviceProtocol
 			for (int i = 0; i < 8; i++) {
 				if (count > i)
 				{
-					int cellCount = (int)array[offset];
+					int cellCount = array[offset];
 					offset++;
 					decimal minCell = 1000m;
 					decimal maxCell = 0m;
 					for (int j = 0; j < cellCount; j++) {
 						// Cell voltages are big-endian unsigned millivolts. For example, 0x0E 0x74
 						// gives 3700, which is 3.700.
-						decimal cell = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+						decimal cell = array[offset] * 256 + array[offset + 1];
 						cell /= 1000m;
 						if (cell < minCell) {
 							minCell = cell;
@@ -983,13 +982,13 @@ namespace DeviceProtocol
 						}
 						offset += 2;
 					}
-					int sensorCount = (int)array[offset];
+					int sensorCount = array[offset];
 					offset++;
 					decimal minTemp = 1000m;
 					decimal maxTemp = -1000m;
 					decimal avgTemp = 0m;
 					for (int j = 0; j < sensorCount; j++) {
-						decimal temp = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+						decimal temp = array[offset] * 256 + array[offset + 1];
 						// Two's complement by hand. 0xFFF6 = 65526 becomes -10.
 						if (temp > 32767m) {
 							temp -= 65536m;
@@ -1007,14 +1006,14 @@ namespace DeviceProtocol
 						offset += 2;
 					}
 					avgTemp /= sensorCount;
-					decimal current = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+					decimal current = array[offset] * 256 + array[offset + 1];
 					if (current > 32767m) {
 						current -= 65536m;
 					}
 					// Current is signed tenths. For example, -10 becomes -1.0.
 					current /= 10m;
 					offset += 2;
-					decimal voltage = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+					decimal voltage = array[offset] * 256 + array[offset + 1];
 					voltage /= 1000m;
 					offset += 2;
 					// The format byte sits two bytes past the current offset. Cycles are bytes
@@ -1022,24 +1021,24 @@ namespace DeviceProtocol
 					// and takes 13 bytes. Any other format reads 16-bit values at 0–1 and 3–4 and
 					// takes 7 bytes.
 					byte format = array[offset + 2];
-					int cycles = (int)array[offset + 5] * 256 + (int)array[offset + 6];
+					int cycles = array[offset + 5] * 256 + array[offset + 6];
 					decimal remaining = 0m;
 					decimal full = 0m;
 					if (format == 4)
 					{
 						// 24-bit big-endian thousandths. For example, 0x01 0x86 0xA0 = 100000
 						// gives 100.000.
-						remaining = (decimal)((int)array[offset + 7] * 65536 + (int)array[offset + 8] * 256 + (int)array[offset + 9]);
+						remaining = array[offset + 7] * 65536 + array[offset + 8] * 256 + array[offset + 9];
 						remaining /= 1000m;
-						full = (decimal)((int)array[offset + 10] * 65536 + (int)array[offset + 11] * 256 + (int)array[offset + 12]);
+						full = array[offset + 10] * 65536 + array[offset + 11] * 256 + array[offset + 12];
 						full /= 1000m;
 						offset += 13;
 					}
 					else
 					{
-						remaining = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+						remaining = array[offset] * 256 + array[offset + 1];
 						remaining /= 1000m;
-						full = (decimal)((int)array[offset + 3] * 256 + (int)array[offset + 4]);
+						full = array[offset + 3] * 256 + array[offset + 4];
 						full /= 1000m;
 						offset += 7;
 					}
@@ -1051,7 +1050,7 @@ namespace DeviceProtocol
 					entries[i].Metric03 = avgTemp;
 					entries[i].Metric02 = current;
 					entries[i].Metric01 = voltage;
-					entries[i].Metric04 = (decimal)cycles;
+					entries[i].Metric04 = cycles;
 					entries[i].Metric05 = remaining;
 					entries[i].Metric06 = full;
 					// Charge percentage. For example, 50.000 remaining of 100.000 full gives 50.0.
@@ -1100,14 +1099,14 @@ namespace DeviceProtocol
 		/// Comma-separated variant. Port 2, 3 or 4 chooses which column holds the port-specific
 		/// values. Other ports leave those fields unchanged.
 		/// </summary>
-		public static void ParseExtendedReport(DeviceProfile profile, string extendedInfo3, string extendedInfo2, string extendedInfo1, string reserved1, string reserved2, string additions, string temperature)
+		public static void ParseExtendedReport(DeviceProfile profile, string summary, string modelReply, string mode, string status, string regionData, string powerReply, string spare)
 		{
 			if (!ResourceStrings.IsSet(572)) {
 				return;
 			}
 			try {
-				if (!extendedInfo3.Contains(ResourceStrings.bdu(13896)) && !extendedInfo3.StartsWith(ResourceStrings.bdu(13908)) && extendedInfo3.Length > 50) {
-					string[] fields = extendedInfo3.Split(new char[]{','});
+				if (!summary.Contains(ResourceStrings.bdu(13896)) && !summary.StartsWith(ResourceStrings.bdu(13908)) && summary.Length > 50) {
+					string[] fields = summary.Split(new char[]{','});
 					if (profile.Port == 2) {
 						profile.Basis = ParseDecimal(fields[7]) / 10m;
 					} else if (profile.Port == 3) {
@@ -1142,7 +1141,7 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				string text = extendedInfo2.Trim();
+				string text = modelReply.Trim();
 				// This Substring runs before the guard, so trimmed text under 21 characters throws
 				// and leaves Category unset.
 				string model = text.Substring(7, 14);
@@ -1154,7 +1153,7 @@ namespace DeviceProtocol
 				} else if (profile.Port == 4) {
 					suffix = ResourceStrings.bdu(18228);
 				}
-				if (!extendedInfo2.Contains(ResourceStrings.bdu(13896)) && !extendedInfo2.StartsWith(ResourceStrings.bdu(13908)) && text.Length > 10 && text.Length < 30) {
+				if (!modelReply.Contains(ResourceStrings.bdu(13896)) && !modelReply.StartsWith(ResourceStrings.bdu(13908)) && text.Length > 10 && text.Length < 30) {
 					if (model == ResourceStrings.bdu(13900) || model == ResourceStrings.bdu(13904)) {
 						if (profile.hidDevice != null) {
 							try {
@@ -1172,10 +1171,10 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				if (!extendedInfo1.Contains(ResourceStrings.bdu(13896)) && !extendedInfo1.StartsWith(ResourceStrings.bdu(13908)) && extendedInfo1.Length < 9) {
+				if (!mode.Contains(ResourceStrings.bdu(13896)) && !mode.StartsWith(ResourceStrings.bdu(13908)) && mode.Length < 9) {
 					// The two characters at index 5 select the mode. Codes not listed leave Mode
 					// unchanged.
-					string modeCode = extendedInfo1.Substring(5, 2);
+					string modeCode = mode.Substring(5, 2);
 					if (modeCode == ResourceStrings.bdu(560)) {
 						profile.Mode = ResourceStrings.bdu(688);
 					} else if (modeCode == ResourceStrings.bdu(13496)) {
@@ -1195,8 +1194,8 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				if (!additions.Contains(ResourceStrings.bdu(13896)) && !additions.StartsWith(ResourceStrings.bdu(13908)) && additions.Length > 50) {
-					string[] fields = additions.Split(new char[]{','});
+				if (!powerReply.Contains(ResourceStrings.bdu(13896)) && !powerReply.StartsWith(ResourceStrings.bdu(13908)) && powerReply.Length > 50) {
+					string[] fields = powerReply.Split(new char[]{','});
 					profile.Surplus = ParseDecimal(fields[0].Substring(5));
 					profile.Deficit = ParseDecimal(fields[1]);
 					profile.Price = ParseDecimal(fields[15]);
@@ -1249,7 +1248,6 @@ namespace DeviceProtocol
 		{
 			ushort crc = 0;
 			if (!ResourceStrings.IsSet(576)) {
-				int length = data.Length;
 				ushort[] table = new ushort[]{0,
 					4129,
 					8258,
@@ -1267,17 +1265,17 @@ namespace DeviceProtocol
 					57806,
 					61935
 				};
-				for (int i = 0; i < length; i++) {
+				for (int i = 0; i < data.Length; i++) {
 					byte b = data[i];
-					byte top = (byte)((byte)(crc >> 8) >> 4);
+					byte top = (byte)(crc >> 8 >> 4);
 					crc = (ushort)(crc << 4);
 					crc ^= table[top ^ b >> 4];
-					top = (byte)((byte)(crc >> 8) >> 4);
+					top = (byte)(crc >> 8 >> 4);
 					crc = (ushort)(crc << 4);
 					crc ^= table[top ^ (b & 15)];
 				}
 			}
-			byte low = (byte)(crc & 255);
+			byte low = (byte)(crc & byte.MaxValue);
 			byte high = (byte)(crc >> 8);
 			// Checksum bytes equal to 40, 13 or 10 are bumped by one, so a checksum byte never
 			// matches the CR or LF that frames and splits replies. The device must apply the same
@@ -1359,14 +1357,14 @@ namespace DeviceProtocol
 		/// Comma-separated variant of ParseSensorReport for another device type. Each reply is
 		/// parsed in its own try block.
 		/// </summary>
-		public static void ParseCompactReport(DeviceProfile profile, string extendedInfo1, string extendedInfo3, string extendedInfoMode, string additions, string temperature)
+		public static void ParseCompactReport(DeviceProfile profile, string summary, string modelReply, string mode, string status, string regionData)
 		{
 			if (!ResourceStrings.IsSet(584)) {
 				return;
 			}
 			try {
-				if (!extendedInfo1.Contains(ResourceStrings.bdu(13896)) && extendedInfo1.Length > 50) {
-					string[] fields = extendedInfo1.Split(new char[]{','});
+				if (!summary.Contains(ResourceStrings.bdu(13896)) && summary.Length > 50) {
+					string[] fields = summary.Split(new char[]{','});
 					profile.Basis = ParseDecimal(fields[0].Substring(5)) / 10m;
 					profile.Base = ParseDecimal(fields[1]) / 10m;
 					profile.Tax = ParseDecimal(fields[2]) / 10m;
@@ -1388,8 +1386,7 @@ namespace DeviceProtocol
 					profile.Credit = ParseDecimal(fields[19]) / 10m;
 					bool flag = fields[21] == ResourceStrings.bdu(312) || fields[22] == ResourceStrings.bdu(312);
 					bool flag2 = fields[26] == ResourceStrings.bdu(312);
-					string title = "";
-					title = ResourceStrings.bdu(18028);
+					string title = ResourceStrings.bdu(18028);
 					if (fields[23] == ResourceStrings.bdu(312)) {
 						title += ResourceStrings.bdu(18028);
 					} else {
@@ -1409,7 +1406,7 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				string text = extendedInfo3.Trim();
+				string text = modelReply.Trim();
 				if (!text.Contains(ResourceStrings.bdu(13896)) && text.Length > 10 && text.Length < 30) {
 					string model = text.Substring(7, 14);
 					if (model == ResourceStrings.bdu(13900) || model == ResourceStrings.bdu(13904)) {
@@ -1429,8 +1426,8 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				if (!extendedInfoMode.Contains(ResourceStrings.bdu(13896)) && extendedInfoMode.Length < 9) {
-					string modeCode = extendedInfoMode.Substring(5, 2);
+				if (!mode.Contains(ResourceStrings.bdu(13896)) && mode.Length < 9) {
+					string modeCode = mode.Substring(5, 2);
 					if (modeCode == ResourceStrings.bdu(560)) {
 						profile.Mode = ResourceStrings.bdu(688);
 					} else if (modeCode == ResourceStrings.bdu(13496)) {
@@ -1450,8 +1447,8 @@ namespace DeviceProtocol
 			} catch (Exception) {
 			}
 			try {
-				if (!temperature.Contains(ResourceStrings.bdu(13896)) && temperature.Length > 50) {
-					string[] fields = temperature.Split(new char[]{','});
+				if (!regionData.Contains(ResourceStrings.bdu(13896)) && regionData.Length > 50) {
+					string[] fields = regionData.Split(new char[]{','});
 					profile.Region = ToStringOrEmpty(fields[17]);
 					profile.Code = ToStringOrEmpty(fields[18]);
 				}
@@ -1570,12 +1567,12 @@ namespace DeviceProtocol
 			}
 			byte[] array = HexToBytes(packet.Substring(1));
 			int offset = 8;
-			int cellCount = (int)array[offset];
+			int cellCount = array[offset];
 			offset++;
 			decimal minCell = 1000m;
 			decimal maxCell = 0m;
 			for (int j = 0; j < cellCount; j++) {
-				decimal cell = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+				decimal cell = array[offset] * 256 + array[offset + 1];
 				cell /= 1000m;
 				if (cell < minCell) {
 					minCell = cell;
@@ -1586,13 +1583,13 @@ namespace DeviceProtocol
 				entry.SectorTimes[j] = cell;
 				offset += 2;
 			}
-			int sensorCount = (int)array[offset];
+			int sensorCount = array[offset];
 			offset++;
 			decimal minTemp = 1000m;
 			decimal maxTemp = -1000m;
 			decimal avgTemp = 0m;
 			for (int j = 0; j < sensorCount; j++) {
-				decimal temp = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+				decimal temp = array[offset] * 256 + array[offset + 1];
 				if (temp > 32767m) {
 					temp -= 65536m;
 				}
@@ -1636,32 +1633,32 @@ namespace DeviceProtocol
 				offset += 2;
 			}
 			avgTemp /= sensorCount;
-			decimal current = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+			decimal current = array[offset] * 256 + array[offset + 1];
 			if (current > 32767m) {
 				current -= 65536m;
 			}
 			current /= 10m;
 			offset += 2;
-			decimal voltage = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+			decimal voltage = array[offset] * 256 + array[offset + 1];
 			voltage /= 1000m;
 			offset += 2;
 			byte format = array[offset + 2];
-			int cycles = (int)array[offset + 5] * 256 + (int)array[offset + 6];
+			int cycles = array[offset + 5] * 256 + array[offset + 6];
 			decimal remaining = 0m;
 			decimal full = 0m;
 			if (format == 4)
 			{
-				remaining = (decimal)((int)array[offset + 7] * 65536 + (int)array[offset + 8] * 256 + (int)array[offset + 9]);
+				remaining = array[offset + 7] * 65536 + array[offset + 8] * 256 + array[offset + 9];
 				remaining /= 1000m;
-				full = (decimal)((int)array[offset + 10] * 65536 + (int)array[offset + 11] * 256 + (int)array[offset + 12]);
+				full = array[offset + 10] * 65536 + array[offset + 11] * 256 + array[offset + 12];
 				full /= 1000m;
 				offset += 13;
 			}
 			else
 			{
-				remaining = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+				remaining = array[offset] * 256 + array[offset + 1];
 				remaining /= 1000m;
-				full = (decimal)((int)array[offset + 3] * 256 + (int)array[offset + 4]);
+				full = array[offset + 3] * 256 + array[offset + 4];
 				full /= 1000m;
 				offset += 7;
 			}
@@ -1671,7 +1668,7 @@ namespace DeviceProtocol
 			entry.Metric10 = maxTemp;
 			entry.Metric02 = current;
 			entry.Metric01 = voltage;
-			entry.Metric04 = (decimal)cycles;
+			entry.Metric04 = cycles;
 			entry.Metric05 = remaining;
 			entry.Metric06 = full;
 			entry.Metric11 = 100.0m * remaining / full;
@@ -1719,18 +1716,18 @@ namespace DeviceProtocol
 			if (ResourceStrings.IsSet(600)) {
 				byte[] array = HexToBytes(packet.Substring(1));
 				int offset = 8;
-				int cellCount = (int)array[offset];
+				int cellCount = array[offset];
 				offset++;
 				for (int j = 0; j < cellCount; j++) {
-					decimal cell = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+					decimal cell = array[offset] * 256 + array[offset + 1];
 					cell /= 1000m;
 					entry.SectorTimes[j] = cell;
 					offset += 2;
 				}
-				int sensorCount = (int)array[offset];
+				int sensorCount = array[offset];
 				offset++;
 				for (int j = 0; j < sensorCount; j++) {
-					decimal temp = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+					decimal temp = array[offset] * 256 + array[offset + 1];
 					if (temp > 32767m) {
 						temp -= 65536m;
 					}
@@ -1767,21 +1764,21 @@ namespace DeviceProtocol
 				offset += 2;
 				offset += 2;
 				byte format = array[offset + 2];
-				int cycles = (int)array[offset + 5] * 256 + (int)array[offset + 6];
+				int cycles = array[offset + 5] * 256 + array[offset + 6];
 				decimal remaining = 0m;
 				if (format == 4)
 				{
-					remaining = (decimal)((int)array[offset + 7] * 65536 + (int)array[offset + 8] * 256 + (int)array[offset + 9]);
+					remaining = array[offset + 7] * 65536 + array[offset + 8] * 256 + array[offset + 9];
 					remaining /= 1000m;
 					offset += 13;
 				}
 				else
 				{
-					remaining = (decimal)((int)array[offset] * 256 + (int)array[offset + 1]);
+					remaining = array[offset] * 256 + array[offset + 1];
 					remaining /= 1000m;
 					offset += 7;
 				}
-				entry.Metric04 = (decimal)cycles;
+				entry.Metric04 = cycles;
 				entry.Metric05 = remaining;
 			}
 		}
@@ -1796,22 +1793,22 @@ namespace DeviceProtocol
 				return;
 			}
 			byte[] array = HexToBytes(packet.Substring(1));
-			decimal low = (decimal)((int)array[7] * 256 + (int)array[8]);
+			decimal low = array[7] * 256 + array[8];
 			if (low > 32767m) {
 				low -= 65536m;
 			}
 			low /= 1000m;
-			decimal high = (decimal)((int)array[9] * 256 + (int)array[10]);
+			decimal high = array[9] * 256 + array[10];
 			if (high > 32767m) {
 				high -= 65536m;
 			}
 			high /= 1000m;
-			decimal lowTemp = (decimal)((int)array[11] * 256 + (int)array[12]);
+			decimal lowTemp = array[11] * 256 + array[12];
 			if (lowTemp > 32767m) {
 				lowTemp -= 65536m;
 			}
 			lowTemp /= 10m;
-			decimal highTemp = (decimal)((int)array[13] * 256 + (int)array[14]);
+			decimal highTemp = array[13] * 256 + array[14];
 			if (highTemp > 32767m) {
 				highTemp -= 65536m;
 			}
@@ -1831,7 +1828,7 @@ namespace DeviceProtocol
 			byte[] array = HexToBytes(packet.Substring(1));
 			StringBuilder stringBuilder = new StringBuilder();
 			for (int i = 0; i < 16; i++) {
-				stringBuilder.Append((int)array[7 + i]);
+				stringBuilder.Append(array[7 + i]);
 			}
 			entry.Driver = stringBuilder.ToString();
 		}

@@ -15,12 +15,12 @@ namespace Dialogs.ItemEditor
         private IContainer components;
         private Button btnOK;
         private Button btnCancel;
-        private TextBox txt_nwm;
-        private ComboBox cbofont;
+        private TextBox txtTitle;
+        private ComboBox cboCode;
         private Label lblCode;
-        private ComboBox comboBox3;
+        private ComboBox cboCategory;
         private Label lblName;
-        private TextBox textBox1;
+        private TextBox txtName;
         private CheckBox chkEnabled;
         private Label lblCategory;
         private Label lblTitle;
@@ -40,17 +40,17 @@ namespace Dialogs.ItemEditor
             int[] codes = { 1, 2, 3, 4, 11, 12, 13, 15, 16, 17, 18, 19, 20, 21, 22 };
             foreach (int code in codes)
             {
-                this.cbofont.Items.Add(new OrderLine(code.ToString(), code));
+                this.cboCode.Items.Add(new OrderLine(code.ToString(), code));
                 if (code == item.Code)
                 {
-                    this.cbofont.SelectedIndex = this.cbofont.Items.Count - 1;
+                    this.cboCode.SelectedIndex = this.cboCode.Items.Count - 1;
                 }
             }
-            this.comboBox3.Items.AddRange(new object[] { ResourceStrings.bdu(628), ResourceStrings.bdu(10332), ResourceStrings.bdu(10336), ResourceStrings.bdu(10340), ResourceStrings.bdu(10348), ResourceStrings.bdu(10352), ResourceStrings.bdu(10356), ResourceStrings.bdu(10360), ResourceStrings.bdu(10364) });
-            this.comboBox3.SelectedItem = item.Category;
-            this.textBox1.Text = item.Name;
+            this.cboCategory.Items.AddRange(new object[] { ResourceStrings.bdu(628), ResourceStrings.bdu(10332), ResourceStrings.bdu(10336), ResourceStrings.bdu(10340), ResourceStrings.bdu(10348), ResourceStrings.bdu(10352), ResourceStrings.bdu(10356), ResourceStrings.bdu(10360), ResourceStrings.bdu(10364) });
+            this.cboCategory.SelectedItem = item.Category;
+            this.txtName.Text = item.Name;
             this.chkEnabled.Checked = item.IsEnabled;
-            this.txt_nwm.Text = item.Title;
+            this.txtTitle.Text = item.Title;
             this.pnlSetBackgroundColor.BackColor = item.Tint;
         }
 
@@ -61,12 +61,12 @@ namespace Dialogs.ItemEditor
         private void OK_Click(object sender, EventArgs e)
         {
             // Null and \x0004 characters are stripped from the name and title.
-            this.Item.Name = this.textBox1.Text.Replace("\0", "").Replace("\x0004", "");
+            this.Item.Name = this.txtName.Text.Replace("\0", "").Replace("\x0004", "");
             this.Item.IsEnabled = this.chkEnabled.Checked;
-            this.Item.Title = this.txt_nwm.Text.Replace("\0", "").Replace("\x0004", "");
-            this.Item.Code = ((OrderLine)this.cbofont.SelectedItem).GetQuantity();
+            this.Item.Title = this.txtTitle.Text.Replace("\0", "").Replace("\x0004", "");
+            this.Item.Code = ((OrderLine)this.cboCode.SelectedItem).GetQuantity();
             // Category is null when nothing is selected in the combo.
-            this.Item.Category = (string)this.comboBox3.SelectedItem;
+            this.Item.Category = (string)this.cboCategory.SelectedItem;
             this.Item.Tint = this.pnlSetBackgroundColor.BackColor;
         }
 
@@ -96,12 +96,12 @@ namespace Dialogs.ItemEditor
         {
             this.btnOK = new Button();
             this.btnCancel = new Button();
-            this.txt_nwm = new TextBox();
-            this.cbofont = new ComboBox();
+            this.txtTitle = new TextBox();
+            this.cboCode = new ComboBox();
             this.lblCode = new Label();
-            this.comboBox3 = new ComboBox();
+            this.cboCategory = new ComboBox();
             this.lblName = new Label();
-            this.textBox1 = new TextBox();
+            this.txtName = new TextBox();
             this.chkEnabled = new CheckBox();
             this.lblCategory = new Label();
             this.lblTitle = new Label();
@@ -128,43 +128,43 @@ namespace Dialogs.ItemEditor
             this.btnCancel.Tag = ResourceStrings.bdu(10384);
             this.btnCancel.Text = ResourceStrings.bdu(10388);
             this.btnCancel.UseVisualStyleBackColor = true;
-            this.txt_nwm.Location = new Point(127, 116);
-            this.txt_nwm.Name = ResourceStrings.bdu(10392);
-            this.txt_nwm.Size = new Size(435, 26);
-            this.txt_nwm.TabIndex = 43;
-            this.txt_nwm.Text = ResourceStrings.bdu(10396);
-            this.cbofont.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.cbofont.FormattingEnabled = true;
-            this.cbofont.Location = new Point(127, 45);
-            this.cbofont.Margin = new Padding(3, 4, 3, 4);
-            this.cbofont.Name = ResourceStrings.bdu(10400);
-            this.cbofont.Size = new Size(435, 28);
-            this.cbofont.TabIndex = 42;
-            this.cbofont.Tag = ResourceStrings.bdu(10404);
+            this.txtTitle.Location = new Point(127, 116);
+            this.txtTitle.Name = ResourceStrings.bdu(10392);
+            this.txtTitle.Size = new Size(435, 26);
+            this.txtTitle.TabIndex = 43;
+            this.txtTitle.Text = ResourceStrings.bdu(10396);
+            this.cboCode.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cboCode.FormattingEnabled = true;
+            this.cboCode.Location = new Point(127, 45);
+            this.cboCode.Margin = new Padding(3, 4, 3, 4);
+            this.cboCode.Name = ResourceStrings.bdu(10400);
+            this.cboCode.Size = new Size(435, 28);
+            this.cboCode.TabIndex = 42;
+            this.cboCode.Tag = ResourceStrings.bdu(10404);
             this.lblCode.AutoSize = true;
             this.lblCode.Location = new Point(12, 48);
             this.lblCode.Name = ResourceStrings.bdu(10408);
             this.lblCode.Size = new Size(95, 20);
             this.lblCode.TabIndex = 66;
             this.lblCode.Text = ResourceStrings.bdu(10412);
-            this.comboBox3.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBox3.FormattingEnabled = true;
-            this.comboBox3.Location = new Point(127, 81);
-            this.comboBox3.Margin = new Padding(3, 4, 3, 4);
-            this.comboBox3.Name = ResourceStrings.bdu(10416);
-            this.comboBox3.Size = new Size(223, 28);
-            this.comboBox3.TabIndex = 65;
-            this.comboBox3.Tag = ResourceStrings.bdu(10404);
+            this.cboCategory.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.cboCategory.FormattingEnabled = true;
+            this.cboCategory.Location = new Point(127, 81);
+            this.cboCategory.Margin = new Padding(3, 4, 3, 4);
+            this.cboCategory.Name = ResourceStrings.bdu(10416);
+            this.cboCategory.Size = new Size(223, 28);
+            this.cboCategory.TabIndex = 65;
+            this.cboCategory.Tag = ResourceStrings.bdu(10404);
             this.lblName.AutoSize = true;
             this.lblName.Location = new Point(12, 15);
             this.lblName.Name = ResourceStrings.bdu(10420);
             this.lblName.Size = new Size(42, 20);
             this.lblName.TabIndex = 49;
             this.lblName.Text = ResourceStrings.bdu(10424);
-            this.textBox1.Location = new Point(127, 12);
-            this.textBox1.Name = ResourceStrings.bdu(10428);
-            this.textBox1.Size = new Size(435, 26);
-            this.textBox1.TabIndex = 48;
+            this.txtName.Location = new Point(127, 12);
+            this.txtName.Name = ResourceStrings.bdu(10428);
+            this.txtName.Size = new Size(435, 26);
+            this.txtName.TabIndex = 48;
             this.chkEnabled.AutoSize = true;
             this.chkEnabled.Location = new Point(127, 190);
             this.chkEnabled.Name = ResourceStrings.bdu(10432);
@@ -208,14 +208,14 @@ namespace Dialogs.ItemEditor
             this.Controls.Add(this.pnlSetBackgroundColor);
             this.Controls.Add(this.lblTitle);
             this.Controls.Add(this.lblCategory);
-            this.Controls.Add(this.comboBox3);
+            this.Controls.Add(this.cboCategory);
             this.Controls.Add(this.lblCode);
             this.Controls.Add(this.chkEnabled);
             this.Controls.Add(this.lblName);
-            this.Controls.Add(this.textBox1);
-            this.Controls.Add(this.txt_nwm);
+            this.Controls.Add(this.txtName);
+            this.Controls.Add(this.txtTitle);
             this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.cbofont);
+            this.Controls.Add(this.cboCode);
             this.Controls.Add(this.btnOK);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Margin = new Padding(3, 4, 3, 4);

@@ -30,7 +30,7 @@ namespace Dialogs.Progress
         /// <summary>
         /// Stops the timer so no tick writes to the bar while the form closes.
         /// </summary>
-        private void frmInfoBox_FormClosing(object sender, FormClosingEventArgs e)
+        private void ProgressForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.timer1.Enabled = false;
         }
@@ -97,7 +97,7 @@ namespace Dialogs.Progress
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = ResourceStrings.bdu(10328);
-            this.FormClosing += new FormClosingEventHandler(this.frmInfoBox_FormClosing);
+            this.FormClosing += new FormClosingEventHandler(this.ProgressForm_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
