@@ -226,7 +226,7 @@ namespace DeviceMonitor
                     else if (token == ResourceStrings.GetString(16112))
                         result.Append(detailRows[9].HighText);
                     else if (token == ResourceStrings.GetString(16116))
-                        result.Append(detailRows[7].RateText);
+                        result.Append(detailRows[7].EnergyText);
                     else if (token == ResourceStrings.GetString(16120))
                         result.Append(detailRows[10].LowText);
                     else if (token == ResourceStrings.GetString(16124))
@@ -258,9 +258,9 @@ namespace DeviceMonitor
                     else if (token == ResourceStrings.GetString(16164))
                         result.Append(detailRows[3].HighText);
                     else if (token == ResourceStrings.GetString(16168))
-                        result.Append(detailRows[2].RateText);
+                        result.Append(detailRows[2].EnergyText);
                     else if (token == ResourceStrings.GetString(16172))
-                        result.Append(detailRows[3].RateText);
+                        result.Append(detailRows[3].EnergyText);
                     else if (token == ResourceStrings.GetString(16176))
                         result.Append(detailRows[16].LowText);
                     else if (token == ResourceStrings.GetString(16180))
@@ -270,7 +270,7 @@ namespace DeviceMonitor
                     else if (token == ResourceStrings.GetString(16188))
                         result.Append(detailRows[4].HighText);
                     else if (token == ResourceStrings.GetString(16192))
-                        result.Append(detailRows[4].RateText);
+                        result.Append(detailRows[4].EnergyText);
                     else if (token == ResourceStrings.GetString(16196))
                         result.Append(detailRows[5].LowText);
                     else if (token == ResourceStrings.GetString(16200))
@@ -280,7 +280,7 @@ namespace DeviceMonitor
                     else if (token == ResourceStrings.GetString(16208))
                         result.Append(detailRows[6].HighText);
                     else if (token == ResourceStrings.GetString(16212))
-                        result.Append(detailRows[5].RateText);
+                        result.Append(detailRows[5].EnergyText);
                     else
                         result.Append(token);
                 }

@@ -49,7 +49,7 @@ namespace App.Charts
         /// <summary>
         /// accumulated estimate text
         /// </summary>
-        public string RateText = "";
+        public string EnergyText = "";
         /// <summary>
         /// Seconds since midnight when the estimate window began; a time of day, so it only makes
         /// sense within one day, which the new-day reset keeps.
@@ -68,7 +68,7 @@ namespace App.Charts
             maxValue = new decimal(-1000000);
             LowText = "";
             HighText = "";
-            RateText = "";
+            EnergyText = "";
             InitializeComponent(); // set up display control
         }
 
@@ -83,7 +83,7 @@ namespace App.Charts
             maxValue = new decimal(-1000000);
             LowText = "";
             HighText = "";
-            RateText = "";
+            EnergyText = "";
             InitializeComponent(); // set up display control
         }
 
@@ -146,7 +146,7 @@ namespace App.Charts
             HighText = maxValue.ToString(Utilities.ResourceStrings.bdu(13308)) + Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10336));
             sampleSum = 0;
             sampleCount = 0;
-            RateText = "";
+            EnergyText = "";
             startSeconds = (decimal)System.DateTime.Now.TimeOfDay.TotalSeconds;
         }
 
@@ -181,8 +181,8 @@ namespace App.Charts
                     // Average reading times hours elapsed times 0.001, added to the starting
                     // total; e.g. average 500 over 7200 s gives 500 x 2 x 0.001 = 1 on top of
                     // startTotal.
-                    decimal total = startTotal + elapsed / 3600 * (decimal)0.001 * sampleSum / sampleCount;
-                    RateText = total.ToString(Utilities.ResourceStrings.bdu(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10348));
+                    decimal total = startTotal + elapsed / 3600 * 0.001m * sampleSum / sampleCount;
+                    EnergyText = total.ToString(Utilities.ResourceStrings.bdu(13316)) + Localization.Strings2.Translate(Utilities.ResourceStrings.bdu(10348));
                 }
             }
             catch (System.Exception) { Invalidate(); return; }
@@ -202,7 +202,7 @@ namespace App.Charts
                 HighText = "";
                 sampleSum = 0;
                 sampleCount = 0;
-                RateText = "";
+                EnergyText = "";
                 // Unlike ResetRange, a new day drops the seeded total to zero.
                 startTotal = 0;
                 startSeconds = (decimal)System.DateTime.Now.TimeOfDay.TotalSeconds;
@@ -241,7 +241,7 @@ namespace App.Charts
             }
             // Fits the visible range into Height - 6 pixels; a flat range leaves scale at 1 and
             // draws no line.
-            if (high - low != 0) { scale = (decimal)(this.Height - 6) / (high - low); }
+            if (high - low != 0) { scale = (this.Height - 6) / (high - low); }
             if (scale > 100000) { scale = 100000; }
             if (scale == 0) { scale = 1; }
 
@@ -280,17 +280,16 @@ namespace App.Charts
                 System.Drawing.SolidBrush statsBrush = new System.Drawing.SolidBrush(Color.Black);
                 // The row height comes from measuring a fixed string, so every row in a font has
                 // the same height whatever the text.
-                System.Drawing.SizeF textSize = graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), statsFont);
-                int lineHeight = (int)textSize.Height;
+                int lineHeight = (int)graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), statsFont).Height;
                 if (!noText) // text displayed
                 {
-                    if (RateText != "")
+                    if (EnergyText != "")
                     {
                         // With an estimate present the stats take three rows stacked up from the
                         // bottom; without it, two.
                         graphics.DrawString(LowText, statsFont, statsBrush, 2, this.Height - lineHeight - lineHeight - lineHeight - 2, statsFormat);
                         graphics.DrawString(HighText, statsFont, statsBrush, 2, this.Height - lineHeight - lineHeight - 2, statsFormat);
-                        graphics.DrawString(RateText, statsFont, statsBrush, 2, this.Height - lineHeight - 2, statsFormat);
+                        graphics.DrawString(EnergyText, statsFont, statsBrush, 2, this.Height - lineHeight - 2, statsFormat);
                     }
                     else
                     {
@@ -309,8 +308,7 @@ namespace App.Charts
                 System.Drawing.StringFormat valueFormat = new System.Drawing.StringFormat();
                 valueFormat.Alignment = System.Drawing.StringAlignment.Far;
                 System.Drawing.SolidBrush valueBrush = new System.Drawing.SolidBrush(valueColor);
-                System.Drawing.SizeF textSize = graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont);
-                int valueHeight = (int)textSize.Height;
+                int valueHeight = (int)graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont).Height;
                 graphics.DrawString(valueText, valueFont, valueBrush, this.Width, this.Height - valueHeight, valueFormat);
                 valueBrush.Dispose();
                 valueFormat.Dispose();
@@ -321,8 +319,7 @@ namespace App.Charts
                 System.Drawing.StringFormat valueFormat = new System.Drawing.StringFormat();
                 valueFormat.Alignment = System.Drawing.StringAlignment.Far;
                 System.Drawing.SolidBrush valueBrush = new System.Drawing.SolidBrush(valueColor);
-                System.Drawing.SizeF textSize = graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont);
-                int valueHeight = (int)textSize.Height;
+                int valueHeight = (int)graphics.MeasureString(Utilities.ResourceStrings.bdu(13320), valueFont).Height;
                 graphics.DrawString(valueText, valueFont, valueBrush, this.Width - 1, this.Height - valueHeight - 1, valueFormat);
                 valueBrush.Dispose();
                 valueFormat.Dispose();

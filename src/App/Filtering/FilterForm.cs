@@ -108,7 +108,6 @@ namespace App.Filtering
                 }
                 else if (endType == 1)
                 {
-                    combo.Items.Clear();
                     // Types 1 and 2 list 1 to 99, so a stored 0 or 100 selects nothing.
                     for (int i = 1; i < 100; i++)
                     {
@@ -121,7 +120,6 @@ namespace App.Filtering
                 }
                 else if (endType == 2)
                 {
-                    combo.Items.Clear();
                     for (int i = 1; i < 100; i++)
                     {
                         combo.Items.Add((i).ToString());
@@ -133,7 +131,6 @@ namespace App.Filtering
                 }
                 else if (endType == 3)
                 {
-                    combo.Items.Clear();
                     // Type 3 lists 100 to 1900 in steps of 100 (19 entries), then 2500 to 29500 in
                     // steps of 500 (55 entries); values from 2000 to 2400 are not offered.
                     for (int i = 100; i < 2000; i += 100)
@@ -155,7 +152,6 @@ namespace App.Filtering
                 }
                 else if (endType == 4)
                 {
-                    combo.Items.Clear();
                     // Types 4 and 6 list 1 to 149.
                     for (int i = 1; i < 150; i++)
                     {
@@ -168,7 +164,6 @@ namespace App.Filtering
                 }
                 else if (endType == 5)
                 {
-                    combo.Items.Clear();
                     // Type 5 starts at 0 and steps by 200 up to 1800, then continues 2500 to 29500
                     // in steps of 500, so 100 or 300 cannot be selected.
                     for (int i = 0; i < 2000; i += 200)
@@ -190,7 +185,6 @@ namespace App.Filtering
                 }
                 else if (endType == 6)
                 {
-                    combo.Items.Clear();
                     for (int i = 1; i < 150; i++)
                     {
                         combo.Items.Add((i).ToString());
@@ -235,7 +229,6 @@ namespace App.Filtering
                 }
                 else if (endType > 8)
                 {
-                    combo.Items.Clear();
                     string unitName = "";
                     // End types from 9 upward index AppSettings.jd at endType - 9; the lookup
                     // is skipped when jd has too few entries, and the unit name alone then picks
@@ -351,14 +344,13 @@ namespace App.Filtering
                     }
                 }
             }
-            return;
         }
 
         /// <summary>
-        /// Rebuilds the edge list for an end type. Type 0 offers two entries, types 7 and 8 offer
+        /// Rebuilds the operator list for an end type. Type 0 offers two entries, types 7 and 8 offer
         /// only the first, and the rest offer all six; an out-of-range value leaves no selection.
         /// </summary>
-        void FillEdgeCombo(ComboBox combo, int endType, int value)
+        void FillOperatorCombo(ComboBox combo, int endType, int value)
         {
             if (!ResourceStrings.IsSet(88))
             {
@@ -385,8 +377,6 @@ namespace App.Filtering
                 }
                 else
                 {
-
-                    combo.Items.Clear();
                     combo.Items.Add(ResourceStrings.bdu(10512));
                     combo.Items.Add(ResourceStrings.bdu(10516));
                     combo.Items.Add(ResourceStrings.bdu(10520));
@@ -400,7 +390,6 @@ namespace App.Filtering
                     }
                 }
             }
-            return;
         }
 
         /// <summary>
@@ -437,10 +426,8 @@ namespace App.Filtering
                 // text shown, so the combo item order must stay stable.
                 Criteria.ais[0] = cmbAcPowerSensitive.SelectedIndex;
                 Criteria.ais[1] = cmbAcPowerSensitiveHigh.SelectedIndex;
-                {
-                    Criteria.ait[0] = cmbForcedLanding.SelectedIndex;
-                    Criteria.ait[1] = cmbForcedLandingHR.SelectedIndex;
-                }
+                Criteria.ait[0] = cmbForcedLanding.SelectedIndex;
+                Criteria.ait[1] = cmbForcedLandingHR.SelectedIndex;
                 Criteria.aiv = cmbEmergency.SelectedIndex;
 
                 // The start step is always written; the four later steps are written only when
@@ -602,15 +589,15 @@ namespace App.Filtering
             }
 
             cmbPathStartEnd.SelectedIndex = Criteria.aip[0];
-            this.FillEdgeCombo(cmbPathStartAoutPlusDiff, Criteria.aip[0], Criteria.aiq[0]);
+            this.FillOperatorCombo(cmbPathStartAoutPlusDiff, Criteria.aip[0], Criteria.aiq[0]);
             cmbPath0End.SelectedIndex = Criteria.aip[1];
-            this.FillEdgeCombo(cmbPath0AoutPlus, Criteria.aip[1], Criteria.aiq[1]);
+            this.FillOperatorCombo(cmbPath0AoutPlus, Criteria.aip[1], Criteria.aiq[1]);
             cmbPath1End.SelectedIndex = Criteria.aip[2];
-            this.FillEdgeCombo(cmbPath1AoutPlus, Criteria.aip[2], Criteria.aiq[2]);
+            this.FillOperatorCombo(cmbPath1AoutPlus, Criteria.aip[2], Criteria.aiq[2]);
             cmbPath2End.SelectedIndex = Criteria.aip[3];
-            this.FillEdgeCombo(cmbPath2AoutPlus, Criteria.aip[3], Criteria.aiq[3]);
+            this.FillOperatorCombo(cmbPath2AoutPlus, Criteria.aip[3], Criteria.aiq[3]);
             cmbPath3End.SelectedIndex = Criteria.aip[4];
-            this.FillEdgeCombo(cmbPath3AoutPlus, Criteria.aip[4], Criteria.aiq[4]);
+            this.FillOperatorCombo(cmbPath3AoutPlus, Criteria.aip[4], Criteria.aiq[4]);
 
             // Set in step order: turning a step off resets the later ones, as in the editor.
             cmbPath0Aout.SelectedIndex = Criteria.aio[1];
@@ -625,31 +612,31 @@ namespace App.Filtering
             // selection, so switching end type loses an unsaved threshold choice. The edge list is
             // given its own current position, so the choice survives when it is still in range.
             this.FillValueCombo(cmbPathStartAoutPress, cmbPathStartEnd.SelectedIndex, Criteria.air[0]);
-            this.FillEdgeCombo(cmbPathStartAoutPlusDiff, cmbPathStartEnd.SelectedIndex, cmbPathStartAoutPlusDiff.SelectedIndex);
+            this.FillOperatorCombo(cmbPathStartAoutPlusDiff, cmbPathStartEnd.SelectedIndex, cmbPathStartAoutPlusDiff.SelectedIndex);
         }
 
         void cmbPath0End_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.FillValueCombo(cmbPath0Press, cmbPath0End.SelectedIndex, Criteria.air[1]);
-            this.FillEdgeCombo(cmbPath0AoutPlus, cmbPath0End.SelectedIndex, cmbPath0AoutPlus.SelectedIndex);
+            this.FillOperatorCombo(cmbPath0AoutPlus, cmbPath0End.SelectedIndex, cmbPath0AoutPlus.SelectedIndex);
         }
 
         void cmbPath1End_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.FillValueCombo(cmbPath1Press, cmbPath1End.SelectedIndex, Criteria.air[2]);
-            this.FillEdgeCombo(cmbPath1AoutPlus, cmbPath1End.SelectedIndex, cmbPath1AoutPlus.SelectedIndex);
+            this.FillOperatorCombo(cmbPath1AoutPlus, cmbPath1End.SelectedIndex, cmbPath1AoutPlus.SelectedIndex);
         }
 
         void cmbPath2End_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.FillValueCombo(cmbPath2Press, cmbPath2End.SelectedIndex, Criteria.air[3]);
-            this.FillEdgeCombo(cmbPath2AoutPlus, cmbPath2End.SelectedIndex, cmbPath2AoutPlus.SelectedIndex);
+            this.FillOperatorCombo(cmbPath2AoutPlus, cmbPath2End.SelectedIndex, cmbPath2AoutPlus.SelectedIndex);
         }
 
         void cmbPath3End_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.FillValueCombo(cmbPath3Press, cmbPath3End.SelectedIndex, Criteria.air[4]);
-            this.FillEdgeCombo(cmbPath3AoutPlus, cmbPath3End.SelectedIndex, cmbPath3AoutPlus.SelectedIndex);
+            this.FillOperatorCombo(cmbPath3AoutPlus, cmbPath3End.SelectedIndex, cmbPath3AoutPlus.SelectedIndex);
         }
 
         void cmbPathStart_SelectedIndexChanged(object sender, EventArgs e)

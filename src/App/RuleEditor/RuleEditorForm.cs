@@ -46,27 +46,27 @@ namespace App.RuleEditor {
         /// The dialog keeps the passed rule and reads it on every tick and URL test. Selecting
         /// index 0 first sets the state before the first tick.
         /// </summary>
-        public RuleEditorForm(AlertRule g) {
+        public RuleEditorForm(AlertRule rule) {
             InitializeComponent();
-            this.CurrentRule = g;
+            this.CurrentRule = rule;
             this.stateComboBox.SelectedIndex = 0;
-            this.ruleTextBox.Text = this.DescribeRule(g);
-            this.urlTextBox.Text = g.aix;
+            this.ruleTextBox.Text = this.DescribeRule(rule);
+            this.urlTextBox.Text = rule.aix;
         }
 
-        private string DescribeRule(AlertRule i) {
-            string str = "";
-            for (int j = 0; j < 5; j++) {
+        private string DescribeRule(AlertRule rule) {
+            string text = "";
+            for (int slot = 0; slot < 5; slot++) {
                 // Mirrors the evaluation cutoff: slot 0 is always described, and the first later
                 // slot with connector 0 or below adds only its connector text before stopping, so
                 // the text and the tick agree on rule length.
-                if ((i.aio[j] <= 0) && (j != 0)) {
-                    str = str + this.DescribeConnector(i, j);
+                if ((rule.aio[slot] <= 0) && (slot != 0)) {
+                    text = text + this.DescribeConnector(rule, slot);
                     break;
                 }
-                str = (((str + this.DescribeConnector(i, j)) + this.DescribeVariable(i.aip[j])) + this.DescribeOperator(i.aiq[j])) + this.DescribeValue(i.air[j], i.aip[j]);
+                text = (((text + this.DescribeConnector(rule, slot)) + this.DescribeVariable(rule.aip[slot])) + this.DescribeOperator(rule.aiq[slot])) + this.DescribeValue(rule.air[slot], rule.aip[slot]);
             }
-            return str;
+            return text;
         }
 
         private string DescribeVariable(int i) {
@@ -94,13 +94,13 @@ namespace App.RuleEditor {
             return "";
         }
 
-        private string DescribeValue(int i, int i2) {
+        private string DescribeValue(int value, int variable) {
             // For variable 0 (state) the value is shown as one of the two state names rather than
             // a number.
-            if (i2 != 0) {
-                return i.ToString();
+            if (variable != 0) {
+                return value.ToString();
             }
-            if (i != 0) {
+            if (value != 0) {
                 return ResourceStrings.bdu(10504);
             }
             return ResourceStrings.bdu(10508);
@@ -128,23 +128,23 @@ namespace App.RuleEditor {
             return "";
         }
 
-        private string DescribeConnector(AlertRule biVar, int i) {
-            if (i == 0) {
+        private string DescribeConnector(AlertRule rule, int slot) {
+            if (slot == 0) {
                 return ResourceStrings.bdu(10536);
             }
-            if (biVar.aio[i] == 0) {
+            if (rule.aio[slot] == 0) {
                 return ResourceStrings.bdu(10540);
             }
-            if (biVar.aio[i] == 1) {
+            if (rule.aio[slot] == 1) {
                 return ResourceStrings.bdu(10544);
             }
-            if (biVar.aio[i] == 2) {
+            if (rule.aio[slot] == 2) {
                 return ResourceStrings.bdu(10548);
             }
-            if (biVar.aio[i] == 3) {
+            if (rule.aio[slot] == 3) {
                 return ResourceStrings.bdu(10552);
             }
-            if (biVar.aio[i] == 4) {
+            if (rule.aio[slot] == 4) {
                 return ResourceStrings.bdu(10556);
             }
             return "";
@@ -156,35 +156,35 @@ namespace App.RuleEditor {
         private void EvaluateTimer_Tick(object obj, System.EventArgs eventArgs) {
             // Runs every 400 ms on the UI thread; any text that fails decimal.Parse counts as 0,
             // so an empty box evaluates as zero.
-            decimal num;
-            decimal num2;
-            decimal num3;
-            decimal num4;
+            decimal value1;
+            decimal value2;
+            decimal value3;
+            decimal value5;
             try {
-                num = decimal.Parse(this.value1TextBox.Text);
+                value1 = decimal.Parse(this.value1TextBox.Text);
             }
             catch (System.Exception) {
-                num = 0M;
+                value1 = 0M;
             }
             try {
-                num2 = decimal.Parse(this.value2TextBox.Text);
+                value2 = decimal.Parse(this.value2TextBox.Text);
             }
             catch (System.Exception) {
-                num2 = 0M;
+                value2 = 0M;
             }
             try {
-                num3 = decimal.Parse(this.value3TextBox.Text);
+                value3 = decimal.Parse(this.value3TextBox.Text);
             }
             catch (System.Exception) {
-                num3 = 0M;
+                value3 = 0M;
             }
             // The fifth text box feeds variable 5; variables 4 and 6 come from the fields kept
             // between ticks.
             try {
-                num4 = decimal.Parse(this.value5TextBox.Text);
+                value5 = decimal.Parse(this.value5TextBox.Text);
             }
             catch (System.Exception) {
-                num4 = 0M;
+                value5 = 0M;
             }
             // Unlike the other inputs, an unparsable entry here keeps the previous tick's value in
             // the field instead of falling back to 0.
@@ -200,15 +200,15 @@ namespace App.RuleEditor {
             }
             // State is the combo box index, so 0 or 1 in the order the items were added.
             this.selectedState = this.stateComboBox.SelectedIndex;
-            AlertRule biVar = this.CurrentRule;
-            bool[] zArr = new bool[5];
+            AlertRule rule = this.CurrentRule;
+            bool[] results = new bool[5];
             for (int i = 0; i < 5; i++) {
                 // Slot 0 is always evaluated; a later slot with connector 0 or below ends the
-                // rule, and its zArr entry stays false.
-                if ((biVar.aio[i] <= 0) && (i != 0)) {
+                // rule, and its results entry stays false.
+                if ((rule.aio[i] <= 0) && (i != 0)) {
                     break;
                 }
-                zArr[i] = this.EvaluateCondition(biVar.aip[i], biVar.aiq[i], biVar.air[i], num, num2, num3, num4);
+                results[i] = this.EvaluateCondition(rule.aip[i], rule.aiq[i], rule.air[i], value1, value2, value3, value5);
             }
             // Connector codes 3 and 4 bind tighter than 1 and 2: each 3 (or) / 4 (and) merges its
             // condition, left to right, into the first slot of its chain, so a run like c0 AND c1
@@ -216,35 +216,35 @@ namespace App.RuleEditor {
             // becomes false in slot 0.
             int head = 0;
             for (int j = 1; j < 5; j++) {
-                if (biVar.aio[j] == 3) {
-                    zArr[head] = zArr[head] || zArr[j];
+                if (rule.aio[j] == 3) {
+                    results[head] = results[head] || results[j];
                 }
-                else if (biVar.aio[j] == 4) {
-                    zArr[head] = zArr[head] && zArr[j];
+                else if (rule.aio[j] == 4) {
+                    results[head] = results[head] && results[j];
                 }
-                else if (biVar.aio[j] == 0) {
+                else if (rule.aio[j] == 0) {
                     break;
                 }
                 else {
                     head = j;
                 }
             }
-            bool z = zArr[0];
+            bool result = results[0];
             // Second pass folds the slots left to right with codes 1 (or) and 2 (and); slots
             // joined by 3 or 4 are skipped, their value already merged into the first slot of
             // their chain.
             for (int k = 1; k < 5; k++) {
-                if (biVar.aio[k] == 1) {
-                    z = z || zArr[k];
+                if (rule.aio[k] == 1) {
+                    result = result || results[k];
                 }
-                else if (biVar.aio[k] == 2) {
-                    z = z && zArr[k];
+                else if (rule.aio[k] == 2) {
+                    result = result && results[k];
                 }
-                else if (biVar.aio[k] == 0) {
+                else if (rule.aio[k] == 0) {
                     break;
                 }
             }
-            if (z) {
+            if (result) {
                 this.resultValueLabel.Text = ResourceStrings.bdu(10564);
                 this.resultValueLabel.ForeColor = Color.Green;
             }
@@ -259,51 +259,51 @@ namespace App.RuleEditor {
         /// as -2. Values outside the Int32 range throw, and nothing in this timer handler catches
         /// that. An unknown operator code yields false.
         /// </summary>
-        private bool EvaluateCondition(int i, int i2, int i3, decimal num, decimal num2, decimal num3, decimal num4) {
-            decimal d;
-            if (i == 0) {
-                d = (decimal)this.selectedState;
+        private bool EvaluateCondition(int variable, int op, int threshold, decimal value1, decimal value2, decimal value3, decimal value5) {
+            decimal value;
+            if (variable == 0) {
+                value = this.selectedState;
             }
-            else if (i == 1) {
-                d = num;
+            else if (variable == 1) {
+                value = value1;
             }
-            else if (i == 2) {
-                d = num2;
+            else if (variable == 2) {
+                value = value2;
             }
-            else if (i == 3) {
-                d = num3;
+            else if (variable == 3) {
+                value = value3;
             }
-            else if (i == 4) {
-                d = this.lastValue4;
+            else if (variable == 4) {
+                value = this.lastValue4;
             }
-            else if (i == 5) {
-                d = num4;
+            else if (variable == 5) {
+                value = value5;
             }
-            else if (i != 6) {
-                d = 0M;
+            else if (variable != 6) {
+                value = 0M;
             }
             else {
-                d = this.lastValue6;
+                value = this.lastValue6;
             }
-            if (i2 == 0) {
-                return decimal.ToInt32(d) == i3;
+            if (op == 0) {
+                return decimal.ToInt32(value) == threshold;
             }
-            if (i2 == 1) {
-                return decimal.ToInt32(d) != i3;
+            if (op == 1) {
+                return decimal.ToInt32(value) != threshold;
             }
-            if (i2 == 2) {
-                return decimal.ToInt32(d) < i3;
+            if (op == 2) {
+                return decimal.ToInt32(value) < threshold;
             }
-            if (i2 == 3) {
-                return decimal.ToInt32(d) > i3;
+            if (op == 3) {
+                return decimal.ToInt32(value) > threshold;
             }
-            if (i2 == 4) {
-                return decimal.ToInt32(d) <= i3;
+            if (op == 4) {
+                return decimal.ToInt32(value) <= threshold;
             }
-            if (i2 != 5) {
+            if (op != 5) {
                 return false;
             }
-            return decimal.ToInt32(d) >= i3;
+            return decimal.ToInt32(value) >= threshold;
         }
 
         private void TestUrlButton_Click(object obj, System.EventArgs eventArgs) {
@@ -326,11 +326,11 @@ namespace App.RuleEditor {
             }
         }
 
-        protected override void Dispose(bool z) {
-            if (z && (components != null)) {
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
                 components.Dispose();
             }
-            base.Dispose(z);
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent() {
