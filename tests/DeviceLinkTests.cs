@@ -88,10 +88,10 @@ namespace Tests
                         devices.Add(new DeviceProfile { Port = 3 + i % 2, hidDevice = new UnitOnPath("unit" + i / 3) });
                     new Thread(() => typeof(MainForm).GetMethod("ScanDevices", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null)).Start();
                     Stopwatch wait = Stopwatch.StartNew();
-                    while ((stamp = (string)Harness.Field(form, "statusMessage")) == null && wait.ElapsedMilliseconds < 10000)
+                    while ((stamp = (string)Harness.Field(form, "lastScanTime")) == null && wait.ElapsedMilliseconds < 10000)
                         Thread.Sleep(50);
                     typeof(MainForm).GetField("stopRequested", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
-                    while ((bool)Harness.Field(form, "hasActiveFilter") && wait.ElapsedMilliseconds < 20000)
+                    while ((bool)Harness.Field(form, "isScanning") && wait.ElapsedMilliseconds < 20000)
                         Thread.Sleep(50);
                 }, 60000));
             }

@@ -39,7 +39,7 @@ namespace Tests
                 form.Close();
             };
             Application.Run(form);
-            string[] busyFlags = { "isLoading", "isBusy", "hasActiveFilter", "errorShown", "isLogging", "isLoggingIn", "isDatabaseOnline", "autoRefresh" };
+            string[] busyFlags = { "isMonitorLoopRunning", "isUploading", "isScanning", "isMeasuring", "isStatsLoopRunning", "isRawReaderRunning", "isDatabaseSyncRunning", "isLogCycleRunning" };
             string flagsLeft;
             Stopwatch wait = Stopwatch.StartNew();
             do

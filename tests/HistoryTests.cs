@@ -98,7 +98,7 @@ namespace Tests
                 {
                     using (MainForm form = new MainForm())
                     {
-                        ((ComboBox)Harness.Field(form, "baudCombo")).SelectedIndex = 11;
+                        ((ComboBox)Harness.Field(form, "reportTypeCombo")).SelectedIndex = 11;
                         Click(Harness.Field(form, "applyButton"));
                         object chart = Harness.Field(form, "chartPanel");
                         items = (IList)Harness.Field(chart, "items");
@@ -135,7 +135,7 @@ namespace Tests
                     Assert.Null(Harness.RunOnUiThread(() =>
                     {
                         MainForm form = new MainForm();
-                        object chart = Harness.Field(form, "columnLayout");
+                        object chart = Harness.Field(form, "liveChart");
                         Harness.RunWindow(form, () => ((IList)Harness.Field(chart, "items")).Count > 0);
                         items = (IList)Harness.Field(chart, "items");
                         labels = (IList)Harness.Field(chart, "labels");
@@ -165,12 +165,12 @@ namespace Tests
                 {
                     using (MainForm form = new MainForm())
                     {
-                        ((ComboBox)Harness.Field(form, "baudCombo")).SelectedIndex = 11;
+                        ((ComboBox)Harness.Field(form, "reportTypeCombo")).SelectedIndex = 11;
                         object chart = Harness.Field(form, "chartPanel");
                         foreach (string[] range in new[] { new[] { "2024-05-01", "2024-05-09" }, new[] { "2024-12-30", "2025-01-02" } })
                         {
                             ((DateTimePicker)Harness.Field(form, "fromDatePicker")).Value = DateTime.Parse(range[0]);
-                            ((DateTimePicker)Harness.Field(form, "endDate")).Value = DateTime.Parse(range[1]);
+                            ((DateTimePicker)Harness.Field(form, "toDatePicker")).Value = DateTime.Parse(range[1]);
                             Click(Harness.Field(form, "applyButton"));
                             loaded += ((IList)Harness.Field(chart, "items")).Count;
                         }

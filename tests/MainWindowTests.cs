@@ -92,10 +92,10 @@ namespace Tests
             Assert.Null(Harness.RunOnUiThread(() =>
             {
                 MainForm form = new MainForm();
-                Button button = (Button)Harness.Field(form, "filterButton");
-                Label label = (Label)Harness.Field(form, "filterLabel");
+                Button button = (Button)Harness.Field(form, "downloadButton");
+                Label label = (Label)Harness.Field(form, "versionLabel");
                 StringBuilder logBuilder = (StringBuilder)Harness.Field(form, "logBuilder");
-                typeof(MainForm).GetField("lastSent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, "99");
+                typeof(MainForm).GetField("latestVersion", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, "99");
                 bool clicked = false;
                 Stopwatch wait = Stopwatch.StartNew();
                 Harness.RunWindow(form, () =>

@@ -141,8 +141,8 @@ namespace Tests
 
             MainForm form = RunOnePass("MonitorLoop", "login-version", f => { });
 
-            Assert.Equal("23", Harness.Field(form, "lastSent"));
-            Assert.False((bool)Harness.Field(form, "isBusy2"));
+            Assert.Equal("23", Harness.Field(form, "latestVersion"));
+            Assert.False((bool)Harness.Field(form, "isUpdateAvailable"));
             Assert.Equal(expected, AppSettings.jd.Select(m => m.Code + "=" + m.Price.ToString("0.####") + (m.IsVisible ? "" : " not alive")));
             Assert.All(AppSettings.jd, m => Assert.True(m.Weight > 0));
         }

@@ -80,8 +80,8 @@ namespace Tests
             Exception failure = Harness.RunOnUiThread(() =>
             {
                 MainForm form = new MainForm();
-                Call(form, "FillRecordGrid");
-                DataGridView grid = Field<DataGridView>(form, "dataGrid");
+                Call(form, "FillRulesGrid");
+                DataGridView grid = Field<DataGridView>(form, "rulesGrid");
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
                 Timer timer = new Timer { Interval = 300 };
@@ -108,7 +108,7 @@ namespace Tests
                     }
                 };
                 timer.Start();
-                Call(form, "EditSelectedItem", null, null);
+                Call(form, "EditSelectedRule", null, null);
                 timer.Dispose();
                 Assert.Equal("Battery nearly full", grid.Rows[0].Cells[1].Value);
                 form.Dispose();
@@ -184,14 +184,14 @@ namespace Tests
             Exception failure = Harness.RunOnUiThread(() =>
             {
                 MainForm form = new MainForm();
-                Call(form, "FillRecordGrid");
-                DataGridView grid = Field<DataGridView>(form, "dataGrid");
+                Call(form, "FillRulesGrid");
+                DataGridView grid = Field<DataGridView>(form, "rulesGrid");
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
-                Call(form, "OnDeleteRowClick", null, null);
+                Call(form, "OnDeleteRuleClick", null, null);
                 listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
                 grid.ClearSelection();
-                Call(form, "OnDeleteRowClick", null, null);
+                Call(form, "OnDeleteRuleClick", null, null);
                 afterEmptySelection = AppSettings.Records.Count;
                 form.Dispose();
             }, 30000);

@@ -250,7 +250,7 @@ namespace DeviceMonitor
 			return responses;
 		}
 
-		private void WaitAndStartWorker2()
+		private void WaitAndRestartDatabaseSync()
 		{
 			// Waits up to 1 second (10 × 100 ms) and gives up early if a stop is requested. The
 			// worker starts only when the database is not online.
@@ -263,11 +263,11 @@ namespace DeviceMonitor
 				}
 				Thread.Sleep(100);
 			}
-			bool offline = !this.isDatabaseOnline;
+			bool offline = !this.isDatabaseSyncRunning;
 			if (offline)
 			{
 				this.WriteLog(StringTable.Lookup(108019), true);
-				new Thread(new ThreadStart(this.RunMonitorLoop2)).Start();
+				new Thread(new ThreadStart(this.RunDatabaseSync)).Start();
 			}
 		}
 
@@ -331,13 +331,13 @@ namespace DeviceMonitor
 			return result;
 		}
 
-		private void OnConfirmClick(object sender, EventArgs e)
+		private void OnSendLogClick(object sender, EventArgs e)
 		{
 			bool confirmed = MessageBox.Show(StringTable.Lookup(149109), StringTable.Lookup(149157), MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK;
 			if (confirmed)
 			{
 				new Thread(new ThreadStart(this.UploadLog)).Start();
-				this.exportCsvButton.Visible = false;
+				this.sendLogButton.Visible = false;
 			}
 		}
 
@@ -639,7 +639,7 @@ namespace DeviceMonitor
 				// only when a device on port 1 was addressed.
 				if (refreshNeeded)
 				{
-					this.Invoke(new MainForm.RefreshDelegate(this.OnPollTick));
+					this.Invoke(new RefreshHandler(this.RefreshNow));
 				}
 			}
 		}
@@ -656,10 +656,10 @@ namespace DeviceMonitor
 				this.stopRequested = true;
 				this.WriteLog(Strings2.GetOrDefault(ResourceStrings.GetString(17396), StringTable.Lookup(79715)) + StringTable.Lookup(79750), true);
 				AppSettings.SplitterDistance = this.historySplitter.SplitterDistance;
-				AppSettings.ColumnLayout = this.columnLayout.GetZoom();
+				AppSettings.ColumnLayout = this.liveChart.GetZoom();
 				AppSettings.Save();
 				int j = 30;
-				while (j > 0 && (this.hasActiveFilter || this.errorShown || this.isBusy || this.isDatabaseOnline || this.isLogging || this.isLoggingIn || this.isLoading))
+				while (j > 0 && (this.isScanning || this.isMeasuring || this.isUploading || this.isDatabaseSyncRunning || this.isStatsLoopRunning || this.isRawReaderRunning || this.isMonitorLoopRunning))
 				{
 					Thread.Sleep(100);
 					j--;
@@ -667,25 +667,25 @@ namespace DeviceMonitor
 			}
 		}
 
-		private void ShowVersionInfo()
+		private void ShowUpdateOffer()
 		{
-			this.filterButton.Visible = true;
-			this.filterLabel.Text = StringTable.Lookup(150128) + this.lastSent;
-			this.filterLabel.Visible = true;
+			this.downloadButton.Visible = true;
+			this.versionLabel.Text = StringTable.Lookup(150128) + this.latestVersion;
+			this.versionLabel.Visible = true;
 		}
 
 		private void OnDownloadClick(object sender, EventArgs e)
 		{
 			// Hidden while the download runs; its failure path shows the button again.
-			this.filterButton.Visible = false;
+			this.downloadButton.Visible = false;
 			DownloadContext context = new DownloadContext();
 			context.Owner = this;
-			context.urlPath = "http://www.vendor.example/simple/download.php?id=<app-id>&v=" + this.lastSent;
+			context.urlPath = "http://www.vendor.example/simple/download.php?id=<app-id>&v=" + this.latestVersion;
 			context.tempFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "setup.exe");
 			new Thread(new ThreadStart(context.RunDownload)).Start();
 		}
 
-		private void OpenLinkAndExit(string exepath)
+		private void RunInstallerAndExit(string exepath)
 		{
 			this.WriteLog(StringTable.Lookup(150155), true);
 			try

@@ -320,7 +320,7 @@ namespace DeviceMonitor
                     SQLiteCommand thirdCommand = new SQLiteCommand(StringTable.Lookup(144009) + StringTable.Lookup(144016), connection);
                     SQLiteCommand yearQuery = new SQLiteCommand(StringTable.Lookup(144049), connection);
                     SQLiteDataReader reader = null;
-                    dataLogger.ProgressValue = 5;
+                    splashForm.ProgressValue = 5;
                     List<string> years = new List<string>();
                     try
                     {
@@ -397,7 +397,7 @@ namespace DeviceMonitor
                                 // Progress grows by one per month plus an equal share of 80 per
                                 // year; with 4 years the share is 20, so year 2 month 3 gives 5 +
                                 // 3 + 40 = 48.
-                                dataLogger.ProgressValue = 5 + month + (yearIndex + 1) * (80 / years.Count);
+                                splashForm.ProgressValue = 5 + month + (yearIndex + 1) * (80 / years.Count);
                                 // Months below 10 get a leading prefix so the text is two
                                 // characters, matching the year-plus-month names such as year
                                 // followed by 03.
@@ -423,7 +423,7 @@ namespace DeviceMonitor
                             }
                         }
                     }
-                    dataLogger.ProgressValue = 99;
+                    splashForm.ProgressValue = 99;
                     WriteLog(StringTable.Lookup(144373), true);
                 }
                 catch (Exception ex)
@@ -436,7 +436,7 @@ namespace DeviceMonitor
             }
         }
 
-        private void OnRefreshClick2(object sender, EventArgs e)
+        private void OnPowerReportClick(object sender, EventArgs e)
         {
             // Polling runs on its own thread so serial waits and sleeps do not freeze the form.
             Thread worker = new Thread(new ThreadStart(RequestPowerData));
@@ -445,7 +445,7 @@ namespace DeviceMonitor
 
         private void OnResetClick(object sender, EventArgs e) { LoadReportRecords(2); }
 
-        private void OnLoadClick(object sender, EventArgs e)
+        private void OnStatusReportClick(object sender, EventArgs e)
         {
             Thread worker = new Thread(new ThreadStart(RequestStatusData));
             worker.Start();
@@ -562,16 +562,16 @@ namespace DeviceMonitor
             return string.Format(System.Globalization.CultureInfo.InvariantCulture, StringTable.Lookup(109415), amount);
         }
 
-        private void OnDeleteRowClick(object sender, EventArgs e)
+        private void OnDeleteRuleClick(object sender, EventArgs e)
         {
-            if (dataGrid.SelectedRows.Count == 0) return;
-            int rowIndex = dataGrid.SelectedRows[0].Index;
+            if (rulesGrid.SelectedRows.Count == 0) return;
+            int rowIndex = rulesGrid.SelectedRows[0].Index;
             // Grid rows past the end of the saved list, such as a new-row placeholder, are ignored
             // instead of removed.
             if (rowIndex >= AppSettings.Records.Count) return;
             AppSettings.Records.RemoveAt(rowIndex);
             AppSettings.Save();
-            FillRecordGrid();
+            FillRulesGrid();
         }
 
         /// <summary>

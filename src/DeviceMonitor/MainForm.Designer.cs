@@ -42,16 +42,16 @@ namespace DeviceMonitor
             channelEnabled = new bool[2];
             channelMask = new bool[2];
             portBusy = new bool[2];
-            channelConfigs = new List<Item>();
-            lookupRows = new List<LabelItem>();
+            liveChartPoints = new List<Item>();
+            liveChartLegend = new List<LabelItem>();
             // The live chart's legend: one entry per value of the point LogCycle adds, in its order.
             string[] liveValues = { nameof(DeviceProfile.Adjust), nameof(DeviceProfile.Subtotal), nameof(DeviceProfile.Margin), nameof(DeviceProfile.Buffer), nameof(RaceEntry.FlowRate), nameof(RaceEntry.Level), nameof(RaceEntry.Pressure) };
             for (int i = 0; i < liveValues.Length; i++)
             {
-                lookupRows.Add(new LabelItem(liveValues[i], "", "", AppSettings.ChartColors[i]));
+                liveChartLegend.Add(new LabelItem(liveValues[i], "", "", AppSettings.ChartColors[i]));
             }
             packets = new List<Attachment>();
-            eventItems = new List<ChoicePanel>();
+            settingRows = new List<ChoicePanel>();
             // Only the first line of a TCP request is read as the request.
             delimiters = new char[] { '\r', '\n' };
             elapsedTimer = Stopwatch.StartNew();
@@ -93,9 +93,9 @@ namespace DeviceMonitor
             this.actionButton = new System.Windows.Forms.Button();
             this.outputBox = new System.Windows.Forms.TextBox();
             this.rawGrid = new System.Windows.Forms.DataGridView();
-            this.baudCombo = new System.Windows.Forms.ComboBox();
+            this.reportTypeCombo = new System.Windows.Forms.ComboBox();
             this.fromDatePicker = new System.Windows.Forms.DateTimePicker();
-            this.endDate = new System.Windows.Forms.DateTimePicker();
+            this.toDatePicker = new System.Windows.Forms.DateTimePicker();
             this.applyButton = new System.Windows.Forms.Button();
             this.zoomInButton = new System.Windows.Forms.Button();
             this.zoomOutButton = new System.Windows.Forms.Button();
@@ -107,7 +107,7 @@ namespace DeviceMonitor
             }
             this.chartSplitter = new System.Windows.Forms.SplitContainer();
             this.chartPanel = new Widgets.ChartControl();
-            this.columnLayout = new Widgets.ChartControl();
+            this.liveChart = new Widgets.ChartControl();
             this.pageGrid = new System.Windows.Forms.DataGridView();
             this.inverterBox = new System.Windows.Forms.ComboBox();
             this.connectButton = new System.Windows.Forms.Button();
@@ -117,10 +117,10 @@ namespace DeviceMonitor
             this.gaugePanel = new Ui.Panels.BufferedPanel();
             this.configLayout = new System.Windows.Forms.TableLayoutPanel();
             this.nameLabel = new System.Windows.Forms.Label();
-            this.refreshButton = new System.Windows.Forms.Button();
-            this.clearButton = new System.Windows.Forms.Button();
+            this.editRuleButton = new System.Windows.Forms.Button();
+            this.deleteRuleButton = new System.Windows.Forms.Button();
             this.saveButton = new System.Windows.Forms.Button();
-            this.dataGrid = new System.Windows.Forms.DataGridView();
+            this.rulesGrid = new System.Windows.Forms.DataGridView();
             this.timeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.valueColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.unitColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -128,14 +128,14 @@ namespace DeviceMonitor
             this.noteColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.statusColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.idColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.exportCsvButton = new System.Windows.Forms.Button();
-            this.loadButton = new System.Windows.Forms.Button();
-            this.exportButton = new System.Windows.Forms.Button();
-            this.refreshButton2 = new System.Windows.Forms.Button();
+            this.sendLogButton = new System.Windows.Forms.Button();
+            this.statusReportButton = new System.Windows.Forms.Button();
+            this.configReportButton = new System.Windows.Forms.Button();
+            this.powerReportButton = new System.Windows.Forms.Button();
             this.testButton = new System.Windows.Forms.Button();
             this.meterList = new System.Windows.Forms.ListBox();
-            this.filterButton = new System.Windows.Forms.Button();
-            this.filterLabel = new System.Windows.Forms.Label();
+            this.downloadButton = new System.Windows.Forms.Button();
+            this.versionLabel = new System.Windows.Forms.Label();
             this.logTextBox = new System.Windows.Forms.TextBox();
             this.statusBar = new System.Windows.Forms.StatusStrip();
             this.pageStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -167,7 +167,7 @@ namespace DeviceMonitor
             this.chartSplitter.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pageGrid)).BeginInit();
             this.gaugePanel.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGrid)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rulesGrid)).BeginInit();
             this.statusBar.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -462,9 +462,9 @@ namespace DeviceMonitor
             // 
             this.configTab.Controls.Add(this.chartSplitter);
             this.configTab.Controls.Add(this.summaryLayout);
-            this.configTab.Controls.Add(this.baudCombo);
+            this.configTab.Controls.Add(this.reportTypeCombo);
             this.configTab.Controls.Add(this.fromDatePicker);
-            this.configTab.Controls.Add(this.endDate);
+            this.configTab.Controls.Add(this.toDatePicker);
             this.configTab.Controls.Add(this.applyButton);
             this.configTab.Controls.Add(this.zoomInButton);
             this.configTab.Controls.Add(this.zoomOutButton);
@@ -477,11 +477,11 @@ namespace DeviceMonitor
             this.configTab.Text = "configTab";
             this.configTab.UseVisualStyleBackColor = true;
             // 
-            // baudCombo
+            // reportTypeCombo
             // 
-            this.baudCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.baudCombo.FormattingEnabled = true;
-            this.baudCombo.Items.AddRange(new object[] {
+            this.reportTypeCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.reportTypeCombo.FormattingEnabled = true;
+            this.reportTypeCombo.Items.AddRange(new object[] {
             "0",
             "1",
             "2",
@@ -497,12 +497,12 @@ namespace DeviceMonitor
             "12",
             "13",
             "14"});
-            this.baudCombo.Location = new System.Drawing.Point(6, 9);
-            this.baudCombo.Name = "baudCombo";
-            this.baudCombo.Size = new System.Drawing.Size(220, 21);
-            this.baudCombo.TabIndex = 0;
-            this.baudCombo.Tag = "baudCombo";
-            this.baudCombo.SelectedIndexChanged += new System.EventHandler(this.UpdateDatePickerVisibility);
+            this.reportTypeCombo.Location = new System.Drawing.Point(6, 9);
+            this.reportTypeCombo.Name = "baudCombo";
+            this.reportTypeCombo.Size = new System.Drawing.Size(220, 21);
+            this.reportTypeCombo.TabIndex = 0;
+            this.reportTypeCombo.Tag = "baudCombo";
+            this.reportTypeCombo.SelectedIndexChanged += new System.EventHandler(this.UpdateDatePickerVisibility);
             // 
             // fromDatePicker
             // 
@@ -513,13 +513,13 @@ namespace DeviceMonitor
             this.fromDatePicker.TabIndex = 1;
             this.fromDatePicker.ValueChanged += new System.EventHandler(this.HandlePlaceholderEvent);
             // 
-            // endDate
+            // toDatePicker
             // 
-            this.endDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.endDate.Location = new System.Drawing.Point(356, 9);
-            this.endDate.Name = "endDate";
-            this.endDate.Size = new System.Drawing.Size(110, 20);
-            this.endDate.TabIndex = 2;
+            this.toDatePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.toDatePicker.Location = new System.Drawing.Point(356, 9);
+            this.toDatePicker.Name = "endDate";
+            this.toDatePicker.Size = new System.Drawing.Size(110, 20);
+            this.toDatePicker.TabIndex = 2;
             // 
             // applyButton
             // 
@@ -597,7 +597,7 @@ namespace DeviceMonitor
             // 
             // chartSplitter.Panel2
             // 
-            this.chartSplitter.Panel2.Controls.Add(this.columnLayout);
+            this.chartSplitter.Panel2.Controls.Add(this.liveChart);
             this.chartSplitter.Size = new System.Drawing.Size(506, 609);
             this.chartSplitter.SplitterDistance = 300;
             this.chartSplitter.TabIndex = 7;
@@ -610,13 +610,13 @@ namespace DeviceMonitor
             this.chartPanel.Size = new System.Drawing.Size(506, 300);
             this.chartPanel.TabIndex = 0;
             // 
-            // columnLayout
+            // liveChart
             // 
-            this.columnLayout.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.columnLayout.Location = new System.Drawing.Point(0, 0);
-            this.columnLayout.Name = "columnLayout";
-            this.columnLayout.Size = new System.Drawing.Size(506, 305);
-            this.columnLayout.TabIndex = 0;
+            this.liveChart.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.liveChart.Location = new System.Drawing.Point(0, 0);
+            this.liveChart.Name = "columnLayout";
+            this.liveChart.Size = new System.Drawing.Size(506, 305);
+            this.liveChart.TabIndex = 0;
             // 
             // readingsTab
             // 
@@ -748,11 +748,11 @@ namespace DeviceMonitor
             // 
             // exportTab
             // 
-            this.exportTab.Controls.Add(this.dataGrid);
+            this.exportTab.Controls.Add(this.rulesGrid);
             this.exportTab.Controls.Add(this.meterList);
             this.exportTab.Controls.Add(this.testButton);
-            this.exportTab.Controls.Add(this.refreshButton);
-            this.exportTab.Controls.Add(this.clearButton);
+            this.exportTab.Controls.Add(this.editRuleButton);
+            this.exportTab.Controls.Add(this.deleteRuleButton);
             this.exportTab.Controls.Add(this.saveButton);
             this.exportTab.Location = new System.Drawing.Point(4, 22);
             this.exportTab.Name = "exportTab";
@@ -763,27 +763,27 @@ namespace DeviceMonitor
             this.exportTab.Text = "exportTab";
             this.exportTab.UseVisualStyleBackColor = true;
             // 
-            // refreshButton
+            // editRuleButton
             // 
-            this.refreshButton.Location = new System.Drawing.Point(6, 6);
-            this.refreshButton.Name = "refreshButton";
-            this.refreshButton.Size = new System.Drawing.Size(130, 28);
-            this.refreshButton.TabIndex = 0;
-            this.refreshButton.Tag = "refreshButton";
-            this.refreshButton.Text = "refreshButton";
-            this.refreshButton.UseVisualStyleBackColor = true;
-            this.refreshButton.Click += new System.EventHandler(this.OnRefreshClick);
+            this.editRuleButton.Location = new System.Drawing.Point(6, 6);
+            this.editRuleButton.Name = "refreshButton";
+            this.editRuleButton.Size = new System.Drawing.Size(130, 28);
+            this.editRuleButton.TabIndex = 0;
+            this.editRuleButton.Tag = "refreshButton";
+            this.editRuleButton.Text = "refreshButton";
+            this.editRuleButton.UseVisualStyleBackColor = true;
+            this.editRuleButton.Click += new System.EventHandler(this.OnEditRuleClick);
             // 
-            // clearButton
+            // deleteRuleButton
             // 
-            this.clearButton.Location = new System.Drawing.Point(146, 6);
-            this.clearButton.Name = "clearButton";
-            this.clearButton.Size = new System.Drawing.Size(130, 28);
-            this.clearButton.TabIndex = 1;
-            this.clearButton.Tag = "clearButton";
-            this.clearButton.Text = "clearButton";
-            this.clearButton.UseVisualStyleBackColor = true;
-            this.clearButton.Click += new System.EventHandler(this.OnDeleteRowClick);
+            this.deleteRuleButton.Location = new System.Drawing.Point(146, 6);
+            this.deleteRuleButton.Name = "clearButton";
+            this.deleteRuleButton.Size = new System.Drawing.Size(130, 28);
+            this.deleteRuleButton.TabIndex = 1;
+            this.deleteRuleButton.Tag = "clearButton";
+            this.deleteRuleButton.Text = "clearButton";
+            this.deleteRuleButton.UseVisualStyleBackColor = true;
+            this.deleteRuleButton.Click += new System.EventHandler(this.OnDeleteRuleClick);
             // 
             // saveButton
             // 
@@ -796,12 +796,12 @@ namespace DeviceMonitor
             this.saveButton.UseVisualStyleBackColor = true;
             this.saveButton.Visible = false;
             // 
-            // dataGrid
+            // rulesGrid
             // 
-            this.dataGrid.AllowUserToAddRows = false;
-            this.dataGrid.AllowUserToDeleteRows = false;
-            this.dataGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.rulesGrid.AllowUserToAddRows = false;
+            this.rulesGrid.AllowUserToDeleteRows = false;
+            this.rulesGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.rulesGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.timeColumn,
             this.valueColumn,
             this.unitColumn,
@@ -809,14 +809,14 @@ namespace DeviceMonitor
             this.noteColumn,
             this.statusColumn,
             this.idColumn});
-            this.dataGrid.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dataGrid.Location = new System.Drawing.Point(3, 40);
-            this.dataGrid.MultiSelect = false;
-            this.dataGrid.Name = "dataGrid";
-            this.dataGrid.ReadOnly = true;
-            this.dataGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.dataGrid.Size = new System.Drawing.Size(986, 609);
-            this.dataGrid.TabIndex = 3;
+            this.rulesGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.rulesGrid.Location = new System.Drawing.Point(3, 40);
+            this.rulesGrid.MultiSelect = false;
+            this.rulesGrid.Name = "dataGrid";
+            this.rulesGrid.ReadOnly = true;
+            this.rulesGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.rulesGrid.Size = new System.Drawing.Size(986, 609);
+            this.rulesGrid.TabIndex = 3;
             // 
             // timeColumn
             // 
@@ -863,12 +863,12 @@ namespace DeviceMonitor
             // helpTab
             // 
             this.helpTab.Controls.Add(this.logTextBox);
-            this.helpTab.Controls.Add(this.exportCsvButton);
-            this.helpTab.Controls.Add(this.loadButton);
-            this.helpTab.Controls.Add(this.exportButton);
-            this.helpTab.Controls.Add(this.refreshButton2);
-            this.helpTab.Controls.Add(this.filterButton);
-            this.helpTab.Controls.Add(this.filterLabel);
+            this.helpTab.Controls.Add(this.sendLogButton);
+            this.helpTab.Controls.Add(this.statusReportButton);
+            this.helpTab.Controls.Add(this.configReportButton);
+            this.helpTab.Controls.Add(this.powerReportButton);
+            this.helpTab.Controls.Add(this.downloadButton);
+            this.helpTab.Controls.Add(this.versionLabel);
             this.helpTab.Location = new System.Drawing.Point(4, 22);
             this.helpTab.Name = "helpTab";
             this.helpTab.Padding = new System.Windows.Forms.Padding(3, 40, 3, 3);
@@ -878,49 +878,49 @@ namespace DeviceMonitor
             this.helpTab.Text = "helpTab";
             this.helpTab.UseVisualStyleBackColor = true;
             // 
-            // exportCsvButton
+            // sendLogButton
             // 
-            this.exportCsvButton.Location = new System.Drawing.Point(6, 6);
-            this.exportCsvButton.Name = "exportCsvButton";
-            this.exportCsvButton.Size = new System.Drawing.Size(130, 28);
-            this.exportCsvButton.TabIndex = 0;
-            this.exportCsvButton.Tag = "exportCsvButton";
-            this.exportCsvButton.Text = "exportCsvButton";
-            this.exportCsvButton.UseVisualStyleBackColor = true;
-            this.exportCsvButton.Click += new System.EventHandler(this.OnConfirmClick);
+            this.sendLogButton.Location = new System.Drawing.Point(6, 6);
+            this.sendLogButton.Name = "exportCsvButton";
+            this.sendLogButton.Size = new System.Drawing.Size(130, 28);
+            this.sendLogButton.TabIndex = 0;
+            this.sendLogButton.Tag = "exportCsvButton";
+            this.sendLogButton.Text = "exportCsvButton";
+            this.sendLogButton.UseVisualStyleBackColor = true;
+            this.sendLogButton.Click += new System.EventHandler(this.OnSendLogClick);
             // 
-            // loadButton
+            // statusReportButton
             // 
-            this.loadButton.Location = new System.Drawing.Point(146, 6);
-            this.loadButton.Name = "loadButton";
-            this.loadButton.Size = new System.Drawing.Size(130, 28);
-            this.loadButton.TabIndex = 1;
-            this.loadButton.Tag = "loadButton";
-            this.loadButton.Text = "loadButton";
-            this.loadButton.UseVisualStyleBackColor = true;
-            this.loadButton.Click += new System.EventHandler(this.OnLoadClick);
+            this.statusReportButton.Location = new System.Drawing.Point(146, 6);
+            this.statusReportButton.Name = "loadButton";
+            this.statusReportButton.Size = new System.Drawing.Size(130, 28);
+            this.statusReportButton.TabIndex = 1;
+            this.statusReportButton.Tag = "loadButton";
+            this.statusReportButton.Text = "loadButton";
+            this.statusReportButton.UseVisualStyleBackColor = true;
+            this.statusReportButton.Click += new System.EventHandler(this.OnStatusReportClick);
             // 
-            // exportButton
+            // configReportButton
             // 
-            this.exportButton.Location = new System.Drawing.Point(286, 6);
-            this.exportButton.Name = "exportButton";
-            this.exportButton.Size = new System.Drawing.Size(130, 28);
-            this.exportButton.TabIndex = 2;
-            this.exportButton.Tag = "exportButton";
-            this.exportButton.Text = "exportButton";
-            this.exportButton.UseVisualStyleBackColor = true;
-            this.exportButton.Click += new System.EventHandler(this.OnRefreshClick4);
+            this.configReportButton.Location = new System.Drawing.Point(286, 6);
+            this.configReportButton.Name = "exportButton";
+            this.configReportButton.Size = new System.Drawing.Size(130, 28);
+            this.configReportButton.TabIndex = 2;
+            this.configReportButton.Tag = "exportButton";
+            this.configReportButton.Text = "exportButton";
+            this.configReportButton.UseVisualStyleBackColor = true;
+            this.configReportButton.Click += new System.EventHandler(this.OnConfigReportClick);
             // 
-            // refreshButton2
+            // powerReportButton
             // 
-            this.refreshButton2.Location = new System.Drawing.Point(426, 6);
-            this.refreshButton2.Name = "refreshButton2";
-            this.refreshButton2.Size = new System.Drawing.Size(130, 28);
-            this.refreshButton2.TabIndex = 3;
-            this.refreshButton2.Tag = "refreshButton2";
-            this.refreshButton2.Text = "refreshButton2";
-            this.refreshButton2.UseVisualStyleBackColor = true;
-            this.refreshButton2.Click += new System.EventHandler(this.OnRefreshClick2);
+            this.powerReportButton.Location = new System.Drawing.Point(426, 6);
+            this.powerReportButton.Name = "refreshButton2";
+            this.powerReportButton.Size = new System.Drawing.Size(130, 28);
+            this.powerReportButton.TabIndex = 3;
+            this.powerReportButton.Tag = "refreshButton2";
+            this.powerReportButton.Text = "refreshButton2";
+            this.powerReportButton.UseVisualStyleBackColor = true;
+            this.powerReportButton.Click += new System.EventHandler(this.OnPowerReportClick);
             // 
             // testButton
             // 
@@ -941,27 +941,27 @@ namespace DeviceMonitor
             this.meterList.TabIndex = 4;
             this.meterList.DoubleClick += new System.EventHandler(this.OnMeterListDoubleClick);
             // 
-            // filterButton
+            // downloadButton
             // 
-            this.filterButton.Location = new System.Drawing.Point(676, 6);
-            this.filterButton.Name = "filterButton";
-            this.filterButton.Size = new System.Drawing.Size(130, 28);
-            this.filterButton.TabIndex = 5;
-            this.filterButton.Tag = "filterButton";
-            this.filterButton.Text = "filterButton";
-            this.filterButton.UseVisualStyleBackColor = true;
-            this.filterButton.Visible = false;
-            this.filterButton.Click += new System.EventHandler(this.OnDownloadClick);
+            this.downloadButton.Location = new System.Drawing.Point(676, 6);
+            this.downloadButton.Name = "filterButton";
+            this.downloadButton.Size = new System.Drawing.Size(130, 28);
+            this.downloadButton.TabIndex = 5;
+            this.downloadButton.Tag = "filterButton";
+            this.downloadButton.Text = "filterButton";
+            this.downloadButton.UseVisualStyleBackColor = true;
+            this.downloadButton.Visible = false;
+            this.downloadButton.Click += new System.EventHandler(this.OnDownloadClick);
             // 
-            // filterLabel
+            // versionLabel
             // 
-            this.filterLabel.AutoSize = true;
-            this.filterLabel.Location = new System.Drawing.Point(816, 12);
-            this.filterLabel.Name = "filterLabel";
-            this.filterLabel.Size = new System.Drawing.Size(0, 13);
-            this.filterLabel.TabIndex = 6;
-            this.filterLabel.Tag = "filterLabel";
-            this.filterLabel.Visible = false;
+            this.versionLabel.AutoSize = true;
+            this.versionLabel.Location = new System.Drawing.Point(816, 12);
+            this.versionLabel.Name = "filterLabel";
+            this.versionLabel.Size = new System.Drawing.Size(0, 13);
+            this.versionLabel.TabIndex = 6;
+            this.versionLabel.Tag = "filterLabel";
+            this.versionLabel.Visible = false;
             // 
             // logTextBox
             // 
@@ -1078,7 +1078,7 @@ namespace DeviceMonitor
             ((System.ComponentModel.ISupportInitialize)(this.pageGrid)).EndInit();
             this.gaugePanel.ResumeLayout(false);
             this.gaugePanel.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rulesGrid)).EndInit();
             this.statusBar.ResumeLayout(false);
             this.statusBar.PerformLayout();
             this.ResumeLayout(false);

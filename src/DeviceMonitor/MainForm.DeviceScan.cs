@@ -16,12 +16,12 @@ namespace DeviceMonitor
 	public partial class MainForm : Form
 	{
 		/// <summary>
-		/// Scan-and-poll loop for all units; runs until an exception ends it. hasActiveFilter is
+		/// Scan-and-poll loop for all units; runs until an exception ends it. isScanning is
 		/// true only while this loop runs, and the method clears it again on the way out.
 		/// </summary>
 		private void ScanDevices()
 		{
-			hasActiveFilter = true;
+			isScanning = true;
 			// The per-slot value arrays are indexed by device position; the polling pass below
 			// sizes them to the device list, so any number of profiles fits.
 			string[] values0 = new string[10];
@@ -876,14 +876,14 @@ namespace DeviceMonitor
 					// count keeps the previous text.
 					if (activeCount > previousActiveCount)
 					{
-						infoMessage = StringTable.Lookup(102566) + activeCount + StringTable.Lookup(102594);
+						deviceCountMessage = StringTable.Lookup(102566) + activeCount + StringTable.Lookup(102594);
 					}
 					else if (activeCount < previousActiveCount)
 					{
-						infoMessage = StringTable.Lookup(102626) + activeCount + StringTable.Lookup(102672);
+						deviceCountMessage = StringTable.Lookup(102626) + activeCount + StringTable.Lookup(102672);
 					}
-					statusMessage = DateTime.Now.ToString(StringTable.Lookup(102693));
-					isArmed = false;
+					lastScanTime = DateTime.Now.ToString(StringTable.Lookup(102693));
+					deviceColumnsFilled = false;
 					// A pause of about 500 ms between passes, split into 100 ms steps so a stop
 					// request is seen quickly.
 					for (int i = 0; i < 5; i++)
@@ -904,18 +904,18 @@ namespace DeviceMonitor
 				{
 					WriteLog(StringTable.Lookup(102751) + ex.Message, true);
 					lastError = StringTable.Lookup(102764);
-					new Thread(WaitAndReconnect).Start();
+					new Thread(WaitAndRestartScan).Start();
 				}
 			}
 			Log(StringTable.Lookup(102799));
-			hasActiveFilter = false;
+			isScanning = false;
 		}
 
 		/// <summary>
 		/// Waits about one second unless a stop is requested, then restarts the measurement cycle
 		/// on a new thread unless an error was already shown.
 		/// </summary>
-		private void WaitBeforeClose()
+		private void WaitAndRestartMeasurement()
 		{
 			for (int i = 0; i < 10; i++)
 			{
@@ -925,7 +925,7 @@ namespace DeviceMonitor
 				}
 				Thread.Sleep(100);
 			}
-			if (!errorShown)
+			if (!isMeasuring)
 			{
 				WriteLog(StringTable.Lookup(106749), true);
 				new Thread(RunMeasurementCycle).Start();

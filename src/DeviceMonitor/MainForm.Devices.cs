@@ -106,16 +106,16 @@ namespace DeviceMonitor
         {
             if (rawPortCombo.SelectedItem == null)
                 return;
-            CommandWorker2 worker = new CommandWorker2();
+            TargetCommandWorker worker = new TargetCommandWorker();
             worker.Owner = this;
-            worker.cmdTargetIdx = ((Orders.OrderLine)rawPortCombo.SelectedItem).GetQuantity();
-            worker.cmd1 = commandInput.Text;
+            worker.target = ((Orders.OrderLine)rawPortCombo.SelectedItem).GetQuantity();
+            worker.command = commandInput.Text;
             new Thread(new ThreadStart(worker.RunTargetCommand)).Start();
         }
 
         /// <summary>
         /// Choosing an inverter empties the settings table and reads that inverter's settings on
-        /// a worker thread (PollInverter); LoadRecordRows lays out the new rows and enables the
+        /// a worker thread (PollInverter); ShowInverterSettings lays out the new rows and enables the
         /// box again.
         /// </summary>
         private void OnInverterSelected(object sender, EventArgs e)
@@ -123,12 +123,12 @@ namespace DeviceMonitor
             if (inverterBox.SelectedItem == null)
                 return;
             inverterBox.Enabled = false;
-            eventItems.Clear();
+            settingRows.Clear();
             configLayout.Controls.Clear();
-            ItemSelectContext context = new ItemSelectContext();
+            InverterPollContext context = new InverterPollContext();
             context.Owner = this;
-            context.idx = ((Orders.OrderLine)inverterBox.SelectedItem).GetQuantity();
-            new Thread(new ThreadStart(context.RunPageSelect)).Start();
+            context.index = ((Orders.OrderLine)inverterBox.SelectedItem).GetQuantity();
+            new Thread(new ThreadStart(context.RunPollInverter)).Start();
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace DeviceMonitor
         /// and a send button. Sending passes command plus the chosen position, two digits, to
         /// OnSendCommandClick for the inverter chosen in inverterBox.
         /// </summary>
-        private void ShowResultPanel(string name, string description, string[] options, int index, string command)
+        private void AddChoiceRowByIndex(string name, string description, string[] options, int index, string command)
         {
             AddChoiceRow(name, description, options, index, command, true);
         }
@@ -145,7 +145,7 @@ namespace DeviceMonitor
         /// Adds one settings row whose current value is given as text: the choice equal to value
         /// is selected, and sending passes command plus the chosen text.
         /// </summary>
-        private void ApplyWithIndex(string name, string description, string[] options, string value, string command)
+        private void AddChoiceRowByValue(string name, string description, string[] options, string value, string command)
         {
             AddChoiceRow(name, description, options, Array.IndexOf(options, value), command, false);
         }
@@ -166,7 +166,7 @@ namespace DeviceMonitor
                 string choice = byPosition ? row.ChoiceBox.SelectedIndex.ToString("00") : row.ChoiceBox.SelectedItem.ToString();
                 OnSendCommandClick(sender, new Events.StatusChangedArgs(command + choice, false));
             };
-            eventItems.Add(row);
+            settingRows.Add(row);
         }
     }
 }

@@ -23,17 +23,17 @@ namespace DeviceMonitor
 			if (ResourceStrings.IsSet(316))
 				return;
 
-			// The log is written only while hasPendingError is false, and the flag is set before
+			// The log is written only while isLogShown is false, and the flag is set before
 			// the write. Once it is set, this whole block is skipped on later ticks until
 			// something else clears it. Workers append to these buffers under the same lock
 			// (WriteLog), so they are read and replaced under it too.
 			lock (logBuilder)
-			if (!hasPendingError)
+			if (!isLogShown)
 			{
 				logTextBox.Text = criticalLog.ToString();
 				logTextBox.SelectionStart = logTextBox.Text.Length;
 				logTextBox.ScrollToCaret();
-				hasPendingError = true;
+				isLogShown = true;
 				try
 				{
 					// The file is opened in append mode, with the current date formatted into the
@@ -53,7 +53,7 @@ namespace DeviceMonitor
 			{
 				if (devices[tmp].Revision > 0) ilm++;
 			}
-			if (isBusy2)
+			if (isUpdateAvailable)
 			{
 				pageStatusLabel.Text = StringTable.Lookup(79947);
 				// Switching between red and light gray on every tick makes the busy label blink.
@@ -61,7 +61,7 @@ namespace DeviceMonitor
 			}
 			else
 			{
-				if ((ilm > 0) && hasActiveFilter)
+				if ((ilm > 0) && isScanning)
 				{
 					pageStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15872), StringTable.Lookup(79992)) +
 									   ResourceStrings.bdu(11212) + devices.Count.ToString() + ResourceStrings.bdu(15876);
@@ -69,11 +69,11 @@ namespace DeviceMonitor
 					// The detail label turns dark gray when the text is the same as on the
 					// previous tick, and green when it has changed. This comparison has to run
 					// before the Text assignment below.
-					if (pageDetailLabel.Text == statusMessage)
+					if (pageDetailLabel.Text == lastScanTime)
 						pageDetailLabel.ForeColor = Color.DarkGray;
 					else
 						pageDetailLabel.ForeColor = Color.Green;
-					pageDetailLabel.Text = statusMessage;
+					pageDetailLabel.Text = lastScanTime;
 				}
 				else
 				{
@@ -83,9 +83,9 @@ namespace DeviceMonitor
 				}
 			}
 			// Columns are filled only once, on the first tick.
-			if (!isArmed)
+			if (!deviceColumnsFilled)
 			{
-				isArmed = true;
+				deviceColumnsFilled = true;
 				for (int i = 0; i < AppSettings.DeviceSerials.Length; i++)
 				{
 					// Entries of 5 characters or fewer count as unconfigured, and their column is
@@ -123,7 +123,7 @@ namespace DeviceMonitor
 			{
 				refreshTick = 0;
 				UpdateReadouts();
-				awo();
+				RefillChannelColumns();
 			}
 			// A channel counts as ready when it is enabled, or when its setting is 0.
 			bool firstReady = channelEnabled[0] || AppSettings.PrimaryBoardMode == 0;
@@ -135,11 +135,11 @@ namespace DeviceMonitor
 				countStatusLabel.ForeColor = Color.DarkGreen;
 				// Same gray and green rule as above, so this comparison must come before the
 				// assignment.
-				if (portStatusLabel.Text == lastUpdateText)
+				if (portStatusLabel.Text == lastMeasurementTime)
 					portStatusLabel.ForeColor = Color.DarkGray;
 				else
 					portStatusLabel.ForeColor = Color.Green;
-				portStatusLabel.Text = lastUpdateText;
+				portStatusLabel.Text = lastMeasurementTime;
 			}
 			else
 			{
@@ -155,23 +155,23 @@ namespace DeviceMonitor
 				portStatusLabel.ForeColor = Color.Red;
 			}
 			// Value columns are filled once. Column idx + 1 matches channel idx.
-			if (!channelsInitialized)
+			if (!channelColumnsFilled)
 			{
-				channelsInitialized = true;
+				channelColumnsFilled = true;
 				for (int idx = 0; idx < channels.Length; idx++)
 				{
 					FillValueColumn(idx + 1, channels[idx]);
 				}
 			}
-			if (isBusy)
+			if (isUploading)
 			{
 				deviceStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15892), StringTable.Lookup(80080));
 				deviceStatusLabel.ForeColor = Color.DarkGreen;
-				if (deviceDetailLabel.Text == deviceStatusText)
+				if (deviceDetailLabel.Text == lastUploadTime)
 					deviceDetailLabel.ForeColor = Color.DarkGray;
 				else
 					deviceDetailLabel.ForeColor = Color.Green;
-				deviceDetailLabel.Text = deviceStatusText;
+				deviceDetailLabel.Text = lastUploadTime;
 			}
 			else
 			{
@@ -179,15 +179,15 @@ namespace DeviceMonitor
 				deviceStatusLabel.ForeColor = Color.Red;
 				deviceDetailLabel.ForeColor = Color.Red;
 			}
-			if (isLogging)
+			if (isStatsLoopRunning)
 			{
 				chartStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15900), StringTable.Lookup(80137));
 				chartStatusLabel.ForeColor = Color.DarkGreen;
-				if (chartTimeLabel.Text == lastUpdateTime)
+				if (chartTimeLabel.Text == lastStatsTime)
 					chartTimeLabel.ForeColor = Color.DarkGray;
 				else
 					chartTimeLabel.ForeColor = Color.Green;
-				chartTimeLabel.Text = lastUpdateTime;
+				chartTimeLabel.Text = lastStatsTime;
 			}
 			else
 			{
@@ -195,15 +195,15 @@ namespace DeviceMonitor
 				chartStatusLabel.ForeColor = Color.Red;
 				chartTimeLabel.ForeColor = Color.Red;
 			}
-			if (isDatabaseOnline)
+			if (isDatabaseSyncRunning)
 			{
 				databaseStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15908), StringTable.Lookup(80200));
 				databaseStatusLabel.ForeColor = Color.DarkGreen;
-				if (databaseDetailLabel.Text == databaseStatusText)
+				if (databaseDetailLabel.Text == lastSyncTime)
 					databaseDetailLabel.ForeColor = Color.DarkGray;
 				else
 					databaseDetailLabel.ForeColor = Color.Green;
-				databaseDetailLabel.Text = databaseStatusText;
+				databaseDetailLabel.Text = lastSyncTime;
 			}
 			else
 			{
@@ -211,11 +211,11 @@ namespace DeviceMonitor
 				databaseStatusLabel.ForeColor = Color.Red;
 				databaseDetailLabel.ForeColor = Color.Red;
 			}
-			if (isSaved)
+			if (liveChartChanged)
 			{
 				// The layout is repainted once after each save, and then the flag is cleared.
-				columnLayout.Invalidate();
-				isSaved = false;
+				liveChart.Invalidate();
+				liveChartChanged = false;
 			}
 			if (mainTabs.SelectedTab.Tag.ToString() == StringTable.Lookup(80258))
 				RefreshGridValues();
@@ -226,8 +226,8 @@ namespace DeviceMonitor
 		private void UpdateDatePickerVisibility(object sender, EventArgs args)
 		{
 			// Date pickers are visible only for list indexes 0 to 4.
-			fromDatePicker.Visible = baudCombo.SelectedIndex < 5;
-			endDate.Visible = baudCombo.SelectedIndex < 5;
+			fromDatePicker.Visible = reportTypeCombo.SelectedIndex < 5;
+			toDatePicker.Visible = reportTypeCombo.SelectedIndex < 5;
 		}
 		/// <summary>
 		/// Przekazuje tekst na kontrolki okna
@@ -356,11 +356,11 @@ namespace DeviceMonitor
 					tab.Text = tabText;
 			}
 			// Nagłówki kolumn tabeli danych z tłumaczenia, jeśli są podane
-			dataGrid.Columns[1].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15920), dataGrid.Columns[1].HeaderText);
-			dataGrid.Columns[2].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15924), dataGrid.Columns[2].HeaderText);
-			dataGrid.Columns[3].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15928), dataGrid.Columns[3].HeaderText);
-			dataGrid.Columns[4].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15932), dataGrid.Columns[4].HeaderText);
-			dataGrid.Columns[5].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15936), dataGrid.Columns[5].HeaderText);
+			rulesGrid.Columns[1].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15920), rulesGrid.Columns[1].HeaderText);
+			rulesGrid.Columns[2].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15924), rulesGrid.Columns[2].HeaderText);
+			rulesGrid.Columns[3].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15928), rulesGrid.Columns[3].HeaderText);
+			rulesGrid.Columns[4].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15932), rulesGrid.Columns[4].HeaderText);
+			rulesGrid.Columns[5].HeaderText = Strings2.GetOrDefault(ResourceStrings.bdu(15936), rulesGrid.Columns[5].HeaderText);
 			Cursor.Current = Cursors.Default; // Jak skończymy, to wróć na standardową myszkę
 		}
 

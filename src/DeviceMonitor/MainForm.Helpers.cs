@@ -25,7 +25,7 @@ namespace DeviceMonitor
         /// <summary>
         /// Adds a time-stamped line to eventLog (written to the day's file on the next tick) and to
         /// logBuilder (sent by UploadLog). A shown line also goes to criticalLog and clears
-        /// hasPendingError, so the next tick puts it in logTextBox. Worker threads call this, so
+        /// isLogShown, so the next tick puts it in logTextBox. Worker threads call this, so
         /// the three buffers are changed under one lock.
         /// </summary>
         private void WriteLog(string text, bool show)
@@ -38,7 +38,7 @@ namespace DeviceMonitor
                 if (show)
                 {
                     criticalLog.Append(line);
-                    hasPendingError = false;
+                    isLogShown = false;
                 }
             }
         }
@@ -82,16 +82,16 @@ namespace DeviceMonitor
         /// </summary>
         private void RefreshGridValues()
         {
-            isArmed = false;
-            channelsInitialized = false;
+            deviceColumnsFilled = false;
+            channelColumnsFilled = false;
         }
 
         /// <summary>
         /// Every fourth tick, with the readouts, the channel columns are filled again.
         /// </summary>
-        private void awo()
+        private void RefillChannelColumns()
         {
-            channelsInitialized = false;
+            channelColumnsFilled = false;
         }
 
         /// <summary>
@@ -131,31 +131,31 @@ namespace DeviceMonitor
         /// <summary>
         /// Refreshes the window at once after a command reached a device on port 1.
         /// </summary>
-        private void OnPollTick()
+        private void RefreshNow()
         {
             OnRefreshTick(this, EventArgs.Empty);
         }
 
         /// <summary>
-        /// Offers the log upload again after it failed; OnConfirmClick hid its button.
+        /// Offers the log upload again after it failed; OnSendLogClick hid its button.
         /// </summary>
-        private void ShowStopButton()
+        private void ShowSendLogButton()
         {
-            exportCsvButton.Visible = true;
+            sendLogButton.Visible = true;
         }
 
         /// <summary>
         /// Waits about one second unless a stop is requested, then restarts MonitorLoop on a new
         /// thread unless it is still running.
         /// </summary>
-        private void awe()
+        private void WaitAndRestartMonitorLoop()
         {
             for (int i = 0; i < 10; i++)
             {
                 if (stopRequested) return;
                 Thread.Sleep(100);
             }
-            if (!isLoading)
+            if (!isMonitorLoopRunning)
                 new Thread(MonitorLoop).Start();
         }
 
@@ -163,14 +163,14 @@ namespace DeviceMonitor
         /// Waits about one second unless a stop is requested, then restarts ScanDevices on a new
         /// thread unless it is still running.
         /// </summary>
-        private void WaitAndReconnect()
+        private void WaitAndRestartScan()
         {
             for (int i = 0; i < 10; i++)
             {
                 if (stopRequested) return;
                 Thread.Sleep(100);
             }
-            if (!hasActiveFilter)
+            if (!isScanning)
                 new Thread(ScanDevices).Start();
         }
 
@@ -219,11 +219,11 @@ namespace DeviceMonitor
 
         /// <summary>
         /// Keeps the daily figures current: every minute it reads them again and stamps
-        /// lastUpdateTime. isLogging stays true while it runs; a stop request ends it.
+        /// lastStatsTime. isStatsLoopRunning stays true while it runs; a stop request ends it.
         /// </summary>
         private void LogStatisticsLoop()
         {
-            isLogging = true;
+            isStatsLoopRunning = true;
             while (!stopRequested)
             {
                 for (int i = 0; i < 600 && !stopRequested; i++)
@@ -232,24 +232,24 @@ namespace DeviceMonitor
                 try
                 {
                     ReadDailyStats();
-                    lastUpdateTime = DateTime.Now.ToString("HH:mm:ss");
+                    lastStatsTime = DateTime.Now.ToString("HH:mm:ss");
                 }
                 catch (Exception ex)
                 {
                     Log("Daily stats: " + ex.Message);
                 }
             }
-            isLogging = false;
+            isStatsLoopRunning = false;
         }
 
         /// <summary>
         /// Keeps the raw reader running on the configured port: PollSerialPort returns when its
-        /// device goes quiet or fails, and is started again five seconds later. isLoggingIn stays
+        /// device goes quiet or fails, and is started again five seconds later. isRawReaderRunning stays
         /// true while it runs; a stop request ends it.
         /// </summary>
-        private void RunMonitorLoop()
+        private void RunRawReader()
         {
-            isLoggingIn = true;
+            isRawReaderRunning = true;
             while (!stopRequested)
             {
                 if (AppSettings.PortName != "")
@@ -257,24 +257,24 @@ namespace DeviceMonitor
                 for (int i = 0; i < 50 && !stopRequested; i++)
                     Thread.Sleep(100);
             }
-            isLoggingIn = false;
+            isRawReaderRunning = false;
         }
 
         /// <summary>
         /// The database worker: once an hour it copies the local daily records into the main
-        /// database (SyncSalesData) and stamps databaseStatusText. isDatabaseOnline stays true
-        /// while it runs. A failure other than a stop is logged and WaitAndStartWorker2 starts it
+        /// database (SyncDailyRecords) and stamps lastSyncTime. isDatabaseSyncRunning stays true
+        /// while it runs. A failure other than a stop is logged and WaitAndRestartDatabaseSync starts it
         /// again.
         /// </summary>
-        private void RunMonitorLoop2()
+        private void RunDatabaseSync()
         {
-            isDatabaseOnline = true;
+            isDatabaseSyncRunning = true;
             try
             {
                 while (true)
                 {
-                    SyncSalesData();
-                    databaseStatusText = DateTime.Now.ToString("HH:mm:ss");
+                    SyncDailyRecords();
+                    lastSyncTime = DateTime.Now.ToString("HH:mm:ss");
                     for (int i = 0; i < 36000; i++)
                     {
                         if (stopRequested) throw new Exception("Stopped");
@@ -287,10 +287,10 @@ namespace DeviceMonitor
                 if (ex.Message != "Stopped")
                 {
                     WriteLog("Database worker: " + ex.Message, true);
-                    new Thread(WaitAndStartWorker2).Start();
+                    new Thread(WaitAndRestartDatabaseSync).Start();
                 }
             }
-            isDatabaseOnline = false;
+            isDatabaseSyncRunning = false;
         }
     }
 }

@@ -12,9 +12,9 @@ namespace DeviceMonitor
 		/// <summary>
 		/// Fills the configuration table from one device's setting records. e holds the record
 		/// lines in order and s picks the layout: 0 for space-separated, 1 for comma-separated. Any
-		/// other s skips parsing but still rebuilds the table from eventItems.
+		/// other s skips parsing but still rebuilds the table from settingRows.
 		/// </summary>
-		private void LoadRecordRows(List<string> e, int s)
+		private void ShowInverterSettings(List<string> e, int s)
 		{
 			// When this check is true, the method returns before parsing and leaves the table
 			// layout and inverterBox untouched.
@@ -57,7 +57,7 @@ namespace DeviceMonitor
 					Log(StringTable.Lookup(144786) + modeFlags);
 					Log(StringTable.Lookup(144824) + modeSuffix);
 					// These default tables apply when header field 7 matches neither device-type
-					// prefix. Each table's position order is the index order ApplyWithIndex works
+					// prefix. Each table's position order is the index order AddChoiceRowByValue works
 					// in, so reordering entries shifts every mapping.
 					string[] firstOptions = new string[161]
 					{
@@ -309,13 +309,13 @@ namespace DeviceMonitor
 					}
 					// Convert.ToInt32 throws on a non-numeric field. The exception is caught below
 					// and ends parsing for this record.
-					ShowResultPanel(StringTable.Lookup(144832), StringTable.Lookup(144843), new string[3]
+					AddChoiceRowByIndex(StringTable.Lookup(144832), StringTable.Lookup(144843), new string[3]
 					{
 						StringTable.Lookup(144869),
 						StringTable.Lookup(144902),
 						StringTable.Lookup(144945)
 					}, Convert.ToInt32(headerValues[16]), StringTable.Lookup(144977));
-					ShowResultPanel(StringTable.Lookup(145003), StringTable.Lookup(145006), new string[4]
+					AddChoiceRowByIndex(StringTable.Lookup(145003), StringTable.Lookup(145006), new string[4]
 					{
 						StringTable.Lookup(145034),
 						StringTable.Lookup(145059),
@@ -324,78 +324,78 @@ namespace DeviceMonitor
 					}, Convert.ToInt32(headerValues[17]), StringTable.Lookup(145112));
 					// The second and third records supply their own option lists, so the header
 					// value must match one of their entries exactly.
-					ApplyWithIndex(StringTable.Lookup(145136), StringTable.Lookup(145164), secondValues, headerValues[14], StringTable.Lookup(145178));
+					AddChoiceRowByValue(StringTable.Lookup(145136), StringTable.Lookup(145164), secondValues, headerValues[14], StringTable.Lookup(145178));
 					// A two-character value gets the same bdu(544) prefix the counter list uses
 					// for 10 to 99. That makes it line up with that form of the entries.
-					ApplyWithIndex(StringTable.Lookup(145214), StringTable.Lookup(145255), thirdValues, (headerValues[13].Length == 2) ? (ResourceStrings.bdu(544) + headerValues[13]) : headerValues[13], StringTable.Lookup(145289));
-					ApplyWithIndex(StringTable.Lookup(145313), StringTable.Lookup(145317), offsetOptions, headerValues[8], StringTable.Lookup(145343));
-					ApplyWithIndex(StringTable.Lookup(145378), StringTable.Lookup(145392), stepOptions, headerValues[22], StringTable.Lookup(145408));
-					ApplyWithIndex(StringTable.Lookup(145416), StringTable.Lookup(145461), extendedOptions, headerValues[9], StringTable.Lookup(145510));
+					AddChoiceRowByValue(StringTable.Lookup(145214), StringTable.Lookup(145255), thirdValues, (headerValues[13].Length == 2) ? (ResourceStrings.bdu(544) + headerValues[13]) : headerValues[13], StringTable.Lookup(145289));
+					AddChoiceRowByValue(StringTable.Lookup(145313), StringTable.Lookup(145317), offsetOptions, headerValues[8], StringTable.Lookup(145343));
+					AddChoiceRowByValue(StringTable.Lookup(145378), StringTable.Lookup(145392), stepOptions, headerValues[22], StringTable.Lookup(145408));
+					AddChoiceRowByValue(StringTable.Lookup(145416), StringTable.Lookup(145461), extendedOptions, headerValues[9], StringTable.Lookup(145510));
 					// This panel has 11 choices, and header field 12 selects one by index.
-					ShowResultPanel(StringTable.Lookup(145545), StringTable.Lookup(145582), new string[11]
+					AddChoiceRowByIndex(StringTable.Lookup(145545), StringTable.Lookup(145582), new string[11]
 					{
 						ResourceStrings.bdu(15844), StringTable.Lookup(145600), StringTable.Lookup(145602), StringTable.Lookup(145630), StringTable.Lookup(145675), StringTable.Lookup(145688), StringTable.Lookup(145713), ResourceStrings.bdu(15848), ResourceStrings.bdu(15852), ResourceStrings.bdu(15856),
 						ResourceStrings.bdu(15860)
 					}, Convert.ToInt32(headerValues[12]), StringTable.Lookup(145719));
-					ApplyWithIndex(StringTable.Lookup(145749), StringTable.Lookup(145763), firstOptions, headerValues[10], StringTable.Lookup(145766));
-					ApplyWithIndex(StringTable.Lookup(145771), StringTable.Lookup(145794), secondOptions, headerValues[11], StringTable.Lookup(145797));
-					ShowResultPanel(StringTable.Lookup(145820), StringTable.Lookup(145837), new string[2]
+					AddChoiceRowByValue(StringTable.Lookup(145749), StringTable.Lookup(145763), firstOptions, headerValues[10], StringTable.Lookup(145766));
+					AddChoiceRowByValue(StringTable.Lookup(145771), StringTable.Lookup(145794), secondOptions, headerValues[11], StringTable.Lookup(145797));
+					AddChoiceRowByIndex(StringTable.Lookup(145820), StringTable.Lookup(145837), new string[2]
 					{
 						StringTable.Lookup(145867),
 						StringTable.Lookup(145916)
 					}, Convert.ToInt32(fourthValues[0]), StringTable.Lookup(145938));
 					// Only the first four characters of field 5 are used, so a field shorter than
 					// four throws.
-					ApplyWithIndex(StringTable.Lookup(145976), StringTable.Lookup(145988), rangeOptions, fourthValues[5].Substring(0, 4), StringTable.Lookup(146016));
+					AddChoiceRowByValue(StringTable.Lookup(145976), StringTable.Lookup(145988), rangeOptions, fourthValues[5].Substring(0, 4), StringTable.Lookup(146016));
 					// The first character of field 2 is dropped before lookup in the index table.
-					ApplyWithIndex(StringTable.Lookup(146040), StringTable.Lookup(146088), indexOptions, fourthValues[2].Substring(1), StringTable.Lookup(146104));
+					AddChoiceRowByValue(StringTable.Lookup(146040), StringTable.Lookup(146088), indexOptions, fourthValues[2].Substring(1), StringTable.Lookup(146104));
 					// Both counter settings share the same 5 to 899 list. ToArray builds a
 					// separate array for each call.
-					ApplyWithIndex(StringTable.Lookup(146138), StringTable.Lookup(146170), counterOptions.ToArray(), fourthValues[1], StringTable.Lookup(146195));
-					ApplyWithIndex(StringTable.Lookup(146208), StringTable.Lookup(146226), counterOptions.ToArray(), fourthValues[7], StringTable.Lookup(146261));
-					ShowResultPanel(StringTable.Lookup(146298), StringTable.Lookup(146324), new string[2]
+					AddChoiceRowByValue(StringTable.Lookup(146138), StringTable.Lookup(146170), counterOptions.ToArray(), fourthValues[1], StringTable.Lookup(146195));
+					AddChoiceRowByValue(StringTable.Lookup(146208), StringTable.Lookup(146226), counterOptions.ToArray(), fourthValues[7], StringTable.Lookup(146261));
+					AddChoiceRowByIndex(StringTable.Lookup(146298), StringTable.Lookup(146324), new string[2]
 					{
 						ResourceStrings.bdu(15864),
 						ResourceStrings.bdu(15868)
 					}, Convert.ToInt32(fourthValues[8]), StringTable.Lookup(146341));
 					// Each on/off setting is 1 only when the mode flags contain that exact
 					// lowercase letter. Empty flags give 0 for all of them.
-					ShowResultPanel(StringTable.Lookup(146382), StringTable.Lookup(146389), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146382), StringTable.Lookup(146389), new string[2]
 					{
 						StringTable.Lookup(146421),
 						StringTable.Lookup(146453)
 					}, modeFlags.Contains('x') ? 1 : 0, StringTable.Lookup(146467));
-					ShowResultPanel(StringTable.Lookup(146478), StringTable.Lookup(146482), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146478), StringTable.Lookup(146482), new string[2]
 					{
 						StringTable.Lookup(146491),
 						StringTable.Lookup(146498)
 					}, modeFlags.Contains('a') ? 1 : 0, StringTable.Lookup(146526));
-					ShowResultPanel(StringTable.Lookup(146558), StringTable.Lookup(146578), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146558), StringTable.Lookup(146578), new string[2]
 					{
 						StringTable.Lookup(146609),
 						StringTable.Lookup(146632)
 					}, modeFlags.Contains('y') ? 1 : 0, StringTable.Lookup(146645));
-					ShowResultPanel(StringTable.Lookup(146691), StringTable.Lookup(146726), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146691), StringTable.Lookup(146726), new string[2]
 					{
 						StringTable.Lookup(146735),
 						StringTable.Lookup(146758)
 					}, modeFlags.Contains('b') ? 1 : 0, StringTable.Lookup(146770));
-					ShowResultPanel(StringTable.Lookup(146794), StringTable.Lookup(146803), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146794), StringTable.Lookup(146803), new string[2]
 					{
 						StringTable.Lookup(146847),
 						StringTable.Lookup(146850)
 					}, modeFlags.Contains('u') ? 1 : 0, StringTable.Lookup(146863));
-					ShowResultPanel(StringTable.Lookup(146874), StringTable.Lookup(146905), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146874), StringTable.Lookup(146905), new string[2]
 					{
 						StringTable.Lookup(146906),
 						StringTable.Lookup(146949)
 					}, modeFlags.Contains('v') ? 1 : 0, StringTable.Lookup(146961));
-					ShowResultPanel(StringTable.Lookup(146989), StringTable.Lookup(147004), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(146989), StringTable.Lookup(147004), new string[2]
 					{
 						StringTable.Lookup(147032),
 						StringTable.Lookup(147038)
 					}, Convert.ToInt32(headerValues[23]), StringTable.Lookup(147049));
-					ShowResultPanel(StringTable.Lookup(147065), StringTable.Lookup(147100), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(147065), StringTable.Lookup(147100), new string[2]
 					{
 						StringTable.Lookup(147148),
 						StringTable.Lookup(147183)
@@ -565,13 +565,13 @@ namespace DeviceMonitor
 							ResourceStrings.bdu(15480)
 						};
 					}
-					ShowResultPanel(StringTable.Lookup(147229), StringTable.Lookup(147232), new string[3]
+					AddChoiceRowByIndex(StringTable.Lookup(147229), StringTable.Lookup(147232), new string[3]
 					{
 						StringTable.Lookup(147254),
 						StringTable.Lookup(147300),
 						StringTable.Lookup(147317)
 					}, Convert.ToInt32(headerValues[17]), StringTable.Lookup(147363));
-					ShowResultPanel(StringTable.Lookup(147367), StringTable.Lookup(147376), new string[4]
+					AddChoiceRowByIndex(StringTable.Lookup(147367), StringTable.Lookup(147376), new string[4]
 					{
 						StringTable.Lookup(147389),
 						StringTable.Lookup(147405),
@@ -580,51 +580,51 @@ namespace DeviceMonitor
 					}, Convert.ToInt32(headerValues[18]), StringTable.Lookup(147479));
 					// Record-supplied option lists again, with the same two-character prefixing
 					// rule for field 14.
-					ApplyWithIndex(StringTable.Lookup(147494), StringTable.Lookup(147537), split2, headerValues[15], StringTable.Lookup(147569));
-					ApplyWithIndex(StringTable.Lookup(147582), StringTable.Lookup(147612), split, (headerValues[14].Length == 2) ? (ResourceStrings.bdu(544) + headerValues[14]) : headerValues[14], StringTable.Lookup(147632));
+					AddChoiceRowByValue(StringTable.Lookup(147494), StringTable.Lookup(147537), split2, headerValues[15], StringTable.Lookup(147569));
+					AddChoiceRowByValue(StringTable.Lookup(147582), StringTable.Lookup(147612), split, (headerValues[14].Length == 2) ? (ResourceStrings.bdu(544) + headerValues[14]) : headerValues[14], StringTable.Lookup(147632));
 					// Header values here lack the separator that table entries carry, so
 					// bdu(13360) is inserted after the first two characters. A field shorter than
 					// two characters throws. Each log text appends the paired field: offset with
 					// step, and first with second.
-					ApplyWithIndex(StringTable.Lookup(147636), StringTable.Lookup(147665), offsetOptions, headerValues[8].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[8].Substring(2), StringTable.Lookup(147669) + headerValues[9]);
-					ApplyWithIndex(StringTable.Lookup(147685), StringTable.Lookup(147729), stepOptions, headerValues[9].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[9].Substring(2), StringTable.Lookup(147778) + headerValues[8] + StringTable.Lookup(147795));
-					ApplyWithIndex(StringTable.Lookup(147836), StringTable.Lookup(147861), extendedOptions, headerValues[10].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[10].Substring(2), StringTable.Lookup(147874));
+					AddChoiceRowByValue(StringTable.Lookup(147636), StringTable.Lookup(147665), offsetOptions, headerValues[8].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[8].Substring(2), StringTable.Lookup(147669) + headerValues[9]);
+					AddChoiceRowByValue(StringTable.Lookup(147685), StringTable.Lookup(147729), stepOptions, headerValues[9].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[9].Substring(2), StringTable.Lookup(147778) + headerValues[8] + StringTable.Lookup(147795));
+					AddChoiceRowByValue(StringTable.Lookup(147836), StringTable.Lookup(147861), extendedOptions, headerValues[10].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[10].Substring(2), StringTable.Lookup(147874));
 					// This panel has 10 choices, one fewer than the space layout's 11, so an index
 					// of 10 from field 13 has no choice here.
-					ShowResultPanel(StringTable.Lookup(147920), StringTable.Lookup(147932), new string[10]
+					AddChoiceRowByIndex(StringTable.Lookup(147920), StringTable.Lookup(147932), new string[10]
 					{
 						ResourceStrings.bdu(15844), StringTable.Lookup(147969), StringTable.Lookup(147992), StringTable.Lookup(148004), StringTable.Lookup(148030), StringTable.Lookup(148051), StringTable.Lookup(148088), ResourceStrings.bdu(15848), ResourceStrings.bdu(15852), ResourceStrings.bdu(15856)
 					}, Convert.ToInt32(headerValues[13]), StringTable.Lookup(148135));
-					ApplyWithIndex(StringTable.Lookup(148170), StringTable.Lookup(148186), firstOptions, headerValues[11].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[11].Substring(2), StringTable.Lookup(148193) + headerValues[12]);
-					ApplyWithIndex(StringTable.Lookup(148216), StringTable.Lookup(148253), secondOptions, headerValues[12].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[12].Substring(2), StringTable.Lookup(148280) + headerValues[11] + StringTable.Lookup(148310));
+					AddChoiceRowByValue(StringTable.Lookup(148170), StringTable.Lookup(148186), firstOptions, headerValues[11].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[11].Substring(2), StringTable.Lookup(148193) + headerValues[12]);
+					AddChoiceRowByValue(StringTable.Lookup(148216), StringTable.Lookup(148253), secondOptions, headerValues[12].Substring(0, 2) + ResourceStrings.bdu(13360) + headerValues[12].Substring(2), StringTable.Lookup(148280) + headerValues[11] + StringTable.Lookup(148310));
 					// Each flag is 1 only on an exact match. Field 0 is compared with bdu(544),
 					// and the others with bdu(312).
-					ShowResultPanel(StringTable.Lookup(148312), StringTable.Lookup(148313), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148312), StringTable.Lookup(148313), new string[2]
 					{
 						StringTable.Lookup(148327),
 						StringTable.Lookup(148340)
 					}, (flagValues[5] == ResourceStrings.bdu(312)) ? 1 : 0, StringTable.Lookup(148369));
-					ShowResultPanel(StringTable.Lookup(148372), StringTable.Lookup(148378), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148372), StringTable.Lookup(148378), new string[2]
 					{
 						StringTable.Lookup(148407),
 						StringTable.Lookup(148439)
 					}, (flagValues[0] == ResourceStrings.bdu(544)) ? 1 : 0, StringTable.Lookup(148470));
-					ShowResultPanel(StringTable.Lookup(148502), StringTable.Lookup(148539), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148502), StringTable.Lookup(148539), new string[2]
 					{
 						StringTable.Lookup(148567),
 						StringTable.Lookup(148614)
 					}, (flagValues[6] == ResourceStrings.bdu(312)) ? 1 : 0, StringTable.Lookup(148663));
-					ShowResultPanel(StringTable.Lookup(148668), StringTable.Lookup(148697), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148668), StringTable.Lookup(148697), new string[2]
 					{
 						StringTable.Lookup(148743),
 						StringTable.Lookup(148759)
 					}, (flagValues[1] == ResourceStrings.bdu(312)) ? 1 : 0, StringTable.Lookup(148764));
-					ShowResultPanel(StringTable.Lookup(148809), StringTable.Lookup(148814), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148809), StringTable.Lookup(148814), new string[2]
 					{
 						StringTable.Lookup(148817),
 						StringTable.Lookup(148855)
 					}, (flagValues[3] == ResourceStrings.bdu(312)) ? 1 : 0, StringTable.Lookup(148878));
-					ShowResultPanel(StringTable.Lookup(148922), StringTable.Lookup(148938), new string[2]
+					AddChoiceRowByIndex(StringTable.Lookup(148922), StringTable.Lookup(148938), new string[2]
 					{
 						StringTable.Lookup(148982),
 						StringTable.Lookup(148986)
@@ -636,7 +636,7 @@ namespace DeviceMonitor
 				// Only the message is logged. The type and stack of the exception are not kept.
 				Log(StringTable.Lookup(149039) + ex.Message);
 			}
-			// The table is rebuilt even after a parse failure, using whatever rows eventItems
+			// The table is rebuilt even after a parse failure, using whatever rows settingRows
 			// already holds. Errors here are swallowed without logging.
 			try
 			{
@@ -644,24 +644,24 @@ namespace DeviceMonitor
 				// old ones.
 				configLayout.RowCount = 0;
 				configLayout.RowStyles.Clear();
-				for (int row = 0; row < eventItems.Count; row++)
+				for (int row = 0; row < settingRows.Count; row++)
 				{
 					// RowCount grows by one per item, so the row and its style stay matched to the
 					// index used in Controls.Add.
 					configLayout.RowCount++;
 					// Each row has a fixed height of 45 pixels, so 10 items take 450 pixels.
 					configLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 45f));
-					configLayout.Controls.Add(eventItems[row].NameLabel, 0, row);
-					configLayout.Controls.Add(eventItems[row].DescriptionLabel, 1, row);
-					configLayout.Controls.Add(eventItems[row].ChoiceBox, 2, row);
-					configLayout.Controls.Add(eventItems[row].SendButton, 3, row);
+					configLayout.Controls.Add(settingRows[row].NameLabel, 0, row);
+					configLayout.Controls.Add(settingRows[row].DescriptionLabel, 1, row);
+					configLayout.Controls.Add(settingRows[row].ChoiceBox, 2, row);
+					configLayout.Controls.Add(settingRows[row].SendButton, 3, row);
 					// Only the first two columns are set to fill their cells; the other two keep
 					// their own sizing.
-					eventItems[row].NameLabel.Dock = DockStyle.Fill;
-					eventItems[row].DescriptionLabel.Dock = DockStyle.Fill;
+					settingRows[row].NameLabel.Dock = DockStyle.Fill;
+					settingRows[row].DescriptionLabel.Dock = DockStyle.Fill;
 				}
 				// With no items, the label and table visibility are left as they were.
-				if (eventItems.Count > 0)
+				if (settingRows.Count > 0)
 				{
 					nameLabel.Visible = false;
 					configLayout.Visible = true;

@@ -25,13 +25,13 @@ namespace DeviceMonitor
         private void LogCycle()
         {
             // The whole loop is skipped while resource flag 324 is enabled. In that case
-            // autoRefresh is never touched and nothing is written.
+            // isLogCycleRunning is never touched and nothing is written.
             if (ResourceStrings.IsEnabled(324) == false)
             {
 
-                // autoRefresh stays true for as long as this loop runs. It is cleared on the way
+                // isLogCycleRunning stays true for as long as this loop runs. It is cleared on the way
                 // out, after either a stop or a failure.
-                autoRefresh = true;
+                isLogCycleRunning = true;
                 // Starts at -1 so that the hourly archive copy runs on the first pass, whatever
                 // the current hour is.
                 int lastHour = -1;
@@ -1601,11 +1601,11 @@ namespace DeviceMonitor
                         // The history is capped at 17200 points, and the oldest point is dropped
                         // first. Example: at a 30 s interval this keeps about 17200 × 30 s ≈ 143
                         // hours.
-                        channelConfigs.Add(item);
-                        if (channelConfigs.Count > 17200) channelConfigs.RemoveAt(0);
+                        liveChartPoints.Add(item);
+                        if (liveChartPoints.Count > 17200) liveChartPoints.RemoveAt(0);
                         // These flags are set at the end of every pass, even one whose insert
                         // failed and was only logged above.
-                        isSaved = true;
+                        liveChartChanged = true;
                         hasAlarm = false;
 
                     }
@@ -1615,22 +1615,22 @@ namespace DeviceMonitor
                 {
                     // Exceptions whose message starts with the text in lookup 136377 end the loop
                     // quietly. Any other exception is logged, sets lastError and starts
-                    // WaitAndStartWorker on a new thread.
+                    // WaitAndRestartLogCycle on a new thread.
                     if (!ex.Message.StartsWith(StringTable.Lookup(136377)))
                     {
                         WriteLog(StringTable.Lookup(136421) + ex.Message, true);
 
                         lastError = StringTable.Lookup(136465);
                         // The replacement worker is started on its own thread, while this thread
-                        // goes on to clear autoRefresh and return.
-                        new Thread(new ThreadStart(WaitAndStartWorker)).Start();
+                        // goes on to clear isLogCycleRunning and return.
+                        new Thread(new ThreadStart(WaitAndRestartLogCycle)).Start();
                     }
                 }
                 // This exit path runs after both a quiet stop and a logged failure.
                 Log(StringTable.Lookup(136499));
-                // Cleared only after the loop has ended. Code that checks autoRefresh sees it as
+                // Cleared only after the loop has ended. Code that checks isLogCycleRunning sees it as
                 // true for the whole time the loop is active.
-                autoRefresh = false;
+                isLogCycleRunning = false;
             }
         }
     }

@@ -16,9 +16,9 @@ namespace DeviceMonitor
     {
         void RunMeasurementCycle()
         {
-            // errorShown stays true for the whole run and is cleared only after the loop exits,
+            // isMeasuring stays true for the whole run and is cleared only after the loop exits,
             // whichever way it exits.
-            errorShown = true;
+            isMeasuring = true;
             RaceEntry secondTotals = new RaceEntry(), firstTotals = new RaceEntry();
             // Start far below zero so the first pass always takes the full five-minute branch:
             // -500000 + 300000 = -200000 is below any elapsed time.
@@ -361,7 +361,7 @@ namespace DeviceMonitor
                         {
                             batchSize = activeCount;
                             WriteLog(StringTable.Lookup(106402) + activeCount.ToString() + StringTable.Lookup(106448), true);
-                            operatorName = StringTable.Lookup(106495) + activeCount.ToString() + StringTable.Lookup(106515);
+                            channelCountMessage = StringTable.Lookup(106495) + activeCount.ToString() + StringTable.Lookup(106515);
                         }
                         // A drop is logged only when the count from four cycles back beats the
                         // current count and every count since. A dip must therefore last four
@@ -372,10 +372,10 @@ namespace DeviceMonitor
                         {
                             batchSize = activeCount;
                             WriteLog(StringTable.Lookup(106541) + activeCount.ToString() + StringTable.Lookup(106545), true);
-                            operatorName = StringTable.Lookup(106564) + activeCount.ToString() + StringTable.Lookup(106578);
+                            channelCountMessage = StringTable.Lookup(106564) + activeCount.ToString() + StringTable.Lookup(106578);
                         }
-                        lastUpdateText = DateTime.Now.ToString(StringTable.Lookup(106620));
-                        channelsInitialized = false;
+                        lastMeasurementTime = DateTime.Now.ToString(StringTable.Lookup(106620));
+                        channelColumnsFilled = false;
                     }
                     catch (Exception ex)
                     {
@@ -402,14 +402,14 @@ namespace DeviceMonitor
                 {
                     WriteLog(StringTable.Lookup(106675) + ex.Message, true);
                     lastError = StringTable.Lookup(106721);
-                    new Thread(WaitBeforeClose).Start();
+                    new Thread(WaitAndRestartMeasurement).Start();
                 }
             }
             // Clearing the flags makes the next run probe both links again before polling.
             channelEnabled[0] = false;
             channelEnabled[1] = false;
             Log(StringTable.Lookup(106743));
-            errorShown = false;
+            isMeasuring = false;
         }
         void ConfigureRightAlignedColumn(DataGridView grid, string columnName, string headerText) { AddGridColumn(grid, columnName, headerText, System.Drawing.Color.Empty); }
         protected override void WndProc(ref Message m)
@@ -468,16 +468,16 @@ namespace DeviceMonitor
         }
         /// <summary>
         /// Waits about one second in 100 ms slices and gives up if a stop is requested. It starts
-        /// LogCycle only when autoRefresh is off.
+        /// LogCycle only when isLogCycleRunning is off.
         /// </summary>
-        void WaitAndStartWorker()
+        void WaitAndRestartLogCycle()
         {
             for (int i = 0; i < 10; i++)
             {
                 if (stopRequested) return;
                 Thread.Sleep(100);
             }
-            if (!autoRefresh) { WriteLog(StringTable.Lookup(136519), true); new Thread(LogCycle).Start(); }
+            if (!isLogCycleRunning) { WriteLog(StringTable.Lookup(136519), true); new Thread(LogCycle).Start(); }
         }
     }
 }

@@ -197,24 +197,24 @@ public partial class MainForm : System.Windows.Forms.Form
         this.lastError = Localization.Strings2.GetOrDefault("0x7e01", "Belvebex, name: <spot> ver: 2.x.x").Replace("0x7e01", text);
         if (!this.isListening)
         {
-            this.dataLogger = new Dialogs.Progress.ProgressForm();
+            this.splashForm = new Dialogs.Progress.ProgressForm();
             // The database rebuild runs on a worker thread while the progress dialog blocks this
             // handler modally. The rest of the start-up therefore waits until the dialog is
             // closed, for example by CloseSplash. The rebuild starts once the dialog is shown, so
             // its CloseSplash cannot reach the dialog before it is up.
-            this.dataLogger.Shown += (s, a) => new System.Threading.Thread(new System.Threading.ThreadStart(this.RebuildDatabases)).Start();
-            this.dataLogger.ShowDialog();
+            this.splashForm.Shown += (s, a) => new System.Threading.Thread(new System.Threading.ThreadStart(this.RebuildDatabases)).Start();
+            this.splashForm.ShowDialog();
         }
         new System.Threading.Thread(new System.Threading.ThreadStart(this.RefreshDailyStats)).Start();
         // The short pause gives the daily statistics thread a head start before the polling loops
         // begin.
         System.Threading.Thread.Sleep(200);
-        new System.Threading.Thread(new System.Threading.ThreadStart(this.RunMonitorLoop)).Start();
+        new System.Threading.Thread(new System.Threading.ThreadStart(this.RunRawReader)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.ScanDevices)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.RunMeasurementCycle)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.UploadLoop)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.LogCycle)).Start();
-        new System.Threading.Thread(new System.Threading.ThreadStart(this.RunMonitorLoop2)).Start();
+        new System.Threading.Thread(new System.Threading.ThreadStart(this.RunDatabaseSync)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.LogStatisticsLoop)).Start();
         new System.Threading.Thread(new System.Threading.ThreadStart(this.MonitorLoop)).Start();
         // Polling starts before the grids and localized text are set up below, so a timer tick
@@ -223,13 +223,13 @@ public partial class MainForm : System.Windows.Forms.Form
         this.checkB.ForeColor = AppSettings.gr;
         this.autoScrollCheck.ForeColor = AppSettings.gt;
         this.PopulateGrids();
-        this.columnLayout.SetData(this.lookupRows, this.channelConfigs, -5, AppSettings.ColumnLayout);
-        this.columnLayout.WheelZoomEnabled = true;
+        this.liveChart.SetData(this.liveChartLegend, this.liveChartPoints, -5, AppSettings.ColumnLayout);
+        this.liveChart.WheelZoomEnabled = true;
         this.ApplyLocalizedText();
         this.fromDatePicker.Value = System.DateTime.Now;
-        this.endDate.Value = System.DateTime.Now;
+        this.toDatePicker.Value = System.DateTime.Now;
         this.filterCombo.SelectedIndex = 0;
-        this.baudCombo.SelectedIndex = 5;
+        this.reportTypeCombo.SelectedIndex = 5;
         if (AppSettings.il)
         {
             // Listens on every interface. Start throws if the configured port is already in use,
@@ -241,7 +241,7 @@ public partial class MainForm : System.Windows.Forms.Form
         }
     }
 
-    private void OnRefreshClick4(object sender, System.EventArgs e)
+    private void OnConfigReportClick(object sender, System.EventArgs e)
     {
         System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.RequestConfigData));
         thread.Start();
@@ -249,11 +249,11 @@ public partial class MainForm : System.Windows.Forms.Form
 
     private void CloseSplash()
     {
-        if (this.dataLogger != null)
+        if (this.splashForm != null)
         {
-            this.dataLogger.Close();
+            this.splashForm.Close();
         }
-        this.dataLogger = null;
+        this.splashForm = null;
     }
 
     /// <summary>
@@ -284,9 +284,9 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             list3 = this.SendToDevice(this.devices[index], list2);
         }
-        // Invoke blocks until LoadRecordRows finishes on the UI thread. It throws if the form's
+        // Invoke blocks until ShowInverterSettings finishes on the UI thread. It throws if the form's
         // handle has already been destroyed.
-        base.Invoke(new MainForm.ResponseReceivedHandler(this.LoadRecordRows), new object[]
+        base.Invoke(new MainForm.ResponseReceivedHandler(this.ShowInverterSettings), new object[]
         {
             list3,
             this.devices[index].Port
@@ -452,7 +452,7 @@ public partial class MainForm : System.Windows.Forms.Form
             catch (System.Exception)
             {
                 this.WriteLog("FTP Server not reachable.", true);
-                base.Invoke(new MainForm.DisconnectedHandler(this.ShowStopButton));
+                base.Invoke(new RefreshHandler(this.ShowSendLogButton));
             }
             finally
             {
@@ -462,7 +462,7 @@ public partial class MainForm : System.Windows.Forms.Form
         catch (System.Exception)
         {
             this.WriteLog("FTP login error.", true);
-            base.Invoke(new MainForm.DisconnectedHandler(this.ShowStopButton));
+            base.Invoke(new RefreshHandler(this.ShowSendLogButton));
         }
     }
 
@@ -491,7 +491,7 @@ public partial class MainForm : System.Windows.Forms.Form
         // The event arguments must be a StatusChangedArgs, or the cast throws. When GetToAllDevices
         // is false, the command is aimed at the inverter chosen in inverterBox. Otherwise
         // selectedInverter stays -1.
-        worker.cmd = ((Events.StatusChangedArgs)e).GetCommand();
+        worker.command = ((Events.StatusChangedArgs)e).GetCommand();
         bool toAllDevices = ((Events.StatusChangedArgs)e).GetToAllDevices();
         worker.selectedInverter = -1;
         if (!toAllDevices)
@@ -525,7 +525,7 @@ public partial class MainForm : System.Windows.Forms.Form
     /// </summary>
     private void MonitorLoop()
     {
-        this.isLoading = true;
+        this.isMonitorLoopRunning = true;
         int num = -1;
         string str = "";
         try
@@ -900,17 +900,17 @@ public partial class MainForm : System.Windows.Forms.Form
                         {
                             int num11 = xml.IndexOf("latestversion=\"") + 15;
                             int num12 = xml.IndexOf("\";", num11);
-                            this.lastSent = xml.Substring(num11, num12 - num11);
+                            this.latestVersion = xml.Substring(num11, num12 - num11);
                             // The check is a prefix match against the compact version form, so
                             // "23" matches "23.4".
-                            if (!AppSettings.ft.StartsWith(this.lastSent))
+                            if (!AppSettings.ft.StartsWith(this.latestVersion))
                             {
                                 this.lastError = "Upload rev.";
                                 this.WriteLog("You are using too old version. Upload the latest version and restart the program.", true);
                                 // When the server reports a newer version, the status and log are
                                 // set and the help tab offers the download, but polling continues.
-                                this.isBusy2 = true;
-                                this.Invoke(new ConnectedHandler(ShowVersionInfo));
+                                this.isUpdateAvailable = true;
+                                this.Invoke(new RefreshHandler(ShowUpdateOffer));
                             }
                         }
                     }
@@ -932,16 +932,16 @@ public partial class MainForm : System.Windows.Forms.Form
         catch (System.Exception ex9)
         {
             // Only errors other than a stop request mark the app as not connected and start the
-            // awe thread.
+            // WaitAndRestartMonitorLoop thread.
             if (!ex9.Message.StartsWith("Aborted"))
             {
                 this.lastError = "Not connected";
                 this.WriteLog("Error in reading:" + ex9.Message, true);
-                new System.Threading.Thread(new System.Threading.ThreadStart(this.awe)).Start();
+                new System.Threading.Thread(new System.Threading.ThreadStart(this.WaitAndRestartMonitorLoop)).Start();
             }
         }
         this.Log("Stop Connection manager");
-        this.isLoading = false;
+        this.isMonitorLoopRunning = false;
     }
 
     private void OnIdleTick(object sender, System.EventArgs e)

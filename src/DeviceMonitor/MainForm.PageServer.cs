@@ -421,12 +421,12 @@ namespace DeviceMonitor
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 webClient.DownloadFile(url, output);
                 WriteLog(StringTable.Lookup(150047), true);
-                this.Invoke(new FileDownloadedHandler(OpenLinkAndExit), output);
+                this.Invoke(new FileDownloadedHandler(RunInstallerAndExit), output);
             }
             catch (Exception)
             {
                 WriteLog(StringTable.Lookup(150095), true);
-                this.Invoke(new ConnectedHandler(ShowVersionInfo));
+                this.Invoke(new RefreshHandler(ShowUpdateOffer));
             }
         }
         void OnTabChanged(object se, EventArgs e)
@@ -526,7 +526,7 @@ namespace DeviceMonitor
 
                 if (mainTabs.SelectedTab.Tag.ToString() == StringTable.Lookup(79290))
                 {
-                    FillRecordGrid();
+                    FillRulesGrid();
                 }
 
                 if (mainTabs.SelectedTab.Tag.ToString() == ResourceStrings.Get(16420))

@@ -15,7 +15,7 @@ namespace DeviceMonitor
         /// stored. The first query fills the list of known days. The second reads the local records
         /// and saves the ones whose formatted date is not in that list.
         /// </summary>
-        private void SyncSalesData()
+        private void SyncDailyRecords()
         {
             WriteLog(App.Strings.StringTable.Lookup(143507), true);
             List<string> dias = new List<string>();
@@ -379,7 +379,7 @@ namespace DeviceMonitor
             // Adds every following day up to and including the end date. The list is capped at 30
             // entries so a very wide range stops early, and the 7-day check below still rejects
             // it.
-            while (pWeekDt < endDate.Value.Date && pDt.Count < 30)
+            while (pWeekDt < toDatePicker.Value.Date && pDt.Count < 30)
             {
                 pWeekDt = pWeekDt.AddDays(1);
                 pDt.Add(pWeekDt.ToString(App.Strings.StringTable.Lookup(138554)));
@@ -393,7 +393,7 @@ namespace DeviceMonitor
             }
 
             // Verificar se e do mesmo ano - Evitar carregar duas base dependendo do ano...
-            if (fromDatePicker.Value.Year != endDate.Value.Year)
+            if (fromDatePicker.Value.Year != toDatePicker.Value.Year)
             {
                 MessageBox.Show(App.Strings.StringTable.Lookup(138647), App.Strings.StringTable.Lookup(138682), MessageBoxButtons.OK);
                 return;
@@ -401,77 +401,77 @@ namespace DeviceMonitor
 
             // The selected index picks the loader. Indexes 6 to 14 map to LoadHistory(index - 6),
             // and any other index does nothing.
-            if (baudCombo.SelectedIndex == 2)
+            if (reportTypeCombo.SelectedIndex == 2)
             {
                 LoadRecordsFromDatabase(pDt);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 0)
+            else if (reportTypeCombo.SelectedIndex == 0)
             {
                 BuildSummaryReport(pDt);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 1)
+            else if (reportTypeCombo.SelectedIndex == 1)
             {
                 LoadDatabases(pDt);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 3)
+            else if (reportTypeCombo.SelectedIndex == 3)
             {
                 LoadDailyReport(pDt);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 4)
+            else if (reportTypeCombo.SelectedIndex == 4)
             {
                 LoadReadingsIntoGrid(pDt);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 5)
+            else if (reportTypeCombo.SelectedIndex == 5)
             {
                 LoadMonthlyData();
                 return;
             }
-            else if (baudCombo.SelectedIndex == 6)
+            else if (reportTypeCombo.SelectedIndex == 6)
             {
                 LoadHistory(0);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 7)
+            else if (reportTypeCombo.SelectedIndex == 7)
             {
                 LoadHistory(1);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 8)
+            else if (reportTypeCombo.SelectedIndex == 8)
             {
                 LoadHistory(2);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 9)
+            else if (reportTypeCombo.SelectedIndex == 9)
             {
                 LoadHistory(3);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 10)
+            else if (reportTypeCombo.SelectedIndex == 10)
             {
                 LoadHistory(4);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 11)
+            else if (reportTypeCombo.SelectedIndex == 11)
             {
                 LoadHistory(5);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 12)
+            else if (reportTypeCombo.SelectedIndex == 12)
             {
                 LoadHistory(6);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 13)
+            else if (reportTypeCombo.SelectedIndex == 13)
             {
                 LoadHistory(7);
                 return;
             }
-            else if (baudCombo.SelectedIndex == 14)
+            else if (reportTypeCombo.SelectedIndex == 14)
             {
                 LoadHistory(8);
                 return;

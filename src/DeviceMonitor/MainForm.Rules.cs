@@ -14,18 +14,18 @@ namespace DeviceMonitor
         private System.Windows.Forms.ListBox meterList;
 
         /// <summary>
-        /// Lists the alert rules in dataGrid, one row per rule in the order of Records, so a row
+        /// Lists the alert rules in rulesGrid, one row per rule in the order of Records, so a row
         /// index is the rule's index: number, name, conditions, URL, then the three parts of the
         /// status line. The network meters are listed in meterList by name, in the order of jd.
         /// </summary>
-        private void FillRecordGrid()
+        private void FillRulesGrid()
         {
-            dataGrid.Rows.Clear();
+            rulesGrid.Rows.Clear();
             for (int i = 0; i < AppSettings.Records.Count; i++)
             {
                 AlertRule rule = AppSettings.Records[i];
                 string[] status = BuildStatusText(rule).Split('\v', '\f');
-                dataGrid.Rows.Add((i + 1).ToString(), rule.ain, GetRuleText(rule), rule.aix, status[0], status[1], status[2]);
+                rulesGrid.Rows.Add((i + 1).ToString(), rule.ain, GetRuleText(rule), rule.aix, status[0], status[1], status[2]);
             }
             meterList.Items.Clear();
             for (int i = 0; i < AppSettings.jd.Count; i++)
@@ -88,10 +88,10 @@ namespace DeviceMonitor
         /// Opens the selected rule in FilterForm; on OK the edited rule is stored, saved and the
         /// grid refilled. With no selected row, or a row past the saved list, nothing opens.
         /// </summary>
-        private void EditSelectedItem(object sender, EventArgs e)
+        private void EditSelectedRule(object sender, EventArgs e)
         {
-            if (dataGrid.SelectedRows.Count == 0) return;
-            int rowIndex = dataGrid.SelectedRows[0].Index;
+            if (rulesGrid.SelectedRows.Count == 0) return;
+            int rowIndex = rulesGrid.SelectedRows[0].Index;
             if (rowIndex >= AppSettings.Records.Count) return;
             using (FilterForm form = new FilterForm(AppSettings.Records[rowIndex]))
             {
@@ -99,7 +99,7 @@ namespace DeviceMonitor
                 {
                     AppSettings.Records[rowIndex] = form.Criteria;
                     AppSettings.Save();
-                    FillRecordGrid();
+                    FillRulesGrid();
                 }
             }
         }
@@ -110,8 +110,8 @@ namespace DeviceMonitor
         /// </summary>
         private void OnTestRuleClick(object sender, EventArgs e)
         {
-            if (dataGrid.SelectedRows.Count == 0) return;
-            int rowIndex = dataGrid.SelectedRows[0].Index;
+            if (rulesGrid.SelectedRows.Count == 0) return;
+            int rowIndex = rulesGrid.SelectedRows[0].Index;
             if (rowIndex >= AppSettings.Records.Count) return;
             using (RuleEditorForm form = new RuleEditorForm(AppSettings.Records[rowIndex]))
             {
@@ -132,7 +132,7 @@ namespace DeviceMonitor
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
                     AppSettings.Save();
-                    FillRecordGrid();
+                    FillRulesGrid();
                 }
             }
         }

@@ -19,11 +19,11 @@ namespace DeviceMonitor
     {
         private void UploadLoop()
         {
-            // When the check reports the feature as disabled, the method returns before isBusy is
+            // When the check reports the feature as disabled, the method returns before isUploading is
             // set, so callers never see it as busy.
             if (ResourceStrings.IsDisabled(300))
                 return;
-            isBusy = true;
+            isUploading = true;
 
             try
             {
@@ -300,7 +300,7 @@ namespace DeviceMonitor
                     // These are reset after every cycle, whether the send succeeded, failed or was
                     // skipped.
                     hasAlarm = false;
-                    deviceStatusText = DateTime.Now.ToString(StringTable.Lookup(114392));
+                    lastUploadTime = DateTime.Now.ToString(StringTable.Lookup(114392));
                 }
             }
             catch (Exception ex)
@@ -315,10 +315,10 @@ namespace DeviceMonitor
                 }
             }
             // This is reached on every exit path, whether through a stop, an error, or the caught
-            // exception. isBusy is always cleared here.
+            // exception. isUploading is always cleared here.
             Log(StringTable.Lookup(114502));
 
-            isBusy = false;
+            isUploading = false;
         }
 
         /// <summary>

@@ -48,13 +48,13 @@ namespace DeviceMonitor
         /// Captures the index by value so each poll keeps its own inverter, even if the loop
         /// variable changes later.
         /// </summary>
-        private sealed class ItemSelectContext
+        private sealed class InverterPollContext
         {
             public MainForm Owner;
-            public int idx;
+            public int index;
 
-            internal void RunPageSelect() {
-                Owner.PollInverter(idx);
+            internal void RunPollInverter() {
+                Owner.PollInverter(index);
             }
         }
 
@@ -65,36 +65,32 @@ namespace DeviceMonitor
         private sealed class CommandWorker
         {
             public MainForm Owner;
-            public string cmd;
+            public string command;
             public int selectedInverter;
 
             internal void RunSendCommand() {
-                Owner.BroadcastToDevices(cmd, selectedInverter);
+                Owner.BroadcastToDevices(command, selectedInverter);
             }
         }
 
-        private sealed class CommandWorker2
+        private sealed class TargetCommandWorker
         {
             public MainForm Owner;
-            public int cmdTargetIdx;
-            public string cmd1;
+            public int target;
+            public string command;
 
             internal void RunTargetCommand() {
-                Owner.ProcessCommandResponse(cmdTargetIdx, cmd1);
+                Owner.ProcessCommandResponse(target, command);
             }
         }
 
         delegate void RefreshHandler();
         delegate void ResponseReceivedHandler(List<string> resp, int protocolType);
-        delegate void ConnectedHandler();
-        delegate void DisconnectedHandler();
         /// <summary>
         /// Totals are in kWh and minimum and maximum values in W, in the order grid, load, PV,
         /// battery, then Pyl.
         /// </summary>
         delegate void EnergyTotalsHandler(decimal totGridkWh, decimal minGridW, decimal maxGridW, decimal totLoadkWh, decimal minLoadW, decimal maxLoadW, decimal totPVkWh, decimal minPVW, decimal maxPVW, decimal totBatkWh, decimal minBatW, decimal maxBatW, decimal totPylkWh, decimal minPylW, decimal maxPylW);
-        delegate void RefreshDisplayDelegate();
-        delegate void RefreshDelegate();
         delegate void FileDownloadedHandler(string tempFilePath);
     }
 }

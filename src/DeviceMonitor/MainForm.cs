@@ -34,21 +34,21 @@ namespace DeviceMonitor
 
         private StringBuilder criticalLog;
 
-        private bool hasActiveFilter;
+        private bool isScanning;
 
-        private bool errorShown;
+        private bool isMeasuring;
 
-        private bool isBusy;
+        private bool isUploading;
 
-        private bool isLogging;
+        private bool isStatsLoopRunning;
 
-        private bool autoRefresh;
+        private bool isLogCycleRunning;
 
-        private bool isDatabaseOnline;
+        private bool isDatabaseSyncRunning;
 
-        private bool isLoggingIn;
+        private bool isRawReaderRunning;
 
-        private bool isLoading;
+        private bool isMonitorLoopRunning;
 
         private bool stopRequested;
 
@@ -58,25 +58,25 @@ namespace DeviceMonitor
 
         private StringBuilder logBuilder;
 
-        private bool hasPendingError;
+        private bool isLogShown;
 
-        private bool isBusy2;
+        private bool isUpdateAvailable;
 
-        private string statusMessage;
+        private string lastScanTime;
 
-        private string lastUpdateText;
+        private string lastMeasurementTime;
 
-        private string deviceStatusText;
+        private string lastUploadTime;
 
-        private string lastUpdateTime;
+        private string lastStatsTime;
 
-        private string databaseStatusText;
+        private string lastSyncTime;
 
         private string lastError;
 
-        private string operatorName;
+        private string channelCountMessage;
 
-        private string infoMessage;
+        private string deviceCountMessage;
 
         private string offlineMessage;
 
@@ -84,7 +84,7 @@ namespace DeviceMonitor
 
         private List<DeviceProfile> devices;
 
-        private bool isArmed;
+        private bool deviceColumnsFilled;
 
         private RaceEntry[] channels;
 
@@ -100,7 +100,7 @@ namespace DeviceMonitor
 
         private int batchSize;
 
-        private bool channelsInitialized;
+        private bool channelColumnsFilled;
 
         private int alertMode;
 
@@ -112,13 +112,13 @@ namespace DeviceMonitor
 
         private decimal averageValue;
 
-        private List<Item> channelConfigs;
+        private List<Item> liveChartPoints;
 
-        private List<LabelItem> lookupRows;
+        private List<LabelItem> liveChartLegend;
 
         private bool isListening;
 
-        private ProgressForm dataLogger;
+        private ProgressForm splashForm;
 
         private TcpListener listener;
 
@@ -134,17 +134,17 @@ namespace DeviceMonitor
 
         private char[] delimiters;
 
-        private List<ChoicePanel> eventItems;
+        private List<ChoicePanel> settingRows;
 
         private bool holdUpload;
 
-        private bool isSaved;
+        private bool liveChartChanged;
 
         private int refreshTick;
 
         private string lastReceived;
 
-        private string lastSent;
+        private string latestVersion;
 
         private bool[] portBusy;
 
@@ -198,17 +198,17 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.Button stopButton;
 
-        private System.Windows.Forms.Button clearButton;
+        private System.Windows.Forms.Button deleteRuleButton;
 
         private System.Windows.Forms.DataGridView historyGrid;
 
-        private System.Windows.Forms.Button exportButton;
+        private System.Windows.Forms.Button configReportButton;
 
         private System.Windows.Forms.Button importButton;
 
         private System.Windows.Forms.Button printButton;
 
-        private System.Windows.Forms.Button refreshButton;
+        private System.Windows.Forms.Button editRuleButton;
 
         private System.Windows.Forms.Button closeButton;
 
@@ -216,9 +216,9 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.Button applyButton;
 
-        private System.Windows.Forms.ComboBox baudCombo;
+        private System.Windows.Forms.ComboBox reportTypeCombo;
 
-        private System.Windows.Forms.Button refreshButton2;
+        private System.Windows.Forms.Button powerReportButton;
 
         private System.Windows.Forms.TabPage aboutTab;
 
@@ -248,21 +248,21 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.SplitContainer chartSplitter;
 
-        private ChartControl columnLayout;
+        private ChartControl liveChart;
 
         private System.Windows.Forms.ToolStripStatusLabel chartStatusLabel;
 
         private System.Windows.Forms.ToolStripStatusLabel chartTimeLabel;
 
-        private System.Windows.Forms.Button exportCsvButton;
+        private System.Windows.Forms.Button sendLogButton;
 
         private System.Windows.Forms.TabPage exportTab;
 
-        private System.Windows.Forms.DataGridView dataGrid;
+        private System.Windows.Forms.DataGridView rulesGrid;
 
         private System.Windows.Forms.Button saveButton;
 
-        private System.Windows.Forms.Button loadButton;
+        private System.Windows.Forms.Button statusReportButton;
 
         private System.Windows.Forms.Button zoomInButton;
 
@@ -272,11 +272,11 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.DateTimePicker fromDatePicker;
 
-        private System.Windows.Forms.DateTimePicker endDate;
+        private System.Windows.Forms.DateTimePicker toDatePicker;
 
-        private System.Windows.Forms.Button filterButton;
+        private System.Windows.Forms.Button downloadButton;
 
-        private System.Windows.Forms.Label filterLabel;
+        private System.Windows.Forms.Label versionLabel;
 
         private System.Windows.Forms.Button searchButton;
 
@@ -326,9 +326,9 @@ namespace DeviceMonitor
             return s.ToArray();
         }
 
-        private void OnRefreshClick(object e, System.EventArgs s)
+        private void OnEditRuleClick(object e, System.EventArgs s)
         {
-            EditSelectedItem(null, null);
+            EditSelectedRule(null, null);
         }
 
         /// <summary>
