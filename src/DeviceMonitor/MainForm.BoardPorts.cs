@@ -56,8 +56,7 @@ namespace DeviceMonitor
 				try
 				{
 					Log(StringTable.Lookup(136588) + (channel + 1).ToString());
-					bool firstChannel = channel == 0;
-					if (firstChannel)
+					if (channel == 0)
 					{
 						serialPort = new SerialPort(AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
 					}
@@ -120,8 +119,7 @@ namespace DeviceMonitor
 					this.channelEnabled[channel] = false;
 					try
 					{
-						bool hasPort = serialPort != null;
-						if (hasPort)
+						if (serialPort != null)
 						{
 							serialPort.Close();
 						}
@@ -129,8 +127,7 @@ namespace DeviceMonitor
 					catch (Exception)
 					{
 					}
-					bool firstChannelSlow = channel == 0;
-					if (firstChannelSlow)
+					if (channel == 0)
 					{
 						serialPort = new SerialPort(AppSettings.SerialPort1, 1200, Parity.None, 8, StopBits.One);
 					}
@@ -147,8 +144,7 @@ namespace DeviceMonitor
 					// at 115200. The 100 ms pause gives the device time to react before it is
 					// probed again.
 					serialPort.Open();
-					bool stopDuringReset = this.stopRequested;
-					if (stopDuringReset)
+					if (this.stopRequested)
 					{
 						throw new Exception(StringTable.Lookup(136778));
 					}
@@ -162,8 +158,7 @@ namespace DeviceMonitor
 					{
 					}
 					Thread.Sleep(100);
-					bool firstChannelFast = channel == 0;
-					if (firstChannelFast)
+					if (channel == 0)
 					{
 						serialPort = new SerialPort(AppSettings.SerialPort1, 115200, Parity.None, 8, StopBits.One);
 					}
@@ -194,8 +189,7 @@ namespace DeviceMonitor
 				}
 				// The channel is enabled only after a successful probe or reset.
 				this.channelEnabled[channel] = true;
-				bool stopBeforeSend = this.stopRequested;
-				if (stopBeforeSend)
+				if (this.stopRequested)
 				{
 					throw new Exception(StringTable.Lookup(136935));
 				}
@@ -209,8 +203,7 @@ namespace DeviceMonitor
 						string command = enumerator.Current;
 						SendCommand2(serialPort, command);
 						Log(StringTable.Lookup(136984) + (channel + 1).ToString() + ResourceStrings.GetString(16008) + command);
-						bool stopInLoop = this.stopRequested;
-						if (stopInLoop)
+						if (this.stopRequested)
 						{
 							throw new Exception(StringTable.Lookup(136996));
 						}
@@ -225,8 +218,7 @@ namespace DeviceMonitor
 			catch (Exception ex)
 			{
 				Log(StringTable.Lookup(137029) + (channel + 1).ToString() + ResourceStrings.GetString(16008) + ex.Message);
-				bool stopAfterError = this.stopRequested;
-				if (stopAfterError)
+				if (this.stopRequested)
 				{
 					throw new Exception(StringTable.Lookup(137049));
 				}
@@ -236,8 +228,7 @@ namespace DeviceMonitor
 			{
 				try
 				{
-					bool portOpen = serialPort != null;
-					if (portOpen)
+					if (serialPort != null)
 					{
 						serialPort.Close();
 					}
@@ -256,15 +247,13 @@ namespace DeviceMonitor
 			// worker starts only when the database is not online.
 			for (int i = 0; i < 10; i++)
 			{
-				bool stopping = this.stopRequested;
-				if (stopping)
+				if (this.stopRequested)
 				{
 					return;
 				}
 				Thread.Sleep(100);
 			}
-			bool offline = !this.isDatabaseSyncRunning;
-			if (offline)
+			if (!this.isDatabaseSyncRunning)
 			{
 				this.WriteLog(StringTable.Lookup(108019), true);
 				new Thread(new ThreadStart(this.RunDatabaseSync)).Start();
@@ -279,56 +268,40 @@ namespace DeviceMonitor
 		/// Maps rule.States[index] to a display text. Index 0 always gets the fixed first text
 		/// whatever its state. States outside 0 to 4 give an empty string.
 		/// </summary>
-		private string GetStatusText(AlertRule rule, int index)
+		private string GetConnectorText(AlertRule rule, int index)
 		{
-			bool skip = ResourceStrings.IsSet(500);
-			string result;
-			if (skip)
+			if (ResourceStrings.IsSet(500))
 			{
-				result = StringTable.Lookup(149910);
-				return result;
+				return StringTable.Lookup(149910);
 			}
 			else
 			{
-				bool isFirst = index == 0;
-				if (isFirst)
+				if (index == 0)
 				{
-					result = ResourceStrings.GetString(10536);
-					return result;
+					return ResourceStrings.GetString(10536);
 				}
-				bool isState0 = rule.States[index] == 0;
-				if (isState0)
+				if (rule.States[index] == 0)
 				{
-					result = ResourceStrings.GetString(10540);
-					return result;
+					return ResourceStrings.GetString(10540);
 				}
-				bool isState1 = rule.States[index] == 1;
-				if (isState1)
+				if (rule.States[index] == 1)
 				{
-					result = StringTable.Lookup(149885);
-					return result;
+					return StringTable.Lookup(149885);
 				}
-				bool isState2 = rule.States[index] == 2;
-				if (isState2)
+				if (rule.States[index] == 2)
 				{
-					result = StringTable.Lookup(149910);
-					return result;
+					return StringTable.Lookup(149910);
 				}
-				bool isState3 = rule.States[index] == 3;
-				if (isState3)
+				if (rule.States[index] == 3)
 				{
-					result = StringTable.Lookup(149945);
-					return result;
+					return StringTable.Lookup(149945);
 				}
-				bool isState4 = rule.States[index] == 4;
-				if (isState4)
+				if (rule.States[index] == 4)
 				{
-					result = StringTable.Lookup(149970);
-					return result;
+					return StringTable.Lookup(149970);
 				}
 			}
-			result = "";
-			return result;
+			return "";
 		}
 
 		private void OnSendLogClick(object sender, EventArgs e)
@@ -356,8 +329,7 @@ namespace DeviceMonitor
 
 		private void LoadRecordsFromDatabase(List<string> dates)
 		{
-			bool enabled = ResourceStrings.IsSet(504);
-			if (enabled)
+			if (ResourceStrings.IsSet(504))
 			{
 				List<Item> items = new List<Item>();
 				List<LabelItem> labels = new List<LabelItem>();
@@ -471,13 +443,11 @@ namespace DeviceMonitor
 						}
 						finally
 						{
-							bool hasReader = sqLiteDataReader != null;
-							if (hasReader)
+							if (sqLiteDataReader != null)
 							{
 								sqLiteDataReader.Close();
 							}
-							bool hasConnection = sqliteConnection != null;
-							if (hasConnection)
+							if (sqliteConnection != null)
 							{
 								sqliteConnection.Close();
 							}
@@ -504,8 +474,7 @@ namespace DeviceMonitor
 		private decimal GetClampedValue(int index)
 		{
 			decimal result = default(decimal);
-			bool skip = ResourceStrings.IsSet(508);
-			if (skip)
+			if (ResourceStrings.IsSet(508))
 			{
 			}
 			else
@@ -607,8 +576,7 @@ namespace DeviceMonitor
 
 		private void BroadcastToDevices(string inputMessage, int deviceSelect)
 		{
-			bool enabled = ResourceStrings.IsSet(512);
-			if (enabled)
+			if (ResourceStrings.IsSet(512))
 			{
 				List<byte[]> frames = new List<byte[]>();
 				frames.Add(DeviceDataHelpers.FrameWithChecksum(inputMessage));
@@ -617,19 +585,16 @@ namespace DeviceMonitor
 				{
 					// A deviceSelect of -1 sends to every device. Any other value sends only to
 					// the device at that index.
-					bool selected = deviceSelect == i || deviceSelect == -1;
-					if (selected)
+					if (deviceSelect == i || deviceSelect == -1)
 					{
 						List<string> responses = this.SendToDevice(this.devices[i], frames);
-						bool hasResponse = responses.Count > 0;
-						if (hasResponse)
+						if (responses.Count > 0)
 						{
 							// The message counts as delivered when the first reply contains one
 							// marker or starts with another. Only responses[0] is checked.
 							this.WriteLog(StringTable.Lookup(144685) + inputMessage + StringTable.Lookup(144699) + this.devices[i].Category + StringTable.Lookup(144714) + ((responses[0].Contains(ResourceStrings.GetString(16380)) || responses[0].StartsWith(ResourceStrings.GetString(16384))) ? ResourceStrings.GetString(17392) : StringTable.Lookup(144746)), true);
 						}
-						bool isLocalPort = this.devices[i].Port == 1;
-						if (isLocalPort)
+						if (this.devices[i].Port == 1)
 						{
 							refreshNeeded = true;
 						}
@@ -646,8 +611,7 @@ namespace DeviceMonitor
 
 		private void SaveStateOnClose(object sender, FormClosingEventArgs e)
 		{
-			bool enabled = ResourceStrings.IsSet(516);
-			if (enabled)
+			if (ResourceStrings.IsSet(516))
 			{
 				this.lastError = Strings2.GetOrDefault(ResourceStrings.GetString(17396), StringTable.Lookup(79674));
 				// Setting stopRequested first makes the worker loops and serial exchanges abort.
@@ -704,8 +668,7 @@ namespace DeviceMonitor
 
 		protected override void Dispose(bool disposing)
 		{
-			bool disposeComponents = disposing && this.components != null;
-			if (disposeComponents)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}

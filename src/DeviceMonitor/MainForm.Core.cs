@@ -30,7 +30,7 @@ namespace DeviceMonitor
             if (week > 99)
                 return ResourceStrings.GetString(560);
             if (week >= 10)
-                label = week.ToString() ?? "";
+                label = week.ToString();
             else
                 label = ResourceStrings.GetString(544) + week.ToString();
             return label;
@@ -401,7 +401,7 @@ namespace DeviceMonitor
                                 // Months below 10 get a leading prefix so the text is two
                                 // characters, matching the year-plus-month names such as year
                                 // followed by 03.
-                                string monthText = ((month < 10) ? ResourceStrings.GetString(544) : "") + month.ToString() ?? "";
+                                string monthText = ((month < 10) ? ResourceStrings.GetString(544) : "") + month.ToString();
                                 SQLiteConnection monthConnection = new SQLiteConnection(yearConnectionString);
                                 SQLiteCommand monthCommand1 = new SQLiteCommand(StringTable.Lookup(144155) + AppSettings.DataFolder + StringTable.Lookup(144188) + StringTable.Lookup(144221), monthConnection);
                                 SQLiteCommand monthCommand2 = new SQLiteCommand(StringTable.Lookup(144239) + StringTable.Lookup(144272) + years[yearIndex] + monthText + StringTable.Lookup(144293), monthConnection);
@@ -439,16 +439,14 @@ namespace DeviceMonitor
         private void OnPowerReportClick(object sender, EventArgs e)
         {
             // Polling runs on its own thread so serial waits and sleeps do not freeze the form.
-            Thread worker = new Thread(new ThreadStart(RequestPowerData));
-            worker.Start();
+            new Thread(new ThreadStart(RequestPowerData)).Start();
         }
 
         private void OnResetClick(object sender, EventArgs e) { LoadReportRecords(2); }
 
         private void OnStatusReportClick(object sender, EventArgs e)
         {
-            Thread worker = new Thread(new ThreadStart(RequestStatusData));
-            worker.Start();
+            new Thread(new ThreadStart(RequestStatusData)).Start();
         }
 
         private void AddGridColumn(DataGridView grid, string name, string headerText, System.Drawing.Color foreColor)
@@ -516,13 +514,13 @@ namespace DeviceMonitor
                     int colorIndex = year - firstYear;
                     // ChartColors is indexed by year offset 0 to 6, so it needs at least seven
                     // entries.
-                    labels.Add(new LabelItem(year.ToString() ?? "", "", ResourceStrings.GetString(10348), AppSettings.ChartColors[colorIndex]));
+                    labels.Add(new LabelItem(year.ToString(), "", ResourceStrings.GetString(10348), AppSettings.ChartColors[colorIndex]));
                 }
 
                 for (int month = 1; month <= 12; month++)
                 {
                     string monthText = ((month < 10) ? ResourceStrings.GetString(544) : "") + month.ToString();
-                    item = new Item(monthText ?? "", decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero);
+                    item = new Item(monthText, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero);
                     for (int year = firstYear; year <= lastYear; year++)
                     {
                         int column = year - firstYear;

@@ -823,7 +823,7 @@ namespace DeviceMonitor
 						// rebateSum becomes the mean Price over devices with a non-zero Price,
 						// e.g. prices 10, 0 and 20 give 30 / 2 = 15. With none priced it stays at
 						// 0.
-						rebateSum /= (decimal)pricedCount;
+						rebateSum /= pricedCount;
 					}
 					// Every device gets the same totals, so any entry can report the fleet-wide
 					// values.

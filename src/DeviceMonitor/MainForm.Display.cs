@@ -44,14 +44,14 @@ namespace DeviceMonitor
 					// eventLog keeps its contents.
 					eventLog = new System.Text.StringBuilder();
 				}
-				catch (Exception ex) { string temp = ex.Message; }
+				catch (Exception) { }
 			}
 			// Only devices with a Revision above zero are counted. An empty list or all-zero
-			// revisions leaves ilm at 0, so the red status is shown.
-			int ilm = 0;
-			for (int tmp = 0; tmp < devices.Count; tmp++)
+			// revisions leaves activeDevices at 0, so the red status is shown.
+			int activeDevices = 0;
+			for (int i = 0; i < devices.Count; i++)
 			{
-				if (devices[tmp].Revision > 0) ilm++;
+				if (devices[i].Revision > 0) activeDevices++;
 			}
 			if (isUpdateAvailable)
 			{
@@ -61,7 +61,7 @@ namespace DeviceMonitor
 			}
 			else
 			{
-				if ((ilm > 0) && isScanning)
+				if ((activeDevices > 0) && isScanning)
 				{
 					pageStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15872), StringTable.Lookup(79992)) +
 									   ResourceStrings.bdu(11212) + devices.Count.ToString() + ResourceStrings.bdu(15876);
@@ -108,8 +108,7 @@ namespace DeviceMonitor
 						{
 							// With no match, an empty profile is used so the column still gets
 							// filled.
-							DeviceProfile emptyProfile = new DeviceProfile();
-							FillColumn(i + 1, emptyProfile);
+							FillColumn(i + 1, new DeviceProfile());
 						}
 					}
 					else
@@ -262,11 +261,11 @@ namespace DeviceMonitor
 					// A missing or empty translation leaves the current text unchanged.
 					if (text != null && text != "")
 						if (control is Label)
-							((Label)control).Text = text;
+							control.Text = text;
 						else if (control is Button)
-							((Button)control).Text = text;
+							control.Text = text;
 						else if (control is CheckBox)
-							((CheckBox)control).Text = text;
+							control.Text = text;
 						else if (control is PriceSparkline)
 							((PriceSparkline)control).SetText(text);
 				}
@@ -274,10 +273,10 @@ namespace DeviceMonitor
 			foreach (Control control in l)
 			{
 				if (control is Button)
-					((Button)control).Font = AppSettings.gw;
+					control.Font = AppSettings.gw;
 				else
 				if (control is CheckBox)
-					((CheckBox)control).Font = AppSettings.gw;
+					control.Font = AppSettings.gw;
 				else
 				if (control is DataGridView)
 				{
@@ -318,13 +317,13 @@ namespace DeviceMonitor
 				else
 				if (control is Label)
 				{
-					if (((Label)control).Name == StringTable.Lookup(78989))
-						((Label)control).Font = AppSettings.gw;
+					if (control.Name == StringTable.Lookup(78989))
+						control.Font = AppSettings.gw;
 					else
-					if (((Label)control).Name == StringTable.Lookup(79013))
-						((Label)control).Font = AppSettings.gu;
+					if (control.Name == StringTable.Lookup(79013))
+						control.Font = AppSettings.gu;
 					else
-						((Label)control).Font = AppSettings.gu;
+						control.Font = AppSettings.gu;
 				}
 				else
 				if (control is TextBox)
@@ -372,16 +371,16 @@ namespace DeviceMonitor
 		/// </summary>
 		private string BuildGroupedCode(string code)
 		{
-			string s = "";
+			string result = "";
 			if (code == null)
 				return "";
 			if (code.Length > 1)
-				s = code.Substring(0, 2);
+				result = code.Substring(0, 2);
 			if (code.Length > 3)
-				s = s + ResourceStrings.bdu(10568) + code.Substring(2, 2);
+				result = result + ResourceStrings.bdu(10568) + code.Substring(2, 2);
 			if (code.Length > 5)
-				s = s + ResourceStrings.bdu(10568) + code.Substring(4, 2);
-			return s;
+				result = result + ResourceStrings.bdu(10568) + code.Substring(4, 2);
+			return result;
 		}
 	}
 }

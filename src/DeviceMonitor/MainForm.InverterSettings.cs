@@ -185,7 +185,7 @@ namespace DeviceMonitor
 						}
 						else
 						{
-							counterOptions.Add(i.ToString() ?? "");
+							counterOptions.Add(i.ToString());
 						}
 					}
 					// The prefix of header field 7 selects the device type. The first matching

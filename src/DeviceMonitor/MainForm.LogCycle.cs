@@ -97,7 +97,7 @@ namespace DeviceMonitor
                         // At most ten slots are filled, even if ProfileCategories is longer. If
                         // more than one device has the same category, the one that comes last in
                         // devices wins the slot.
-                        for (int slot = 0; slot < AppSettings.ProfileCategories.Length && slot < 10; slot++)
+                        for (int slot = 0; slot < AppSettings.ProfileCategories.Length && slot < profiles.Length; slot++)
                         {
                             for (int index = 0; index < devices.Count; index++)
                                 if (devices[index].Category == AppSettings.ProfileCategories[slot]) profiles[slot] = devices[index];

@@ -120,10 +120,10 @@ namespace DeviceMonitor
                                     // example Metric26 of 120 over 4 entries gives 30 each.
                                     // activeCount is at least 1 here because this entry itself is
                                     // counted.
-                                    previousSummaries[idx].Metric06 = firstTotals.Metric26 / (decimal)activeCount;
+                                    previousSummaries[idx].Metric06 = firstTotals.Metric26 / activeCount;
                                     previousSummaries[idx].Metric30 = firstTotals.Metric30;
-                                    previousSummaries[idx].Metric12 = firstTotals.Metric34 / (decimal)activeCount;
-                                    previousSummaries[idx].Metric13 = firstTotals.Metric35 / (decimal)activeCount;
+                                    previousSummaries[idx].Metric12 = firstTotals.Metric34 / activeCount;
+                                    previousSummaries[idx].Metric13 = firstTotals.Metric35 / activeCount;
                                 }
                             stage = StringTable.Lookup(105238) + tableReplies[0] + Environment.NewLine + Environment.NewLine + StringTable.Lookup(105254) + limitReplies[0];
                             for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(previousSummaries[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(previousSummaries[idx], limitReplies[idx]); }
@@ -210,10 +210,10 @@ namespace DeviceMonitor
                             for (int idx = 0; idx < deltaSummaries.Length; idx++)
                                 if (deltaSummaries[idx].Position == 1)
                                 {
-                                    deltaSummaries[idx].Metric06 = secondTotals.Metric26 / (decimal)activeCount;
+                                    deltaSummaries[idx].Metric06 = secondTotals.Metric26 / activeCount;
                                     deltaSummaries[idx].Metric30 = secondTotals.Metric30;
-                                    deltaSummaries[idx].Metric12 = secondTotals.Metric34 / (decimal)activeCount;
-                                    deltaSummaries[idx].Metric13 = secondTotals.Metric35 / (decimal)activeCount;
+                                    deltaSummaries[idx].Metric12 = secondTotals.Metric34 / activeCount;
+                                    deltaSummaries[idx].Metric13 = secondTotals.Metric35 / activeCount;
                                 }
                             stage = StringTable.Lookup(105941) + tableReplies[0] + Environment.NewLine + Environment.NewLine + StringTable.Lookup(105961) + limitReplies[0];
                             for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(deltaSummaries[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(deltaSummaries[idx], limitReplies[idx]); }
@@ -285,12 +285,12 @@ namespace DeviceMonitor
                         // zero.
                         if (activeCount > 0)
                         {
-                            avgMetric01 /= (decimal)activeCount;
-                            avgMetric11 /= (decimal)activeCount;
+                            avgMetric01 /= activeCount;
+                            avgMetric11 /= activeCount;
                             // This is the mean of each channel's midpoint. Example: (40, 60) and
                             // (50, 70) sum to 220, and 0.5 * 220 / 2 gives 55.
-                            avgMetric0708 = 0.5M * avgMetric0708 / (decimal)activeCount;
-                            avgMetric0910 = 0.5M * avgMetric0910 / (decimal)activeCount;
+                            avgMetric0708 = 0.5M * avgMetric0708 / activeCount;
+                            avgMetric0910 = 0.5M * avgMetric0910 / activeCount;
                         }
                         // The configured percent of Metric06 is deducted, and the result is
                         // clamped at 0. Example: 500 - 10 * 200 / 100 gives 480.
@@ -443,7 +443,7 @@ namespace DeviceMonitor
             command.Parameters.Add(CreateParameter(StringTable.Lookup(143424), 1000 * rateShort, DbType.Double));
             // The short rate is divided by the first power rating. When that rating is 0, 0 is
             // stored instead of dividing by zero.
-            command.Parameters.Add(CreateParameter(StringTable.Lookup(143467), AppSettings.PowerRatings[0] == 0 ? 0 : 1000 * rateShort / (decimal)AppSettings.PowerRatings[0], DbType.Double));
+            command.Parameters.Add(CreateParameter(StringTable.Lookup(143467), AppSettings.PowerRatings[0] == 0 ? 0 : 1000 * rateShort / AppSettings.PowerRatings[0], DbType.Double));
             try { connection.Open(); command.ExecuteNonQuery(); }
             finally { if (connection != null) connection.Close(); }
         }

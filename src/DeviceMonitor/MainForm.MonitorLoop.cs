@@ -243,8 +243,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
     private void OnConfigReportClick(object sender, System.EventArgs e)
     {
-        System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.RequestConfigData));
-        thread.Start();
+        new System.Threading.Thread(new System.Threading.ThreadStart(this.RequestConfigData)).Start();
     }
 
     private void CloseSplash()
@@ -435,9 +434,9 @@ public partial class MainForm : System.Windows.Forms.Form
             // The name is stamped to the second as month-day-year-hour-minute-second, so each
             // upload gets a distinct file. The Replace calls are there in case the culture adds
             // ':' or '.' characters.
-            string text = "log_" + System.DateTime.Now.ToString("MMddyyyyHHmmss") + "_sib";
-            text = text.Replace(":", "").Replace(".", "");
-            System.Net.FtpWebRequest ftpWebRequest = (System.Net.FtpWebRequest)System.Net.WebRequest.Create("ftp://ftp.vendor.example/public/sib_test/" + text);
+            string fileName = "log_" + System.DateTime.Now.ToString("MMddyyyyHHmmss") + "_sib";
+            fileName = fileName.Replace(":", "").Replace(".", "");
+            System.Net.FtpWebRequest ftpWebRequest = (System.Net.FtpWebRequest)System.Net.WebRequest.Create("ftp://ftp.vendor.example/public/sib_test/" + fileName);
             ftpWebRequest.Method = "STOR";
             ftpWebRequest.Credentials = new System.Net.NetworkCredential("<ftp-login>", "<ftp-login>");
             System.IO.Stream requestStream = ftpWebRequest.GetRequestStream();
@@ -598,11 +597,11 @@ public partial class MainForm : System.Windows.Forms.Form
                                             // Code 1 takes the first field divided by 3,600,000,
                                             // and code 2 takes the second field divided by 1000.
                                             // For example, 7,200,000 becomes 2.
-                                            au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array[0]) / new decimal(3600000);
+                                            au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array[0]) / 3600000m;
                                         }
                                         else
                                         {
-                                            au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array[1]) / new decimal(1000);
+                                            au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array[1]) / 1000m;
                                         }
                                         au.IsVisible = true;
                                         // Weight holds the elapsed-timer time of the last good
@@ -636,7 +635,7 @@ public partial class MainForm : System.Windows.Forms.Form
                                     });
                                     if (array2.Length == 2)
                                     {
-                                        au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array2[0]) / new decimal(1000);
+                                        au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array2[0]) / 1000m;
                                         au.IsVisible = true;
                                         au.Weight = this.elapsedTimer.ElapsedMilliseconds;
                                     }
@@ -669,7 +668,7 @@ public partial class MainForm : System.Windows.Forms.Form
                                     {
                                         // Code 4 divides the second field by 60. For example, 120
                                         // becomes 2.
-                                        au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array3[1]) / new decimal(60);
+                                        au.Price = DeviceProtocol.DeviceDataHelpers.ParseDecimal(array3[1]) / 60m;
                                         au.IsVisible = true;
                                         au.Weight = this.elapsedTimer.ElapsedMilliseconds;
                                     }

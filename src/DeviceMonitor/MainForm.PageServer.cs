@@ -538,15 +538,15 @@ namespace DeviceMonitor
 
         }
 
-        string SendSerialCommand(SerialPort spl, string query)
+        string SendSerialCommand(SerialPort port, string query)
         {
-            if (spl.BytesToRead > 0)
+            if (port.BytesToRead > 0)
             {
-                spl.ReadExisting();
+                port.ReadExisting();
             }
 
-            SendCommand(spl, query);
-            return ReadSerialLine(spl);
+            SendCommand(port, query);
+            return ReadSerialLine(port);
         }
         void BeginAccept()
         {

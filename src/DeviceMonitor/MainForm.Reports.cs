@@ -346,22 +346,22 @@ namespace DeviceMonitor
             return pCMD;
         }
 
-        private String ReadPortResponse(SerialPort pSerial)
+        private String ReadPortResponse(SerialPort port)
         {
             StringBuilder sb = new StringBuilder(6000);
             // Starts at 32 only so the loop condition passes on the first pass. This value is
             // never appended.
-            byte pBuffer = 32;
+            byte lastByte = 32;
             // Stops on byte 62, which is appended and returned as the last character. Stops on 0,
             // which is not appended. Stops at 6000 characters. Each ReadByte waits for the port's
             // read timeout, so a device that never sends 62 or 0 keeps this loop reading until
             // 6000 characters arrive or the read throws.
-            while (pBuffer != 62 && pBuffer != 0 && sb.Length < 6000)
+            while (lastByte != 62 && lastByte != 0 && sb.Length < 6000)
             {
-                pBuffer = (byte)pSerial.ReadByte();
-                if (pBuffer != 0)
+                lastByte = (byte)port.ReadByte();
+                if (lastByte != 0)
                 { 
-                    sb.Append((char)pBuffer); 
+                    sb.Append((char)lastByte); 
                 }
             }
             return sb.ToString();
@@ -478,10 +478,10 @@ namespace DeviceMonitor
             }
         }
 
-        private void SendCommand(SerialPort pSerial, string pCmd)
+        private void SendCommand(SerialPort port, string command)
         {
             // WriteLine adds the port's NewLine string after the command.
-            pSerial.WriteLine(pCmd);
+            port.WriteLine(command);
         }
     }
 }

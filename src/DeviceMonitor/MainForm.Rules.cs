@@ -45,10 +45,10 @@ namespace DeviceMonitor
             {
                 if (rule.States[i] <= 0 && i != 0)
                 {
-                    text += GetStatusText(rule, i);
+                    text += GetConnectorText(rule, i);
                     break;
                 }
-                text += GetStatusText(rule, i) + GetVariableText(rule.aip[i]) + GetOperatorText(rule.aiq[i]) + GetStatusLabel(rule.air[i], rule.aip[i]);
+                text += GetConnectorText(rule, i) + GetVariableText(rule.aip[i]) + GetOperatorText(rule.aiq[i]) + GetStatusLabel(rule.air[i], rule.aip[i]);
             }
             return text;
         }

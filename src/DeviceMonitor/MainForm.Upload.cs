@@ -71,7 +71,7 @@ namespace DeviceMonitor
                     // Categories beyond the fifth are ignored because profiles has only five
                     // slots. When several devices share a category, the last one in the devices
                     // list wins the slot. Every match is still added to summary.
-                    for (int i = 0; i < AppSettings.DeviceCategories.Length && i < 5; i++)
+                    for (int i = 0; i < AppSettings.DeviceCategories.Length && i < profiles.Length; i++)
                         for (int j = 0; j < devices.Count; j++)
                             if (devices[j].Category == AppSettings.DeviceCategories[i])
                             {
@@ -284,12 +284,12 @@ namespace DeviceMonitor
                             WriteLog(StringTable.Lookup(114338), false);
                             WriteLog(AppSettings.UploadUrl + query.ToString(), false);
 
-                            WebRequest wer = WebRequest.Create(AppSettings.UploadUrl + query.ToString());
+                            WebRequest request = WebRequest.Create(AppSettings.UploadUrl + query.ToString());
                             // Timeout is in milliseconds, so a request that gets no response
                             // within 5 seconds fails and is handled by the catch below.
-                            wer.Timeout = 5000;
+                            request.Timeout = 5000;
 
-                            string strResult; using (WebResponse response = wer.GetResponse()) strResult = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                            string strResult; using (WebResponse response = request.GetResponse()) strResult = new StreamReader(response.GetResponseStream()).ReadToEnd();
                             WriteLog(StringTable.Lookup(114345) + strResult, false);
                         }
                         catch (Exception ex)

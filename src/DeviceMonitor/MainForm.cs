@@ -313,20 +313,20 @@ namespace DeviceMonitor
         /// are collected. The terminator stays as the last byte. A read timeout throws out of the
         /// method and the bytes read so far are lost.
         /// </summary>
-        private byte[] ReadLineBytes(SerialPort e)
+        private byte[] ReadLineBytes(SerialPort port)
         {
-            List<byte> s = new List<byte>();
-            byte @as = 0;
-            while (@as != 10 && @as != 13 && s.Count < 2000)
+            List<byte> bytes = new List<byte>();
+            byte value = 0;
+            while (value != 10 && value != 13 && bytes.Count < 2000)
             {
-                @as = (byte)e.ReadByte();
-                s.Add(@as);
+                value = (byte)port.ReadByte();
+                bytes.Add(value);
             }
 
-            return s.ToArray();
+            return bytes.ToArray();
         }
 
-        private void OnEditRuleClick(object e, System.EventArgs s)
+        private void OnEditRuleClick(object sender, System.EventArgs e)
         {
             EditSelectedRule(null, null);
         }
@@ -338,58 +338,58 @@ namespace DeviceMonitor
         /// </summary>
         private void UpdateReadouts()
         {
-            DeviceProfile e = null;
+            DeviceProfile first = null;
             if (devices.Count > 0)
             {
-                e = devices[0];
+                first = devices[0];
             }
             else
             {
-                e = new DeviceProfile();
+                first = new DeviceProfile();
             }
 
             // The shown value normally comes from Metric20. Metric19 replaces it above 28, and
             // Metric21 replaces it below 12. Because the Metric21 check runs second, it wins when
             // both apply.
-            decimal s = channels[0].Metric20;
+            decimal shown = channels[0].Metric20;
             if (channels[0].Metric19 > 28m)
             {
-                s = channels[0].Metric19;
+                shown = channels[0].Metric19;
             }
 
             if (channels[0].Metric21 < 12m)
             {
-                s = channels[0].Metric21;
+                shown = channels[0].Metric21;
             }
 
             // Highest Maximum over all devices. Starting at -100 means an empty list shows -100,
             // and a list whose values are all at or below -100 also shows -100.
-            decimal @as = -100m;
-            foreach (DeviceProfile @do in devices)
+            decimal highest = -100m;
+            foreach (DeviceProfile device in devices)
             {
-                if (@do.Maximum > @as)
+                if (device.Maximum > highest)
                 {
-                    @as = @do.Maximum;
+                    highest = device.Maximum;
                 }
             }
 
             // The status text and colour come from alertMode and alertSubMode. With alertMode not
             // 0, sub-mode 1 shows steel blue and every other sub-mode uses the accent colour.
             detailRows[0].AddSample((alertMode == 0 ? StringTable.Lookup(80398) : (alertSubMode == 0 ? StringTable.Lookup(80425) : (alertSubMode == 1 ? StringTable.Lookup(80433) : StringTable.Lookup(80440)))), (alertMode == 0 ? AppSettings.AlertColor : (alertSubMode == 1 ? Color.SteelBlue : AppSettings.AccentColor)));
-            detailRows[1].AddSample(e.Rebate.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.HighlightColor);
-            detailRows[2].AddSample(e.Subtotal.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.HighlightColor);
-            detailRows[3].AddSample(e.Adjust.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AccentColor);
-            detailRows[4].AddSample(e.Margin.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AlertColor);
-            detailRows[5].AddSample(e.Buffer.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.SecondaryColor);
-            detailRows[6].AddSample(e.Reserve.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.SecondaryColor);
+            detailRows[1].AddSample(first.Rebate.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.HighlightColor);
+            detailRows[2].AddSample(first.Subtotal.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.HighlightColor);
+            detailRows[3].AddSample(first.Adjust.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AccentColor);
+            detailRows[4].AddSample(first.Margin.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.AlertColor);
+            detailRows[5].AddSample(first.Buffer.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.SecondaryColor);
+            detailRows[6].AddSample(first.Reserve.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.SecondaryColor);
             detailRows[7].AddSample(channels[0].Metric18.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10336)), AppSettings.DefaultTextColor);
             detailRows[8].AddSample(channels[0].Metric17.ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.DefaultTextColor);
             detailRows[9].AddSample(channels[0].Metric16.ToString(ResourceStrings.Get(13432)) + Strings2.Translate(ResourceStrings.Get(10332)), AppSettings.DefaultTextColor);
             detailRows[10].AddSample(channels[0].Metric25.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.DefaultTextColor);
             detailRows[11].AddSample(channels[0].Metric27.ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(13312)), AppSettings.DefaultTextColor);
             detailRows[12].AddSample(channels[0].Metric26.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(13312)) + ResourceStrings.Get(11168) + channels[0].Metric30.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(10352)), AppSettings.DefaultTextColor);
-            detailRows[13].AddSample(s.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.DefaultTextColor);
-            detailRows[14].AddSample(@as.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.HighlightColor);
+            detailRows[13].AddSample(shown.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.DefaultTextColor);
+            detailRows[14].AddSample(highest.ToString(ResourceStrings.Get(11288)) + Strings2.Translate(ResourceStrings.Get(10356)), AppSettings.HighlightColor);
             detailRows[15].AddSample(channels[0].Metric34.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)) + ResourceStrings.Get(11168) + channels[0].Metric35.ToString(ResourceStrings.Get(13308)) + Strings2.Translate(ResourceStrings.Get(628)), AppSettings.DefaultTextColor);
             detailRows[16].UpdateText(channels[0].CalculateEnergy().ToString(ResourceStrings.Get(13316)) + Strings2.Translate(ResourceStrings.Get(10348)));
             // When Metric17 is zero or below, row 17 shows Metric32 and Metric33; otherwise it
@@ -616,38 +616,35 @@ namespace DeviceMonitor
             // one; stopRequested is not reset here.
             abortRequested = false;
             isReadingPort = true;
-            SerialPort e = null;
+            SerialPort port = null;
             try
             {
-                // The parameterless port is replaced on the next line; only the configured one is
-                // opened and closed.
-                e = new SerialPort();
-                e = new SerialPort(AppSettings.PortName, AppSettings.BaudRate, Parity.None, 8, StopBits.One);
-                e.WriteBufferSize = 2;
-                e.WriteTimeout = 1000;
-                e.ReceivedBytesThreshold = 1000;
-                e.Handshake = Handshake.None;
-                e.NewLine = ResourceStrings.Get(13452);
-                e.Open();
+                port = new SerialPort(AppSettings.PortName, AppSettings.BaudRate, Parity.None, 8, StopBits.One);
+                port.WriteBufferSize = 2;
+                port.WriteTimeout = 1000;
+                port.ReceivedBytesThreshold = 1000;
+                port.Handshake = Handshake.None;
+                port.NewLine = ResourceStrings.Get(13452);
+                port.Open();
                 // A short timeout lets ReadExisting flush leftover bytes from the device without
                 // waiting long; any error from the flush is ignored.
-                e.ReadTimeout = 50;
+                port.ReadTimeout = 50;
                 try
                 {
-                    e.ReadExisting();
+                    port.ReadExisting();
                 }
                 catch (Exception) { }
 
                 // Handshake replies get a two-second timeout, longer than the flush and the data
                 // loop use.
-                e.ReadTimeout = 2000;
+                port.ReadTimeout = 2000;
                 // The first command is sent up to twice, and the reply may carry either of two
                 // accepted markers; a second miss aborts with an exception.
-                string s = SendSerialCommand(e, ResourceStrings.Get(13456));
-                if (!s.Contains(ResourceStrings.Get(13460)) && !s.Contains(ResourceStrings.Get(13464)))
+                string reply = SendSerialCommand(port, ResourceStrings.Get(13456));
+                if (!reply.Contains(ResourceStrings.Get(13460)) && !reply.Contains(ResourceStrings.Get(13464)))
                 {
-                    s = SendSerialCommand(e, ResourceStrings.Get(13456));
-                    if (!s.Contains(ResourceStrings.Get(13460)) && !s.Contains(ResourceStrings.Get(13464)))
+                    reply = SendSerialCommand(port, ResourceStrings.Get(13456));
+                    if (!reply.Contains(ResourceStrings.Get(13460)) && !reply.Contains(ResourceStrings.Get(13464)))
                     {
                         throw new Exception(StringTable.Lookup(137296));
                     }
@@ -657,84 +654,84 @@ namespace DeviceMonitor
                 // with Contains, so extra text around it is allowed. The order of these five
                 // commands is kept as sent; the first missing acknowledgement throws and skips the
                 // rest.
-                s = SendSerialCommand(e, StringTable.Lookup(137304));
-                if (!s.Contains(ResourceStrings.Get(10376)))
+                reply = SendSerialCommand(port, StringTable.Lookup(137304));
+                if (!reply.Contains(ResourceStrings.Get(10376)))
                 {
                     throw new Exception(StringTable.Lookup(137347));
                 }
 
-                s = SendSerialCommand(e, StringTable.Lookup(137382));
-                if (!s.Contains(ResourceStrings.Get(10376)))
+                reply = SendSerialCommand(port, StringTable.Lookup(137382));
+                if (!reply.Contains(ResourceStrings.Get(10376)))
                 {
                     throw new Exception(StringTable.Lookup(137401));
                 }
 
-                s = SendSerialCommand(e, StringTable.Lookup(137424));
-                if (!s.Contains(ResourceStrings.Get(10376)))
+                reply = SendSerialCommand(port, StringTable.Lookup(137424));
+                if (!reply.Contains(ResourceStrings.Get(10376)))
                 {
                     throw new Exception(StringTable.Lookup(137461));
                 }
 
-                s = SendSerialCommand(e, StringTable.Lookup(137474));
-                if (!s.Contains(ResourceStrings.Get(10376)))
+                reply = SendSerialCommand(port, StringTable.Lookup(137474));
+                if (!reply.Contains(ResourceStrings.Get(10376)))
                 {
                     throw new Exception(StringTable.Lookup(137490));
                 }
 
-                s = SendSerialCommand(e, StringTable.Lookup(137504));
-                if (!s.Contains(ResourceStrings.Get(10376)))
+                reply = SendSerialCommand(port, StringTable.Lookup(137504));
+                if (!reply.Contains(ResourceStrings.Get(10376)))
                 {
                     throw new Exception(StringTable.Lookup(137552));
                 }
 
                 // From here each read waits at most half a second, so an idle device counts as a
                 // miss quickly.
-                e.ReadTimeout = 500;
-                SendCommand(e, StringTable.Lookup(137561));
-                string @as = "";
-                int by = 0;
+                port.ReadTimeout = 500;
+                SendCommand(port, StringTable.Lookup(137561));
+                string line = "";
+                int misses = 0;
                 // The loop ends on a stop or abort request, or after 20 failed reads in a row; a
                 // good line resets the count, so a steady device keeps it running. With a 500 ms
                 // timeout, about 10 seconds of silence ends it.
-                while (!stopRequested && !abortRequested && by < 20)
+                while (!stopRequested && !abortRequested && misses < 20)
                 {
                     try
                     {
-                        @as = ReadLine(e);
+                        line = ReadLine(port);
                         // The first three hex digits are the address. A prefix from the resource
                         // table is added before decoding into two bytes; e.g. with a single "0",
                         // "1A3" becomes "01A3", bytes 0x01 and 0xA3, address 1*256 + 163 = 419. A
                         // line shorter than three characters or with bad hex throws and counts as
                         // a miss.
-                        byte[] @do = DeviceDataHelpers.HexToBytes(ResourceStrings.Get(544) + @as.Substring(0, 3));
-                        long fd = @do[0] * 256 + @do[1];
+                        byte[] addressBytes = DeviceDataHelpers.HexToBytes(ResourceStrings.Get(544) + line.Substring(0, 3));
+                        long address = addressBytes[0] * 256 + addressBytes[1];
                         // Everything after the first three characters is the data block for that
                         // address.
-                        byte[] fo = DeviceDataHelpers.HexToBytes(@as.Substring(3));
-                        bool gf = false;
+                        byte[] block = DeviceDataHelpers.HexToBytes(line.Substring(3));
+                        bool found = false;
                         // Only the newest block is kept per address: an existing entry is
                         // overwritten, a new address is appended, so addresses stay unique in
                         // packets.
-                        foreach (Attachment gp in packets)
+                        foreach (Attachment packet in packets)
                         {
-                            if (gp.GetId() == fd)
+                            if (packet.GetId() == address)
                             {
-                                gp.SetContent(fo);
-                                gf = true;
+                                packet.SetContent(block);
+                                found = true;
                                 break;
                             }
                         }
 
-                        if (!gf)
+                        if (!found)
                         {
-                            packets.Add(new Attachment(fd, fo));
+                            packets.Add(new Attachment(address, block));
                         }
 
-                        by = 0;
+                        misses = 0;
                     }
                     catch (Exception)
                     {
-                        by++;
+                        misses++;
                     }
                 }
             }
@@ -743,18 +740,18 @@ namespace DeviceMonitor
             {
                 // Closing sends an empty line, then waits 50 ms before Close so it can be written;
                 // errors at each step are ignored so the port is still closed.
-                if (e != null)
+                if (port != null)
                 {
                     try
                     {
-                        SendCommand(e, "");
+                        SendCommand(port, "");
                     }
                     catch (Exception) { }
 
                     Thread.Sleep(50);
                     try
                     {
-                        e.Close();
+                        port.Close();
                     }
                     catch (Exception) { }
                 }
