@@ -67,7 +67,7 @@ namespace Tests
                 Assert.Null(Harness.RunOnUiThread(() =>
                 {
                     MainForm form = new MainForm();
-                    ToolStripStatusLabel label = (ToolStripStatusLabel)Harness.Field(form, "countStatusLabel");
+                    ToolStripStatusLabel label = (ToolStripStatusLabel)Harness.Field(form, "measurementStatusLabel");
                     Harness.RunWindow(form, () =>
                     {
                         text = label.Text;

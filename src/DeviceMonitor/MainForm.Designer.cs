@@ -29,15 +29,15 @@ namespace DeviceMonitor
             {
                 channels[i] = new RaceEntry();
             }
-            previousSummaries = new RaceEntry[16];
-            for (int i = 0; i < previousSummaries.Length; i++)
+            firstBoardChannels = new RaceEntry[16];
+            for (int i = 0; i < firstBoardChannels.Length; i++)
             {
-                previousSummaries[i] = new RaceEntry();
+                firstBoardChannels[i] = new RaceEntry();
             }
-            deltaSummaries = new RaceEntry[16];
-            for (int i = 0; i < deltaSummaries.Length; i++)
+            secondBoardChannels = new RaceEntry[16];
+            for (int i = 0; i < secondBoardChannels.Length; i++)
             {
-                deltaSummaries[i] = new RaceEntry();
+                secondBoardChannels[i] = new RaceEntry();
             }
             channelEnabled = new bool[2];
             channelMask = new bool[2];
@@ -138,14 +138,14 @@ namespace DeviceMonitor
             this.versionLabel = new System.Windows.Forms.Label();
             this.logTextBox = new System.Windows.Forms.TextBox();
             this.statusBar = new System.Windows.Forms.StatusStrip();
-            this.pageStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.pageDetailLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.countStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.portStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.deviceStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.deviceDetailLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.chartStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
-            this.chartTimeLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.scanStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.scanTimeLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.measurementStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.measurementTimeLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.uploadStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.uploadTimeLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.statsStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.statsTimeLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.databaseStatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.databaseDetailLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.mainTabs.SuspendLayout();
@@ -977,14 +977,14 @@ namespace DeviceMonitor
             // statusBar
             // 
             this.statusBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.pageStatusLabel,
-            this.pageDetailLabel,
-            this.countStatusLabel,
-            this.portStatusLabel,
-            this.deviceStatusLabel,
-            this.deviceDetailLabel,
-            this.chartStatusLabel,
-            this.chartTimeLabel,
+            this.scanStatusLabel,
+            this.scanTimeLabel,
+            this.measurementStatusLabel,
+            this.measurementTimeLabel,
+            this.uploadStatusLabel,
+            this.uploadTimeLabel,
+            this.statsStatusLabel,
+            this.statsTimeLabel,
             this.databaseStatusLabel,
             this.databaseDetailLabel});
             this.statusBar.Location = new System.Drawing.Point(0, 678);
@@ -992,45 +992,45 @@ namespace DeviceMonitor
             this.statusBar.Size = new System.Drawing.Size(1000, 22);
             this.statusBar.TabIndex = 1;
             // 
-            // pageStatusLabel
+            // scanStatusLabel
             // 
-            this.pageStatusLabel.Name = "pageStatusLabel";
-            this.pageStatusLabel.Size = new System.Drawing.Size(0, 17);
+            this.scanStatusLabel.Name = "pageStatusLabel";
+            this.scanStatusLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // pageDetailLabel
+            // scanTimeLabel
             // 
-            this.pageDetailLabel.Name = "pageDetailLabel";
-            this.pageDetailLabel.Size = new System.Drawing.Size(0, 17);
+            this.scanTimeLabel.Name = "pageDetailLabel";
+            this.scanTimeLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // countStatusLabel
+            // measurementStatusLabel
             // 
-            this.countStatusLabel.Name = "countStatusLabel";
-            this.countStatusLabel.Size = new System.Drawing.Size(0, 17);
+            this.measurementStatusLabel.Name = "countStatusLabel";
+            this.measurementStatusLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // portStatusLabel
+            // measurementTimeLabel
             // 
-            this.portStatusLabel.Name = "portStatusLabel";
-            this.portStatusLabel.Size = new System.Drawing.Size(0, 17);
+            this.measurementTimeLabel.Name = "portStatusLabel";
+            this.measurementTimeLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // deviceStatusLabel
+            // uploadStatusLabel
             // 
-            this.deviceStatusLabel.Name = "deviceStatusLabel";
-            this.deviceStatusLabel.Size = new System.Drawing.Size(0, 17);
+            this.uploadStatusLabel.Name = "deviceStatusLabel";
+            this.uploadStatusLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // deviceDetailLabel
+            // uploadTimeLabel
             // 
-            this.deviceDetailLabel.Name = "deviceDetailLabel";
-            this.deviceDetailLabel.Size = new System.Drawing.Size(0, 17);
+            this.uploadTimeLabel.Name = "deviceDetailLabel";
+            this.uploadTimeLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // chartStatusLabel
+            // statsStatusLabel
             // 
-            this.chartStatusLabel.Name = "chartStatusLabel";
-            this.chartStatusLabel.Size = new System.Drawing.Size(0, 17);
+            this.statsStatusLabel.Name = "chartStatusLabel";
+            this.statsStatusLabel.Size = new System.Drawing.Size(0, 17);
             // 
-            // chartTimeLabel
+            // statsTimeLabel
             // 
-            this.chartTimeLabel.Name = "chartTimeLabel";
-            this.chartTimeLabel.Size = new System.Drawing.Size(0, 17);
+            this.statsTimeLabel.Name = "chartTimeLabel";
+            this.statsTimeLabel.Size = new System.Drawing.Size(0, 17);
             // 
             // databaseStatusLabel
             // 

@@ -55,31 +55,31 @@ namespace DeviceMonitor
 			}
 			if (isUpdateAvailable)
 			{
-				pageStatusLabel.Text = StringTable.Lookup(79947);
+				scanStatusLabel.Text = StringTable.Lookup(79947);
 				// Switching between red and light gray on every tick makes the busy label blink.
-				pageStatusLabel.ForeColor = pageStatusLabel.ForeColor == Color.Red ? Color.LightGray : Color.Red;
+				scanStatusLabel.ForeColor = scanStatusLabel.ForeColor == Color.Red ? Color.LightGray : Color.Red;
 			}
 			else
 			{
 				if ((activeDevices > 0) && isScanning)
 				{
-					pageStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15872), StringTable.Lookup(79992)) +
+					scanStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15872), StringTable.Lookup(79992)) +
 									   ResourceStrings.bdu(11212) + devices.Count.ToString() + ResourceStrings.bdu(15876);
-					pageStatusLabel.ForeColor = Color.DarkGreen;
+					scanStatusLabel.ForeColor = Color.DarkGreen;
 					// The detail label turns dark gray when the text is the same as on the
 					// previous tick, and green when it has changed. This comparison has to run
 					// before the Text assignment below.
-					if (pageDetailLabel.Text == lastScanTime)
-						pageDetailLabel.ForeColor = Color.DarkGray;
+					if (scanTimeLabel.Text == lastScanTime)
+						scanTimeLabel.ForeColor = Color.DarkGray;
 					else
-						pageDetailLabel.ForeColor = Color.Green;
-					pageDetailLabel.Text = lastScanTime;
+						scanTimeLabel.ForeColor = Color.Green;
+					scanTimeLabel.Text = lastScanTime;
 				}
 				else
 				{
-					pageStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15880), StringTable.Lookup(80039));
-					pageStatusLabel.ForeColor = Color.Red;
-					pageDetailLabel.ForeColor = Color.Red;
+					scanStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15880), StringTable.Lookup(80039));
+					scanStatusLabel.ForeColor = Color.Red;
+					scanTimeLabel.ForeColor = Color.Red;
 				}
 			}
 			// Columns are filled only once, on the first tick.
@@ -129,29 +129,29 @@ namespace DeviceMonitor
 			bool secondReady = channelEnabled[1] || AppSettings.SecondaryBoardMode == 0;
 			if (firstReady & secondReady)
 			{
-				countStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15884), StringTable.Lookup(80043)) +
+				measurementStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15884), StringTable.Lookup(80043)) +
 								   ResourceStrings.bdu(11212) + batchSize.ToString() + ResourceStrings.bdu(15876);
-				countStatusLabel.ForeColor = Color.DarkGreen;
+				measurementStatusLabel.ForeColor = Color.DarkGreen;
 				// Same gray and green rule as above, so this comparison must come before the
 				// assignment.
-				if (portStatusLabel.Text == lastMeasurementTime)
-					portStatusLabel.ForeColor = Color.DarkGray;
+				if (measurementTimeLabel.Text == lastMeasurementTime)
+					measurementTimeLabel.ForeColor = Color.DarkGray;
 				else
-					portStatusLabel.ForeColor = Color.Green;
-				portStatusLabel.Text = lastMeasurementTime;
+					measurementTimeLabel.ForeColor = Color.Green;
+				measurementTimeLabel.Text = lastMeasurementTime;
 			}
 			else
 			{
 				// When neither channel is ready, the last message is shown.
 				if (firstReady)
-					countStatusLabel.Text = StringTable.Lookup(80047);
+					measurementStatusLabel.Text = StringTable.Lookup(80047);
 				else
 					if (secondReady)
-					countStatusLabel.Text = StringTable.Lookup(80067);
+					measurementStatusLabel.Text = StringTable.Lookup(80067);
 				else
-					countStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15888), StringTable.Lookup(80078));
-				countStatusLabel.ForeColor = Color.Red;
-				portStatusLabel.ForeColor = Color.Red;
+					measurementStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15888), StringTable.Lookup(80078));
+				measurementStatusLabel.ForeColor = Color.Red;
+				measurementTimeLabel.ForeColor = Color.Red;
 			}
 			// Value columns are filled once. Column idx + 1 matches channel idx.
 			if (!channelColumnsFilled)
@@ -164,35 +164,35 @@ namespace DeviceMonitor
 			}
 			if (isUploading)
 			{
-				deviceStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15892), StringTable.Lookup(80080));
-				deviceStatusLabel.ForeColor = Color.DarkGreen;
-				if (deviceDetailLabel.Text == lastUploadTime)
-					deviceDetailLabel.ForeColor = Color.DarkGray;
+				uploadStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15892), StringTable.Lookup(80080));
+				uploadStatusLabel.ForeColor = Color.DarkGreen;
+				if (uploadTimeLabel.Text == lastUploadTime)
+					uploadTimeLabel.ForeColor = Color.DarkGray;
 				else
-					deviceDetailLabel.ForeColor = Color.Green;
-				deviceDetailLabel.Text = lastUploadTime;
+					uploadTimeLabel.ForeColor = Color.Green;
+				uploadTimeLabel.Text = lastUploadTime;
 			}
 			else
 			{
-				deviceStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15896), StringTable.Lookup(80120));
-				deviceStatusLabel.ForeColor = Color.Red;
-				deviceDetailLabel.ForeColor = Color.Red;
+				uploadStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15896), StringTable.Lookup(80120));
+				uploadStatusLabel.ForeColor = Color.Red;
+				uploadTimeLabel.ForeColor = Color.Red;
 			}
 			if (isStatsLoopRunning)
 			{
-				chartStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15900), StringTable.Lookup(80137));
-				chartStatusLabel.ForeColor = Color.DarkGreen;
-				if (chartTimeLabel.Text == lastStatsTime)
-					chartTimeLabel.ForeColor = Color.DarkGray;
+				statsStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15900), StringTable.Lookup(80137));
+				statsStatusLabel.ForeColor = Color.DarkGreen;
+				if (statsTimeLabel.Text == lastStatsTime)
+					statsTimeLabel.ForeColor = Color.DarkGray;
 				else
-					chartTimeLabel.ForeColor = Color.Green;
-				chartTimeLabel.Text = lastStatsTime;
+					statsTimeLabel.ForeColor = Color.Green;
+				statsTimeLabel.Text = lastStatsTime;
 			}
 			else
 			{
-				chartStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15904), StringTable.Lookup(80163));
-				chartStatusLabel.ForeColor = Color.Red;
-				chartTimeLabel.ForeColor = Color.Red;
+				statsStatusLabel.Text = Strings2.GetOrDefault(ResourceStrings.bdu(15904), StringTable.Lookup(80163));
+				statsStatusLabel.ForeColor = Color.Red;
+				statsTimeLabel.ForeColor = Color.Red;
 			}
 			if (isDatabaseSyncRunning)
 			{

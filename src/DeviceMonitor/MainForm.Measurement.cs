@@ -104,29 +104,29 @@ namespace DeviceMonitor
                                 chipReply = chipReply.Replace(ResourceStrings.Get(13472), "").Replace(ResourceStrings.Get(10352), "").Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212))
                                     .Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212))
                                     .Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212));
-                                DeviceDataHelpers.ParseChannelArray(previousSummaries, chipReply);
+                                DeviceDataHelpers.ParseChannelArray(firstBoardChannels, chipReply);
                             }
-                            else if (!channelEnabled[0]) for (int idx = 0, count = previousSummaries.Length; idx < count; idx++) previousSummaries[idx].Position = 0;
+                            else if (!channelEnabled[0]) for (int idx = 0, count = firstBoardChannels.Length; idx < count; idx++) firstBoardChannels[idx].Position = 0;
                             if (stopRequested) throw new Exception(StringTable.Lookup(105136));
                             Log(StringTable.Lookup(105169));
                             stage = StringTable.Lookup(105204) + summaryReply;
                             DeviceDataHelpers.ParseMeasurementLines(firstTotals, summaryReply);
                             activeCount = 0;
-                            for (int idx = 0; idx < previousSummaries.Length; idx++) { if (previousSummaries[idx].Position == 1) ++activeCount; }
-                            for (int idx = 0; idx < previousSummaries.Length; idx++)
-                                if (previousSummaries[idx].Position == 1)
+                            for (int idx = 0; idx < firstBoardChannels.Length; idx++) { if (firstBoardChannels[idx].Position == 1) ++activeCount; }
+                            for (int idx = 0; idx < firstBoardChannels.Length; idx++)
+                                if (firstBoardChannels[idx].Position == 1)
                                 {
                                     // Group totals are split evenly across active entries, for
                                     // example Metric26 of 120 over 4 entries gives 30 each.
                                     // activeCount is at least 1 here because this entry itself is
                                     // counted.
-                                    previousSummaries[idx].Metric06 = firstTotals.Metric26 / activeCount;
-                                    previousSummaries[idx].Metric30 = firstTotals.Metric30;
-                                    previousSummaries[idx].Metric12 = firstTotals.Metric34 / activeCount;
-                                    previousSummaries[idx].Metric13 = firstTotals.Metric35 / activeCount;
+                                    firstBoardChannels[idx].Metric06 = firstTotals.Metric26 / activeCount;
+                                    firstBoardChannels[idx].Metric30 = firstTotals.Metric30;
+                                    firstBoardChannels[idx].Metric12 = firstTotals.Metric34 / activeCount;
+                                    firstBoardChannels[idx].Metric13 = firstTotals.Metric35 / activeCount;
                                 }
                             stage = StringTable.Lookup(105238) + tableReplies[0] + Environment.NewLine + Environment.NewLine + StringTable.Lookup(105254) + limitReplies[0];
-                            for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(previousSummaries[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(previousSummaries[idx], limitReplies[idx]); }
+                            for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(firstBoardChannels[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(firstBoardChannels[idx], limitReplies[idx]); }
                             stage = StringTable.Lookup(105291);
                             if (stopRequested) throw new Exception(StringTable.Lookup(105328));
                             Log(StringTable.Lookup(105358));
@@ -139,24 +139,24 @@ namespace DeviceMonitor
                             Log(StringTable.Lookup(105410));
                             // Detail replies come in pairs: the even index holds an entry's packet
                             // and the following odd index holds its range line.
-                            for (int idx = 0; idx < previousSummaries.Length; idx++)
+                            for (int idx = 0; idx < firstBoardChannels.Length; idx++)
                                 if (detail.Count >= 2 * idx + 1)
                                 {
                                     // An entry is marked active only when its packet parses. A
                                     // parse failure is logged and the loop moves on to the next
                                     // entry.
-                                    try { DeviceDataHelpers.ParseDetailedPacket(previousSummaries[idx], detail[2 * idx]); previousSummaries[idx].Position = 1; }
+                                    try { DeviceDataHelpers.ParseDetailedPacket(firstBoardChannels[idx], detail[2 * idx]); firstBoardChannels[idx].Position = 1; }
                                     catch (Exception ex){ Log(StringTable.Lookup(105445) + ex.Message); }
                                     // Range values are applied only to entries that are active.
-                                    try { if (previousSummaries[idx].Position != 0) DeviceDataHelpers.ParseRangeValues(previousSummaries[idx], detail[2 * idx + 1]); }
+                                    try { if (firstBoardChannels[idx].Position != 0) DeviceDataHelpers.ParseRangeValues(firstBoardChannels[idx], detail[2 * idx + 1]); }
                                     catch (Exception ex){ Log(StringTable.Lookup(105452) + ex.Message); }
                                 }
                             if (stopRequested) throw new Exception(StringTable.Lookup(105482));
                             Log(StringTable.Lookup(105512));
                         }
-                        else for (int idx = 0, count = previousSummaries.Length; idx < count; idx++) previousSummaries[idx].Position = 0;
+                        else for (int idx = 0, count = firstBoardChannels.Length; idx < count; idx++) firstBoardChannels[idx].Position = 0;
                         // The second group is handled in the same shape as the first, but writes
-                        // into deltaSummaries and secondTotals.
+                        // into secondBoardChannels and secondTotals.
                         if (AppSettings.SecondaryBoardMode == 1)
                         {
                             if (!channelEnabled[1])
@@ -198,25 +198,25 @@ namespace DeviceMonitor
                                 chipReply = chipReply.Replace(ResourceStrings.Get(13472), "").Replace(ResourceStrings.Get(10352), "").Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212))
                                     .Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212))
                                     .Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212)).Replace(ResourceStrings.Get(11280), ResourceStrings.Get(11212));
-                                DeviceDataHelpers.ParseChannelArray(deltaSummaries, chipReply);
+                                DeviceDataHelpers.ParseChannelArray(secondBoardChannels, chipReply);
                             }
-                            else if (!channelEnabled[1]) for (int idx = 0, count = deltaSummaries.Length; idx < count; idx++) deltaSummaries[idx].Position = 0;
+                            else if (!channelEnabled[1]) for (int idx = 0, count = secondBoardChannels.Length; idx < count; idx++) secondBoardChannels[idx].Position = 0;
                             if (stopRequested) throw new Exception(StringTable.Lookup(105869));
                             Log(StringTable.Lookup(105874));
                             stage = StringTable.Lookup(105923) + summaryReply;
                             DeviceDataHelpers.ParseMeasurementLines(secondTotals, summaryReply);
                             activeCount = 0;
-                            for (int idx = 0; idx < deltaSummaries.Length; idx++) { if (deltaSummaries[idx].Position == 1) ++activeCount; }
-                            for (int idx = 0; idx < deltaSummaries.Length; idx++)
-                                if (deltaSummaries[idx].Position == 1)
+                            for (int idx = 0; idx < secondBoardChannels.Length; idx++) { if (secondBoardChannels[idx].Position == 1) ++activeCount; }
+                            for (int idx = 0; idx < secondBoardChannels.Length; idx++)
+                                if (secondBoardChannels[idx].Position == 1)
                                 {
-                                    deltaSummaries[idx].Metric06 = secondTotals.Metric26 / activeCount;
-                                    deltaSummaries[idx].Metric30 = secondTotals.Metric30;
-                                    deltaSummaries[idx].Metric12 = secondTotals.Metric34 / activeCount;
-                                    deltaSummaries[idx].Metric13 = secondTotals.Metric35 / activeCount;
+                                    secondBoardChannels[idx].Metric06 = secondTotals.Metric26 / activeCount;
+                                    secondBoardChannels[idx].Metric30 = secondTotals.Metric30;
+                                    secondBoardChannels[idx].Metric12 = secondTotals.Metric34 / activeCount;
+                                    secondBoardChannels[idx].Metric13 = secondTotals.Metric35 / activeCount;
                                 }
                             stage = StringTable.Lookup(105941) + tableReplies[0] + Environment.NewLine + Environment.NewLine + StringTable.Lookup(105961) + limitReplies[0];
-                            for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(deltaSummaries[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(deltaSummaries[idx], limitReplies[idx]); }
+                            for (int idx = 0; idx < 16; idx++) { DeviceDataHelpers.ParseTableReport(secondBoardChannels[idx], tableReplies[idx]); DeviceDataHelpers.ParseLimitLine(secondBoardChannels[idx], limitReplies[idx]); }
                             stage=StringTable.Lookup(105999);
                             if (stopRequested) throw new Exception(StringTable.Lookup(106024));
                             Log(StringTable.Lookup(106060));
@@ -227,31 +227,31 @@ namespace DeviceMonitor
                             List<string> detail = ReadFromPort(detailCommands, 1);
                             if (detail.Count > 1) channelEnabled[1] = true;
                             Log(StringTable.Lookup(106144));
-                            for (int idx = 0; idx < deltaSummaries.Length; idx++)
+                            for (int idx = 0; idx < secondBoardChannels.Length; idx++)
                                 if (detail.Count >= 2 * idx + 1)
                                 {
-                                    try { DeviceDataHelpers.ParseDetailedPacket(deltaSummaries[idx], detail[2 * idx]); deltaSummaries[idx].Position = 1; }
+                                    try { DeviceDataHelpers.ParseDetailedPacket(secondBoardChannels[idx], detail[2 * idx]); secondBoardChannels[idx].Position = 1; }
                                     catch (Exception ex){ Log(StringTable.Lookup(106147) + ex.Message); }
-                                    try { if (deltaSummaries[idx].Position != 0) DeviceDataHelpers.ParseRangeValues(deltaSummaries[idx], detail[2 * idx + 1]); }
+                                    try { if (secondBoardChannels[idx].Position != 0) DeviceDataHelpers.ParseRangeValues(secondBoardChannels[idx], detail[2 * idx + 1]); }
                                     catch (Exception ex){ Log(StringTable.Lookup(106165) + ex.Message); }
                                 }
                             if (stopRequested) throw new Exception(StringTable.Lookup(106186));
                             Log(StringTable.Lookup(106226));
                         }
-                        else for (int idx = 0, count = deltaSummaries.Length; idx < count; idx++) deltaSummaries[idx].Position = 0;
+                        else for (int idx = 0, count = secondBoardChannels.Length; idx < count; idx++) secondBoardChannels[idx].Position = 0;
                         // Fill channels with the first group's active entries, then the second
                         // group's, stopping when channels is full. Anything past capacity is left
                         // out of every total below.
                         activeCount = 0;
-                        for (int idx = 0; idx < previousSummaries.Length; idx++)
+                        for (int idx = 0; idx < firstBoardChannels.Length; idx++)
                         {
                             if (activeCount >= channels.Length) break;
-                            if (previousSummaries[idx].Position == 1) channels[activeCount++] = previousSummaries[idx];
+                            if (firstBoardChannels[idx].Position == 1) channels[activeCount++] = firstBoardChannels[idx];
                         }
-                        for (int idx = 0; idx < deltaSummaries.Length; idx++)
+                        for (int idx = 0; idx < secondBoardChannels.Length; idx++)
                         {
                             if (activeCount >= channels.Length) break;
-                            if (deltaSummaries[idx].Position == 1) channels[activeCount++] = deltaSummaries[idx];
+                            if (secondBoardChannels[idx].Position == 1) channels[activeCount++] = secondBoardChannels[idx];
                         }
                         // Slots past the filled ones are marked inactive so the loops below skip
                         // them.

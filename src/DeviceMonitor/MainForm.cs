@@ -88,9 +88,9 @@ namespace DeviceMonitor
 
         private RaceEntry[] channels;
 
-        private RaceEntry[] previousSummaries;
+        private RaceEntry[] firstBoardChannels;
 
-        private RaceEntry[] deltaSummaries;
+        private RaceEntry[] secondBoardChannels;
 
         private bool hasAlarm;
 
@@ -172,11 +172,11 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.StatusStrip statusBar;
 
-        private System.Windows.Forms.ToolStripStatusLabel pageStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel scanStatusLabel;
 
-        private System.Windows.Forms.ToolStripStatusLabel pageDetailLabel;
+        private System.Windows.Forms.ToolStripStatusLabel scanTimeLabel;
 
-        private System.Windows.Forms.ToolStripStatusLabel countStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel measurementStatusLabel;
 
         private System.Windows.Forms.TabPage helpTab;
 
@@ -184,13 +184,13 @@ namespace DeviceMonitor
 
         private System.Windows.Forms.DataGridView rawGrid;
 
-        private System.Windows.Forms.ToolStripStatusLabel portStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel measurementTimeLabel;
 
         private System.Windows.Forms.ComboBox rawPortCombo;
 
-        private System.Windows.Forms.ToolStripStatusLabel deviceStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel uploadStatusLabel;
 
-        private System.Windows.Forms.ToolStripStatusLabel deviceDetailLabel;
+        private System.Windows.Forms.ToolStripStatusLabel uploadTimeLabel;
 
         private System.Windows.Forms.SplitContainer historySplitter;
 
@@ -250,9 +250,9 @@ namespace DeviceMonitor
 
         private ChartControl liveChart;
 
-        private System.Windows.Forms.ToolStripStatusLabel chartStatusLabel;
+        private System.Windows.Forms.ToolStripStatusLabel statsStatusLabel;
 
-        private System.Windows.Forms.ToolStripStatusLabel chartTimeLabel;
+        private System.Windows.Forms.ToolStripStatusLabel statsTimeLabel;
 
         private System.Windows.Forms.Button sendLogButton;
 
